@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public class KillCounter : MonoBehaviour {		
+	public WeaponCounterType counterType;
+	
+	private int _dotKills;
+	private int _rollOverKills;
+	
+	/// <summary>
+	/// Set from outside, for example to 50 by the boss monitor.
+	/// </summary>
+	public int DotKills { get { return _dotKills; } set { _dotKills = value; } }
+	public int RollOverKills { get { return _rollOverKills; } set { _rollOverKills = value; } }
+	
+	// Use this for initialization
+	void Start () {
+
+	}
+	
+	void OnEnable() {
+	
+		Messenger<GameObject>.AddListener("weaponFinished", WeaponFinished);
+		// Announces itself on every enable, so listeners may receive the same counter more than
+		// once.
+		Messenger<KillCounter>.Invoke( "killCounterAdded", this );
+	}
+	
+	void OnDisable()
+	{
+		Messenger<GameObject>.RemoveListener("weaponFinished", WeaponFinished);
+	}
+	
+	void WeaponFinished( GameObject obj )
+	{
+		if( gameObject == obj )
+		{
+			OnWeaponEnd();
+		}
+	}
+	
+	void OnWeaponEnd()
+	{
+	}
+	
+	bool IsInCombo()
+	{		
+		return ComboMonitor.Instance.IsInCombo;
+	}
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows its object when the menu centres targetItem and hides it otherwise.
+/// </summary>
+public class MenuItemListener : MonoBehaviour {
+
+    public GameObject targetItem;
+
+    //setup event until object has been created. disable until setting the
+    //target item to prevent weirdness such as start() etc.
+    public void SetupEvents()
+    {
+        Messenger<GameObject>.AddListener("OnMainMenuChanged", OnItemChange);
+    }
+
+    public void RemoveEvents()
+    {
+        Messenger<GameObject>.RemoveListener("OnMainMenuChanged", OnItemChange);
+    }
+
+    #region Events
+    private void OnItemChange(GameObject newlyActiveObject)
+    {
+        //if we are the target, make sure we are visible and play intro animation
+        if (newlyActiveObject == targetItem && !gameObject.activeInHierarchy)
+        {
+            gameObject.SetActive(true);
+            gameObject.BroadcastMessage("TransitionIn", SendMessageOptions.DontRequireReceiver);
+        }
+        //if we are not the target, make sure we are not visible and hide
+        else if (newlyActiveObject != targetItem && gameObject.activeInHierarchy)
+        {
+            gameObject.BroadcastMessage("TransitionOut", SendMessageOptions.DontRequireReceiver);
+            // Waits 0.25 seconds so the out transition can play before deactivating.
+            Invoke("DisableFromScroll", 0.25f);
+        }     
+    }
+
+    private void DisableFromScroll()
+    {
+        gameObject.SetActive(false);
+    }
+    #endregion
+}

@@ -1,0 +1,113 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Pick-up that fires numberOfPellets pooled missiles in a fan of angleSpread degrees around the
+/// player's heading.
+/// </summary>
+[AddComponentMenu("SYVEVO/Tilt to Live 2/Pick Ups/Shotgun PickUp")]
+public class ShotgunPickUp : PickUp
+{
+	public List<string> missilePrefabNames;
+
+	public float angleSpread = 30f;
+
+	public int numberOfPellets = 3;
+
+	private PlayerControl playerController;
+
+	private int selectedIndex;
+
+	public ShotgunPickUp()
+	{
+	}
+
+	public override void DoAction()
+	{
+		Vector3 vector3 = this.playerController.gameObject.transform.position;
+		Vector3 lastHeading = this.playerController.lastHeading;
+		// Each pellet turns by spread/pellets degrees. With 30 degrees and 3 pellets that is 10
+		// degrees per step.
+		Quaternion quaternion = Quaternion.AngleAxis(this.angleSpread / (float)this.numberOfPellets, Vector3.forward);
+		// The fan starts at half the spread, -15 degrees for 30, measured from the heading.
+		Quaternion quaternion1 = Quaternion.AngleAxis(-this.angleSpread / 2f, Vector3.forward);
+		Vector3 vector31 = lastHeading;
+		vector31 = quaternion1 * vector31;
+		GameObject gameObject = new GameObject();
+		// The arbiter holder stays inactive until all missiles and kill counters are attached.
+		gameObject.SetActive(false);
+		MagicMissileArbiter magicMissileArbiter = gameObject.AddComponent<MagicMissileArbiter>();
+		KillCounter killCounter = gameObject.AddComponent<KillCounter>();
+		killCounter.counterType = WeaponCounterType.MagicMissile;
+		gameObject.transform.position = vector3;
+		int num = this.selectedIndex;
+		Messenger<int>.Invoke("magicMissileTriggered", this.selectedIndex);
+		for (int i = 0; i < this.numberOfPellets; i++)
+		{
+			GameObject objectForType = ObjectPool.instance.GetObjectForType(this.missilePrefabNames[num], false);
+			objectForType.transform.position = vector3;
+			ShotgunPellet component = objectForType.GetComponent<ShotgunPellet>();
+			component.SafeStart();
+			component.Direction = vector31.normalized;
+			float single = Mathf.Atan2(vector31.y, vector31.x);
+			// 57.29578 is degrees per radian, converting the Atan2 result to degrees.
+			component.SetOrientation(single * 57.29578f);
+			vector31 = quaternion * vector31;
+			magicMissileArbiter.AddMissile(component);
+			DotKillData[] componentsInChildren = objectForType.GetComponentsInChildren<DotKillData>();
+			for (int j = 0; j < (int)componentsInChildren.Length; j++)
+			{
+				componentsInChildren[j].killCounter = killCounter;
+			}
+		}
+		gameObject.SetActive(true);
+		Fabric.EventManager.Instance.PostEvent("weapon/magic_missile_explodes", Fabric.EventAction.PlaySound, gameObject);
+	}
+
+	public override void Start()
+	{
+		base.Start();
+		this.playerController = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerControl>();
+	}
+
+	/// <summary>
+	/// Maps a colour to an index into missilePrefabNames. Yellow and Purple use 3 and 2, so the
+	/// list order must match.
+	/// </summary>
+	public void SetColor(MagicColor color)
+	{
+		switch (color)
+		{
+			case MagicColor.Blue:
+			{
+				this.selectedIndex = 0;
+				break;
+			}
+			case MagicColor.Green:
+			{
+				this.selectedIndex = 1;
+				break;
+			}
+			case MagicColor.Yellow:
+			{
+				this.selectedIndex = 3;
+				break;
+			}
+			case MagicColor.Purple:
+			{
+				this.selectedIndex = 2;
+				break;
+			}
+			default:
+			{
+				this.selectedIndex = 0;
+				break;
+			}
+		}
+	}
+
+	public override void Update()
+	{
+		base.Update();
+	}
+}

@@ -1,0 +1,16 @@
+// Stand-in for UnityEngine.AddComponentMenu: editor menu placement of a component; no effect here.
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class AddComponentMenu : Attribute
+    {
+        public AddComponentMenu(string menuName)
+        {
+            componentMenu = menuName;
+        }
+
+        public string componentMenu { get; private set; }
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for UnityEngine.Keyframe: one (time, value) point of an AnimationCurve.
+using System;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public struct Keyframe
+    {
+        public float time;
+        public float value;
+
+        public Keyframe(float time, float value)
+        {
+            this.time = time;
+            this.value = value;
+        }
+    }
+}

@@ -1,0 +1,31 @@
+// Stand-in for GoKit's FloatTweenProperty: tweens a float property or field of the target by name.
+using System;
+
+public class FloatTweenProperty : AbstractTweenProperty
+{
+    readonly string _propertyName;
+    readonly float _endValue;
+    float _startValue;
+    float _targetValue;
+
+    public FloatTweenProperty(string propertyName, float endValue, bool isRelative = false)
+        : base(isRelative)
+    {
+        _propertyName = propertyName;
+        _endValue = endValue;
+    }
+
+    internal override void prepare(object target)
+    {
+        _startValue = Convert.ToSingle(getMember(target, _propertyName));
+        _targetValue = _isRelative ? _startValue + _endValue : _endValue;
+    }
+
+    internal override void apply(object target, float fraction)
+    {
+        float value = fraction >= 1f ? _targetValue
+            : fraction <= 0f ? _startValue
+            : _startValue + (_targetValue - _startValue) * fraction;
+        setMember(target, _propertyName, value);
+    }
+}

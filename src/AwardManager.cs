@@ -116,7 +116,7 @@ public class AwardManager : MonoBehaviour
 		// gap in the level numbers ends the search early. Returns 0 when no later tier unlocks a
 		// weapon.
 		while(aData != null) {
-			if (aData.unlocks != UnlockWeaponType.NONE) {
+			if (aData.unlocks != UnlockWeaponType.None) {
 				return aData.level;
 			}
 			index++;

@@ -154,11 +154,11 @@ public class SocialGamingManager : MonoBehaviour {
 	public static void IssueScoreChallenge(string boardID, long score, string[] playerIDs, string message){
 	}
 
-	public static void logEvent(string eventName, bool isTimed){
+	public static void logEvent(string eventName, bool isTimed = false){
 		FlurryAndroid.logEvent(eventName, isTimed);
 	}
 	
-	public static void logEventWithParameters(string eventName, System.Collections.Generic.Dictionary<string, string> parameters, bool isTimed) {
+	public static void logEventWithParameters(string eventName, System.Collections.Generic.Dictionary<string, string> parameters, bool isTimed = false) {
 		FlurryAndroid.logEvent(eventName, parameters, isTimed);
 	}
 	

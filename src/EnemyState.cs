@@ -1,0 +1,2 @@
+// EnemyState is the same enum as EnemyDotCommon.State, under a second name.
+global using EnemyState = EnemyDotCommon.State;

@@ -1,0 +1,7 @@
+// State of the player's dot.
+public enum PlayerState
+{
+	Active,
+	Invincible,
+	Crashing
+}

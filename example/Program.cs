@@ -1,0 +1,74 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The start: does the host's part of Unity for a Classic game -- registers the scene and its
+/// prefabs, loads it, tilts the device round in a circle at 30 frames a second, and prints what
+/// the game reports until it is over.
+/// </summary>
+public static class Program
+{
+    public static void Main()
+    {
+        Engine.Reset();
+        ClassicScene.Register();
+        Application.LoadLevel("Classic");
+
+        ScoreData score = GameObject.FindGameObjectWithTag("scoreKeeper").GetComponent<ScoreData>();
+        PlayerControl player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerControl>();
+        Messenger<GameType>.AddListener("GameSessionBegun", gt => Console.WriteLine("Session begun: " + gt));
+        Messenger<GameObject>.AddListener("pickUp_collected", p => Console.WriteLine(Clock() + "picked up " + p.name));
+        Messenger.AddListener("PlayerCrashedAndBurned", () => Console.WriteLine(Clock() + "crashed"));
+        Messenger.AddListener("PlayerRevived", () => Console.WriteLine(Clock() + "revived"));
+        Messenger.AddListener("GameHasEnded", () => Console.WriteLine(Clock() + "game over"));
+
+        bool started = false;
+        int lastScore = -1, lastDots = 0;
+        for (int frame = 0; frame < 30 * 600 && !(GameFlowControl.IsGameOver && ScreenShown() != null); frame++)
+        {
+            float angle = frame / 30f * 0.8f;
+            Input.acceleration = new Vector3(0.12f * Mathf.Sin(angle), 0.63f + 0.12f * Mathf.Cos(angle), 0.92f);
+            Engine.Step(1f / 30f);
+
+            if (!started && GameFlowControl.GameHasStarted)
+            {
+                started = true;
+                Console.WriteLine(Clock() + "3-2-1-GO: the wave spawner and pick-ups are in");
+            }
+            int dots = CollisionResolver.Instance.allEnemies.Length;
+            if (dots > lastDots) Console.WriteLine(Clock() + (dots - lastDots) + " dot(s) spawned, " + dots + " in the arena");
+            lastDots = dots;
+            if (frame % 60 == 0 && player.IsAlive()) Console.WriteLine(Clock() + "player at " + player.transform.position);
+            if (score.score != lastScore)
+            {
+                lastScore = score.score;
+                Console.WriteLine(Clock() + "score " + score.score + " x" + score.currentCombo);
+            }
+        }
+        Console.WriteLine("Final score: " + score.score + ", best multiplier x" + ComboMonitor.Instance.BestMultiplierValue);
+        Console.WriteLine("The game ends on: " + (ScreenShown() ?? "(no screen)"));
+    }
+
+    static string Clock()
+    {
+        return string.Format("[{0,6:0.0}s] ", Time.realtimeSinceStartup);
+    }
+
+    static string ScreenShown()
+    {
+        foreach (GameScreen screen in new[] { Find("UI_AwardScreen(Clone)"), Find("UI_GameOver(Clone)") })
+        {
+            if (screen != null) return screen.name.Replace("(Clone)", "");
+        }
+        return null;
+    }
+
+    static GameScreen Find(string name)
+    {
+        foreach (GameObject go in GameObject.FindGameObjectsWithTag("Untagged"))
+        {
+            if (go.name == name) return go.GetComponent<GameScreen>();
+        }
+        return null;
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one static world, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Every test starts from an empty world and empty PlayerPrefs.</summary>
+public abstract class GameTest
+{
+    protected GameTest()
+    {
+        Engine.Reset();
+        PlayerPrefs.DeleteAll();
+    }
+
+    /// <summary>Steps frames of 1/30 s for the given seconds.</summary>
+    protected static void Run(float seconds)
+    {
+        for (float t = 0f; t < seconds - 1e-4f; t += 1f / 30f) Engine.Step(1f / 30f);
+    }
+}

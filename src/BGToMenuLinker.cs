@@ -19,7 +19,7 @@ public class BGToMenuLinker : MonoBehaviour {
     #endregion
 
     /// <summary>
-    /// Listening is started and stopped by the caller, not on enable or destroy.
+    /// Listening starts on Awake and stops on destroy, not on enable or disable.
     /// </summary>
     public void SetupEvents()
     {
@@ -30,4 +30,8 @@ public class BGToMenuLinker : MonoBehaviour {
     {
         Messenger<GameObject>.RemoveListener("OnMainMenuChanged", OnItemChange);
     }
+
+    void Awake() { SetupEvents(); }
+
+    void OnDestroy() { RemoveEvents(); }
 }

@@ -24,7 +24,6 @@ public class CodeRedButton : ButtonBase
             }
 
             ScreenManager.instance.AddScreen("UI_AssumeThePosition", nextScreenDelay);
-            SocialGamingManager.logEvent("selected_codered", false);
         }
     }
 

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class JewelFocuser : MonoBehaviour {
 
-    public UICenterOnChild childManager;
+    public UICenterOnChildCircle childManager;
     private JewelDimmer _dimmer;
 
 	#region Lifecycle

@@ -19,6 +19,10 @@ public class MenuItemListener : MonoBehaviour {
         Messenger<GameObject>.RemoveListener("OnMainMenuChanged", OnItemChange);
     }
 
+    void Awake() { SetupEvents(); }
+
+    void OnDestroy() { RemoveEvents(); }
+
     #region Events
     private void OnItemChange(GameObject newlyActiveObject)
     {

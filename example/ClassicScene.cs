@@ -137,9 +137,10 @@ public static class ClassicScene
             {
                 tiers.Add(new AwardManager.TierData { gameType = gt, level = level, name = gt + " tier " + level, unlocks = level == 2 ? UnlockWeaponType.LaserMace : UnlockWeaponType.None });
             }
-            Award(gt, 12, "Score over 25,000", 1);
-            Award(gt, 16, "Score 250,000", 1);
-            Award(gt, AwardID.COMBO, "Combo", 10);
+            bool classic = gt == GameType.Classic;
+            Award(gt, classic ? 12 : 43, classic ? "Score over 25,000" : "Score over 1,000,000", 1);
+            Award(gt, classic ? 16 : 31, classic ? "Score 250,000" : "Score 2,000,000", 1);
+            Award(gt, classic ? AwardID.COMBO : 22, classic ? "Combo" : "Combo of 100", classic ? 10 : 1);
         }
         awards.tierLevels = tiers.ToArray();
         Engine.AddResource("gdata/AwardManager", AwardManagerPrefab);

@@ -87,7 +87,7 @@ public class AwardDataComponent : MonoBehaviour
 			// give to android
 			if (progressBased)
 				SocialGamingManager.SubmitAwardData(androidID, GetGPDeltaProgress());
-			else
+			else if (unlocked)
 				SocialGamingManager.UnlockAwardData(androidID);
 				
 			PlayerPrefs.SetInt(GetPrefProgressID(), progress);

@@ -9,11 +9,12 @@ public class TotalAwardsCountLabel : MonoBehaviour {
 	public GameType gameType;
 	
 	void Awake() {
-		Messenger.AddListener("ResetAllAchievements", OnReset);
 	}
 	
 	void Start() {
 		SetLabel();
+		// After SetLabel has loaded the awards, so they reset before this listener reads them.
+		Messenger.AddListener("ResetAllAchievements", OnReset);
 	}
 	
 	void SetLabel() {

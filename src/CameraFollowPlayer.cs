@@ -78,12 +78,12 @@ public class CameraFollowPlayer : MonoBehaviour
 		Vector3 vector31 = Vector3.zero;
 		if (vector3.x - single2 < position.x - single)
 		{
-			vector31 = vector3 - new Vector3(position.x - single, vector3.y, vector3.z);
+			vector31 = vector3 - new Vector3(position.x - single + single2, vector3.y, vector3.z);
 		}
 		Vector3 vector32 = Vector3.zero;
 		if (vector3.x + single2 > position.x + single)
 		{
-			vector32 = vector3 - new Vector3(position.x + single, vector3.y, vector3.z);
+			vector32 = vector3 - new Vector3(position.x + single - single2, vector3.y, vector3.z);
 		}
 		Vector3 vector33 = Vector3.zero;
 		Vector3 vector34 = Vector3.zero;
@@ -91,11 +91,11 @@ public class CameraFollowPlayer : MonoBehaviour
 		{
 			if (vector3.y + single2 > position.y + single1)
 			{
-				vector33 = vector3 - new Vector3(vector3.x, position.y + single1, vector3.z);
+				vector33 = vector3 - new Vector3(vector3.x, position.y + single1 - single2, vector3.z);
 			}
 			if (vector3.y - single2 < position.y - single1)
 			{
-				vector34 = vector3 - new Vector3(vector3.x, position.y - single1, vector3.z);
+				vector34 = vector3 - new Vector3(vector3.x, position.y - single1 + single2, vector3.z);
 			}
 		}
 		// The offset is how far the player's edge sticks out past the inner rect on each side.

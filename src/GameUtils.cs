@@ -36,7 +36,8 @@ public static class GameUtils
 
 	/// <summary>
 	/// Which side of the line from lineStart through lineEnd the point lies on, in the x/y plane:
-	/// 1 when left (counter-clockwise), -1 when right, 0 when on the line.
+	/// 1 when left (counter-clockwise), 0 when right, -1 when on the line (PlayerBankingControl
+	/// banks left on 1, right on 0 and neither otherwise).
 	/// </summary>
 	public static int IsLeft2D(Vector3 point, Vector3 lineStart, Vector3 lineEnd)
 	{
@@ -48,9 +49,9 @@ public static class GameUtils
 		}
 		if (cross < 0f)
 		{
-			return -1;
+			return 0;
 		}
-		return 0;
+		return -1;
 	}
 
 	/// <summary>

@@ -219,6 +219,8 @@ public static class ClassicScene
         flow.waveSpawnersPrefab = WaveSpawnerPrefab;
         flow.pickUpMonitorPrefab = PickUpMonitorPrefab;
 
+        // Signed in before the score keeper asks for its leaderboard.
+        Make("SocialGamingManager", "socialGamingManager").AddComponent<SocialGamingManager>();
         GameObject scoreKeeper = Make("scoreKeeper", "scoreKeeper");
         scoreKeeper.AddComponent<LeaderboardModel>().gameTypeLeaderboard = gameType;
         scoreKeeper.AddComponent<ScoreData>().leaderboardToSubmitTo = gameType == GameType.Classic ? GameLeaderboard.Classic : GameLeaderboard.CodeRed;
@@ -226,7 +228,6 @@ public static class ClassicScene
         Make("ComboMonitor", null).AddComponent<ComboMonitor>();
         Make("CollisionResolver", null).AddComponent<CollisionResolver>();
         Make("PauseTrigger", "pauseTrigger").AddComponent<PauseManager>();
-        Make("SocialGamingManager", "socialGamingManager").AddComponent<SocialGamingManager>();
 
         ObjectPool pool = Make("ObjectPool", null).AddComponent<ObjectPool>();
         pool.objectPrefabs = new List<GameObject> { DotPrefab, DotDeathPrefab, GemPrefab, LargeGemPrefab };

@@ -51,7 +51,7 @@ public class CameraShakeEffects : MonoBehaviour
         {
             // Once the long shake ends, non-UI cameras get a short 0.1/0.2 settle shake before the
             // position is restored.
-            iTween.Stop(gameObject);
+            iTween.StopByName(gameObject, "shake_cam");
             if (!isUISpecificShake)
             {
                 _Shake(0.1f, 0.2f);

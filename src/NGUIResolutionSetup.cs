@@ -38,7 +38,7 @@ public class NGUIResolutionSetup : MonoBehaviour
         else
         {
             myAtlasses = sdAtlasses;
-            myFonts = retFonts;
+            myFonts = sdFonts;
         }
 
         // Name arrays are read by index, so each must be at least as long as its used array.

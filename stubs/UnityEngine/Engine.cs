@@ -549,6 +549,9 @@ namespace UnityEngine
             {
                 if (go.transform.parent == null) Refresh(go);
             }
+            // Then Unity sends OnLevelWasLoaded(build index); here the index is the order scenes were added in.
+            int level = new List<string>(scenes.Keys).IndexOf(name);
+            foreach (GameObject go in SceneObjects()) go.Deliver("OnLevelWasLoaded", level);
         }
 
         // ---- Instantiate ----

@@ -54,6 +54,7 @@ public class iTween : MonoBehaviour
     float _delay;
     bool _ignoreTimeScale;
     bool _isLocal;
+    string _name;
 
     double _elapsed;    // seconds since the tween began (less the delay once started)
     float _lastRealtime;
@@ -119,6 +120,18 @@ public class iTween : MonoBehaviour
         {
             tween._stopped = true;
             Destroy(tween);
+        }
+    }
+
+    public static void StopByName(GameObject target, string name)
+    {
+        foreach (iTween tween in target.GetComponents<iTween>())
+        {
+            if (tween._name == name)
+            {
+                tween._stopped = true;
+                Destroy(tween);
+            }
         }
     }
 
@@ -191,7 +204,8 @@ public class iTween : MonoBehaviour
             tween._ignoreTimeScale = Convert.ToBoolean(clean["ignoretimescale"]);
         if (clean.Contains("islocal"))
             tween._isLocal = Convert.ToBoolean(clean["islocal"]);
-        // "easetype" is accepted and every ease runs linearly; "name" is accepted and unused.
+        tween._name = clean["name"] as string;
+        // "easetype" is accepted and every ease runs linearly.
         tween._lastRealtime = Time.realtimeSinceStartup;
     }
 

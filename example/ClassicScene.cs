@@ -55,7 +55,6 @@ public static class ClassicScene
         LargeGemPrefab = Gem("Pointonium_large", 5);
 
         WaveSpawnerPrefab = Engine.Asset("WaveSpawner");
-        WaveSpawnerPrefab.tag = "enemySpawner";
         DotSpawner spawner = WaveSpawnerPrefab.AddComponent<DotSpawner>();
         spawner.dotCount = 2;
         spawner.spawnDelay = 1f;
@@ -123,6 +122,9 @@ public static class ClassicScene
         target.textPopOutPrefab = Make("textPopOut", null, RevivalTargetPrefab);
         target.textPopOutPrefab.AddComponent<tk2dTextMesh>();
         target.textPopOutPrefab.SetActive(false);
+        target.bonus10Prefab = Engine.Asset("Bonus10");
+        target.bonus20Prefab = Engine.Asset("Bonus20");
+        target.bonus30Prefab = Engine.Asset("Bonus30");
     }
 
     static void BuildResources()
@@ -204,7 +206,10 @@ public static class ClassicScene
         bounds.transform.localScale = ArenaSize;
 
         GameObject player = Make("Player", "Player");
-        player.AddComponent<SphereCollider>().radius = 0.5f;
+        SphereCollider body = player.AddComponent<SphereCollider>();
+        body.radius = 0.5f;
+        body.isTrigger = true;
+        player.AddComponent<PlayerColliderControl>();
         PlayerControl control = player.AddComponent<PlayerControl>();
         control.playerRadius = 0.5f;
         control.crashTime = 3f;

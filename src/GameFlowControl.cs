@@ -243,7 +243,7 @@ public class GameFlowControl : MonoBehaviour
 		gameOver = true;
 		
 		Destroy(waveSpawner);
-		Destroy(pickUpMonitor);
+		DestroyImmediate(pickUpMonitor);
 		
 		CollisionResolver.Instance.OnEndGame();
 		

@@ -55,6 +55,7 @@ public static class ClassicScene
         LargeGemPrefab = Gem("Pointonium_large", 5);
 
         WaveSpawnerPrefab = Engine.Asset("WaveSpawner");
+        WaveSpawnerPrefab.tag = "enemySpawner";
         DotSpawner spawner = WaveSpawnerPrefab.AddComponent<DotSpawner>();
         spawner.dotCount = 2;
         spawner.spawnDelay = 1f;

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Keeps the enemy dots that are in the arena and resolves their contact with the player: each
-/// frame a live dot touching a killable player crashes it. Dots leave through KillEnemy, which
-/// shows the dot's death effect, announces "enemyDot_removed_from_arena" and returns the dot to
-/// the pool. Creates itself on first use if the scene holds none.
+/// frame a live dot touching a killable player crashes it. Dots leave through KillEnemy (scored)
+/// or ClearAllEnemies, which show the dot's death effect, announce "enemyDot_removed_from_arena"
+/// and return the dot to the pool. Creates itself on first use if the scene holds none.
 /// </summary>
 public class CollisionResolver : MonoBehaviour
 {
@@ -62,13 +62,25 @@ public class CollisionResolver : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A dot that is no longer listed (already killed or cleared) is ignored.
+	/// A weapon's kill: the dot leaves the arena and is scored at ScoreData.DOT_BASE_VALUE. A dot
+	/// that is no longer listed (already killed or cleared) is ignored.
 	/// </summary>
 	public void KillEnemy(EnemyDotAI enemy)
 	{
+		if (RemoveEnemy(enemy))
+		{
+			Messenger<int>.Invoke("scoredata_addToScore", ScoreData.DOT_BASE_VALUE);
+		}
+	}
+
+	/// <summary>
+	/// Takes a listed dot out of the arena; false if it was not listed.
+	/// </summary>
+	bool RemoveEnemy(EnemyDotAI enemy)
+	{
 		if (!_enemies.Remove(enemy) || enemy == null)
 		{
-			return;
+			return false;
 		}
 
 		ShowDeathEffect(enemy);
@@ -77,17 +89,18 @@ public class CollisionResolver : MonoBehaviour
 		Messenger<EnemyDotAI>.Invoke("enemyDot_removed_from_arena", enemy);
 
 		EnemyDotAI.ReleaseEnemyDot(enemy.gameObject);
+		return true;
 	}
 
 	/// <summary>
-	/// Kills every dot in the arena (player crash, boss encounter).
+	/// Removes every dot in the arena (player crash, boss encounter, game over), unscored.
 	/// </summary>
 	public void ClearAllEnemies()
 	{
 		EnemyDotAI[] dots = _enemies.ToArray();
 		foreach (EnemyDotAI dot in dots)
 		{
-			KillEnemy(dot);
+			RemoveEnemy(dot);
 		}
 	}
 

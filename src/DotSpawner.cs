@@ -3,8 +3,9 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Spawns enemy dots after spawnDelay (game time): one at each spawn marker, or, with no markers,
-/// dotCount at random places inside the world boundary. Each dot bounces in, then
-/// OnEnemiesSpawned is called. With repeats set it spawns again every repeatTime, otherwise once.
+/// dotCount at random places inside the world boundary. Each dot bounces in (handed to the
+/// NinjaLauncher on this object, if any), then OnEnemiesSpawned is called. With repeats set it
+/// spawns again every repeatTime, otherwise once.
 /// </summary>
 public class DotSpawner : MonoBehaviour
 {
@@ -83,7 +84,19 @@ public class DotSpawner : MonoBehaviour
 			return false;
 		}
 
-		dot.GetComponent<EnemyDotAI>().BounceAppear();
+		EnemyDotAI ai = dot.GetComponent<EnemyDotAI>();
+		ai.BounceAppear();
+
+		// On a NinjaLauncher the dot is held still and out of play until the launcher fires it.
+		NinjaLauncher launcher = GetComponent<NinjaLauncher>();
+		if (launcher != null)
+		{
+			ai.skipCollisionResolution = true;
+			ai.ChangeToState("CapturedEnemy");
+			launcher.AddEnemy(ai);
+			launcher.enemiesToSpawn++;
+			launcher.StartLaunching();
+		}
 		return true;
 	}
 

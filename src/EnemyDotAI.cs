@@ -112,6 +112,8 @@ public class EnemyDotAI : MonoBehaviour
 		{
 			Physics.IgnoreCollision(gameObject.collider, playerInfo.gameObject.collider);
 		}
+		// A dot instantiated outside the pool (a turret's shot) was never set up by CreateEnemyDot.
+		if (collisionManager == null) SafeStart();
 	}
 
     void OnEnable()

@@ -42,6 +42,7 @@ public class EnemyFollowPath : EnemyBehavior {
 		// One more frame past the end is needed before control returns; the last position is left
 		// as is.
 		if(time > 1.0f){
+			gameObject.collider.enabled = true;
 			ai.ChangeToState(string.Empty);
 		}else{
 			Vector3 pos = iTween.PointOnPath(path, time);

@@ -38,6 +38,7 @@ public class EnemyMoveToPoint : EnemyBehavior {
 			currentWaitTime -= TimeManager.deltaTime;
 			
 			if(currentWaitTime <= 0f){
+				gameObject.collider.enabled = true;
 				gameObject.GetComponent<EnemyDotAI>().ChangeToState(string.Empty);
 			}
 		}

@@ -40,6 +40,11 @@ public class KillCounter : MonoBehaviour {
 	
 	void OnWeaponEnd()
 	{
+		if( _dotKills > 0 )
+		{
+			Messenger<int>.Invoke( "scoredata_addCombo", _dotKills );
+			Messenger<int,KillCounter>.Invoke( "multiplierAdded", _dotKills, this );
+		}
 	}
 	
 	bool IsInCombo()

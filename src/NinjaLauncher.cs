@@ -107,6 +107,7 @@ public class NinjaLauncher : MonoBehaviour
 
 		EnemyDotAI ai = this.enemies[0];
 		ai.skipCollisionResolution = false;
+		ai.gameObject.collider.enabled = true;
 		
 		TurretShotEnemy shotAI = ai.gameObject.GetComponent<TurretShotEnemy>();
 		shotAI.speed = this.dotSpeed;

@@ -265,6 +265,8 @@ public class Pointonium : MonoBehaviour
 
 	private void AddPointonium()
 	{
+		Messenger<int>.Invoke("scoredata_addCombo", this.multiplierValue);
+		Messenger<string>.Invoke("genericPopOut", "x" + this.multiplierValue);
 	}
 
 	private void CleanUp()

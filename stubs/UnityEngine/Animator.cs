@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         private readonly Dictionary<string, int> integers = new Dictionary<string, int>();
-        private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
         public float GetFloat(string name)
         {
@@ -32,21 +31,6 @@ namespace UnityEngine
             integers[name] = value;
         }
 
-        public bool GetBool(string name)
-        {
-            bool value;
-            return bools.TryGetValue(name, out value) && value;
-        }
-
-        public void SetBool(string name, bool value)
-        {
-            bools[name] = value;
-        }
-
         // A trigger is a bool that stays set until something consumes it (nothing does here).
-        public void SetTrigger(string name)
-        {
-            bools[name] = true;
-        }
     }
 }

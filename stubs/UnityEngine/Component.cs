@@ -19,10 +19,9 @@ namespace UnityEngine
 
         public Animation animation { get { return GetComponent<Animation>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
+        public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
 
         public bool CompareTag(string tag) { return _gameObject.CompareTag(tag); }
         public T GetComponent<T>() where T : Component { return _gameObject.GetComponent<T>(); }

@@ -9,10 +9,6 @@ namespace UnityEngine
         {
         }
 
-        public static void LogWarning(object message)
-        {
-        }
-
         public static void LogError(object message)
         {
         }

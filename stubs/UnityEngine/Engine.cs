@@ -33,7 +33,6 @@ namespace UnityEngine
             public MonoBehaviour owner;
             public string method;
             public float due;
-            public float repeat;
         }
 
         // ---- host members ----
@@ -262,12 +261,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a lifecycle method or message by name; true when the component has it.</summary>
-        internal static bool CallMessage(MonoBehaviour mb, string name, object value, bool message)
-        {
-            return Call(mb, name, value);
-        }
-
-        private static bool Call(MonoBehaviour mb, string name, object value)
+        internal static bool Call(MonoBehaviour mb, string name, object value)
         {
             if (mb.destroyed) return false;
             MethodInfo mi = Pick(Methods(mb.GetType(), name), value);
@@ -293,12 +287,6 @@ namespace UnityEngine
         }
 
         // ---- coroutines ----
-
-        internal static IEnumerator CallForCoroutine(MonoBehaviour mb, string name)
-        {
-            MethodInfo mi = Pick(Methods(mb.GetType(), name), null);
-            return mi == null ? null : mi.Invoke(mb, null) as IEnumerator;
-        }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -420,19 +408,14 @@ namespace UnityEngine
 
         // ---- Invoke ----
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour owner, string method, float time)
         {
-            invokes.Add(new InvokeEntry { owner = owner, method = method, due = Time.scaledTime + time, repeat = repeat });
+            invokes.Add(new InvokeEntry { owner = owner, method = method, due = Time.scaledTime + time });
         }
 
         internal static void CancelInvoke(MonoBehaviour owner, string method)
         {
             invokes.RemoveAll(e => e.owner == (object)owner && (method == null || e.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return invokes.Exists(e => e.owner == (object)owner && e.method == method);
         }
 
         private static void RunInvokes()
@@ -446,8 +429,7 @@ namespace UnityEngine
                     continue;
                 }
                 if (Time.scaledTime < e.due) continue;
-                if (e.repeat > 0f) e.due += e.repeat;
-                else invokes.Remove(e);
+                invokes.Remove(e);
                 Call(e.owner, e.method, null);
             }
         }

@@ -218,7 +218,7 @@ namespace UnityEngine
             {
                 if (c is MonoBehaviour mb && !mb.destroyed)
                 {
-                    received |= Engine.CallMessage(mb, methodName, value, true);
+                    received |= Engine.Call(mb, methodName, value);
                 }
             }
             return received;

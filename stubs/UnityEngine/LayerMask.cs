@@ -58,15 +58,5 @@ namespace UnityEngine
             }
         }
 
-        public static string LayerToName(int layer)
-        {
-            lock (layers)
-            {
-                foreach (KeyValuePair<string, int> entry in layers)
-                    if (entry.Value == layer)
-                        return entry.Key;
-            }
-            return "";
-        }
     }
 }

@@ -54,16 +54,6 @@ namespace UnityEngine
             return Get(key, defaultValue);
         }
 
-        public static bool HasKey(string key)
-        {
-            lock (values) return values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            lock (values) values.Remove(key);
-        }
-
         public static void DeleteAll()
         {
             lock (values) values.Clear();

@@ -16,16 +16,6 @@ namespace UnityEngine
             set { m_Enabled = value; }
         }
 
-        public Material sharedMaterial
-        {
-            get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
-            set
-            {
-                SetFirst(value);
-                instanced = false;
-            }
-        }
-
         // Never null: a renderer without a material gets a new one.
         public Material material
         {

@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Destroys its object timeToLive seconds after Start. Counts game time (TimeManager, which
 /// stops while play is paused or frozen) unless useRealTimescale is set, when it counts real
-/// time. Start is public so pooled objects can restart the timer by hand.
+/// time. Start is public so pooled objects can restart the timer by hand. A weapon (an object with
+/// a KillCounter) reports "weaponFinished" as it goes.
 /// </summary>
 public class DestroyObjectAfterElapsedTime : MonoBehaviour
 {
@@ -28,6 +29,11 @@ public class DestroyObjectAfterElapsedTime : MonoBehaviour
 		_timeLeft -= delta;
 		if (_timeLeft <= 0f)
 		{
+			// A weapon that lasts a set time (the nuke's blast) is over when it goes.
+			if (GetComponent<KillCounter>() != null)
+			{
+				Messenger<GameObject>.Invoke("weaponFinished", gameObject);
+			}
 			Destroy(gameObject);
 		}
 	}

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Kill collider of a weapon: an enemy dot whose collider touches this object's collider is
-/// killed and credited to killCounter. The weapon that owns it hands over its KillCounter.
+/// killed and credited to killCounter. The weapon that owns it hands over its KillCounter, or it
+/// is the KillCounter on the kill collider's own object or a parent.
 /// </summary>
 public class DotKillData : MonoBehaviour
 {
@@ -46,6 +47,12 @@ public class DotKillData : MonoBehaviour
 		ai.deathDirection = away.normalized;
 
 		CollisionResolver.Instance.KillEnemy( ai );
+		// A weapon that hands over no counter (the brimstone) is credited through the KillCounter
+		// on this object or the nearest parent.
+		for( Transform t = this.transform; this.killCounter == null && t != null; t = t.parent )
+		{
+			this.killCounter = t.GetComponent<KillCounter>();
+		}
 		if( this.killCounter != null )
 		{
 			this.killCounter.DotKills++;

@@ -159,16 +159,23 @@ namespace UnityEngine
             return list;
         }
 
+        /// <summary>Objects made by a Start get their own Start in the same pass, before physics and Update.</summary>
         private static void RunStarts()
         {
-            foreach (GameObject go in SceneObjects())
+            bool any = true;
+            while (any)
             {
-                foreach (Component c in go.components.ToArray())
+                any = false;
+                foreach (GameObject go in SceneObjects())
                 {
-                    if (c is MonoBehaviour mb && mb.enableNotified && !mb.started && !mb.destroyed)
+                    foreach (Component c in go.components.ToArray())
                     {
-                        mb.started = true;
-                        Call(mb, "Start", null);
+                        if (c is MonoBehaviour mb && mb.enableNotified && !mb.started && !mb.destroyed)
+                        {
+                            mb.started = true;
+                            any = true;
+                            Call(mb, "Start", null);
+                        }
                     }
                 }
             }

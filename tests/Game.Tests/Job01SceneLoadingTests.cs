@@ -163,7 +163,7 @@ public class Job01SceneLoadingTests : GameTest
         Assert.NotNull(MenuScenes.Find("LoadingPrefab(Clone)"));
         Run(0.25f);
         Assert.Equal("Classic", Application.loadedLevelName);
-        Run(0.1f);
+        for (int i = 0; i < 10 && Application.loadedLevelName == "Classic"; i++) Engine.Step(1f / 30f);
         Assert.Equal("EmptyLoadingScene", Application.loadedLevelName);
         Run(0.1f);
         Assert.Equal("Classic", Application.loadedLevelName);

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The start: does the host's part of Unity for a Classic game -- registers the scene and its
-/// prefabs, loads it, tilts the device round in a circle at 30 frames a second, and prints what
+/// prefabs, loads it, tilts the device toward the pick-ups at 30 frames a second, and prints what
 /// the game reports until it is over.
 /// </summary>
 public static class Program
@@ -23,11 +23,10 @@ public static class Program
         Messenger.AddListener("GameHasEnded", () => Console.WriteLine(Clock() + "game over"));
 
         bool started = false;
-        int lastScore = -1, lastDots = 0;
+        int lastScore = -1, lastCombo = 0, lastDots = 0;
         for (int frame = 0; frame < 30 * 600 && !(GameFlowControl.IsGameOver && ScreenShown() != null); frame++)
         {
-            float angle = frame / 30f * 0.8f;
-            Input.acceleration = new Vector3(0.12f * Mathf.Sin(angle), 0.63f + 0.12f * Mathf.Cos(angle), 0.92f);
+            Input.acceleration = Tilt(player.transform.position, frame);
             Engine.Step(1f / 30f);
 
             if (!started && GameFlowControl.GameHasStarted)
@@ -39,14 +38,47 @@ public static class Program
             if (dots > lastDots) Console.WriteLine(Clock() + (dots - lastDots) + " dot(s) spawned, " + dots + " in the arena");
             lastDots = dots;
             if (frame % 60 == 0 && player.IsAlive()) Console.WriteLine(Clock() + "player at " + player.transform.position);
-            if (score.score != lastScore)
+            if (score.score != lastScore || score.currentCombo != lastCombo)
             {
                 lastScore = score.score;
+                lastCombo = score.currentCombo;
                 Console.WriteLine(Clock() + "score " + score.score + " x" + score.currentCombo);
             }
         }
         Console.WriteLine("Final score: " + score.score + ", best multiplier x" + ComboMonitor.Instance.BestMultiplierValue);
         Console.WriteLine("The game ends on: " + (ScreenShown() ?? "(no screen)"));
+    }
+
+    /// <summary>
+    /// What a player does: dodges a dot close by, else tilts toward a pick-up that has dots near
+    /// it, else wanders round in a circle. (0, 0.63, 0.92) is the device at rest in the regular
+    /// grip; x tilts right, y up.
+    /// </summary>
+    static Vector3 Tilt(Vector3 from, int frame)
+    {
+        Vector3 way = new Vector3(Mathf.Sin(frame / 40f), Mathf.Cos(frame / 40f), 0f);
+        GameObject[] dots = CollisionResolver.Instance.allEnemies;
+        float nearest = float.MaxValue;
+        foreach (GameObject pickUp in GameObject.FindGameObjectsWithTag("pickUp"))
+        {
+            Vector3 to = Flat(pickUp.transform.position - from);
+            if (to.sqrMagnitude < nearest && Array.Exists(dots, d => Flat(d.transform.position - pickUp.transform.position).sqrMagnitude < 12f))
+            {
+                nearest = to.sqrMagnitude;
+                way = to.normalized;
+            }
+        }
+        foreach (GameObject dot in dots)
+        {
+            Vector3 away = Flat(from - dot.transform.position);
+            if (away.sqrMagnitude < 4f) way = away.normalized;
+        }
+        return new Vector3(0.3f * way.x, 0.63f + 0.3f * way.y, 0.92f);
+    }
+
+    static Vector3 Flat(Vector3 v)
+    {
+        return new Vector3(v.x, v.y, 0f);
     }
 
     static string Clock()

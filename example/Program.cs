@@ -26,7 +26,7 @@ public static class Program
         int lastScore = -1, lastCombo = 0, lastDots = 0;
         for (int frame = 0; frame < 30 * 600 && !(GameFlowControl.IsGameOver && ScreenShown() != null); frame++)
         {
-            Input.acceleration = Tilt(player.transform.position, frame);
+            Input.acceleration = Tilt(player, frame);
             Engine.Step(1f / 30f);
 
             if (!started && GameFlowControl.GameHasStarted)
@@ -50,12 +50,19 @@ public static class Program
     }
 
     /// <summary>
-    /// What a player does: dodges a dot close by, else tilts toward a pick-up that has dots near
-    /// it, else wanders round in a circle. (0, 0.63, 0.92) is the device at rest in the regular
-    /// grip; x tilts right, y up.
+    /// What a player does: steers a crash to the revival target, dodges a dot close by, else tilts
+    /// toward a pick-up that has dots near it, else wanders round in a circle. (0, 0.63, 0.92) is
+    /// the device at rest in the regular grip; x tilts right, y up.
     /// </summary>
-    static Vector3 Tilt(Vector3 from, int frame)
+    static Vector3 Tilt(PlayerControl player, int frame)
     {
+        Vector3 from = player.transform.position;
+        GameObject target = Named("RevivalTarget(Clone)");
+        if (player.playerState == PlayerState.Crashing && target != null)
+        {
+            Vector3 to = Flat(target.transform.position - from);
+            return new Vector3(0.3f * to.normalized.x, 0.63f + 0.3f * to.normalized.y, 0.92f);
+        }
         Vector3 way = new Vector3(Mathf.Sin(frame / 40f), Mathf.Cos(frame / 40f), 0f);
         GameObject[] dots = CollisionResolver.Instance.allEnemies;
         float nearest = float.MaxValue;
@@ -97,10 +104,12 @@ public static class Program
 
     static GameScreen Find(string name)
     {
-        foreach (GameObject go in GameObject.FindGameObjectsWithTag("Untagged"))
-        {
-            if (go.name == name) return go.GetComponent<GameScreen>();
-        }
-        return null;
+        GameObject go = Named(name);
+        return go == null ? null : go.GetComponent<GameScreen>();
+    }
+
+    static GameObject Named(string name)
+    {
+        return Array.Find(GameObject.FindGameObjectsWithTag("Untagged"), go => go.name == name);
     }
 }

@@ -29,10 +29,6 @@ public class PhysicsDotBehavior : EnemyBehavior {
 		}
 	}
 
-	// Use this for initialization
-	public override void Start () {
-	}
-
 	void OnEnable() {
 		Init();
 		// Forces may have been added before the state change, so the velocity is kept.

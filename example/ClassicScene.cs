@@ -225,8 +225,10 @@ public static class ClassicScene
         flow.waveSpawnersPrefab = WaveSpawnerPrefab;
         flow.pickUpMonitorPrefab = PickUpMonitorPrefab;
 
-        // Signed in before the score keeper asks for its leaderboard.
-        Make("SocialGamingManager", "socialGamingManager").AddComponent<SocialGamingManager>();
+        // Signed in before the score keeper asks for its leaderboard; built by the first load only,
+        // as it keeps itself across loads.
+        if (GameObject.FindGameObjectWithTag("socialGamingManager") == null)
+            Make("SocialGamingManager", "socialGamingManager").AddComponent<SocialGamingManager>();
         GameObject scoreKeeper = Make("scoreKeeper", "scoreKeeper");
         scoreKeeper.AddComponent<LeaderboardModel>().gameTypeLeaderboard = gameType;
         scoreKeeper.AddComponent<ScoreData>().leaderboardToSubmitTo = gameType == GameType.Classic ? GameLeaderboard.Classic : GameLeaderboard.CodeRed;

@@ -42,10 +42,10 @@ public static class Program
             {
                 lastScore = score.score;
                 lastCombo = score.currentCombo;
-                Console.WriteLine(Clock() + "score " + score.score + " x" + score.currentCombo);
+                Console.WriteLine(Clock() + "score " + score.score + ", score multiplier x" + score.currentCombo);
             }
         }
-        Console.WriteLine("Final score: " + score.score + ", best multiplier x" + ComboMonitor.Instance.BestMultiplierValue);
+        Console.WriteLine("Final score: " + score.score + ", score multiplier x" + score.currentCombo + ", best trick combo x" + ComboMonitor.Instance.BestMultiplierValue);
         Console.WriteLine("The game ends on: " + (ScreenShown() ?? "(no screen)"));
     }
 

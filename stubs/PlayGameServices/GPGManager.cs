@@ -1,4 +1,5 @@
-// Stand-in for Prime31 Play Game Services' GPGManager: the static events the service answers through.
+// Stand-in for Prime31 Play Game Services' GPGManager: the static events the service answers through,
+// raised on the next Engine.Step in the order asked for, as the service answers on a later frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -21,25 +22,34 @@ public class GPGManager
 
     internal static void RaiseAuthenticationSucceeded(string playerId)
     {
-        if (authenticationSucceededEvent != null)
+        Engine.Later(() =>
         {
-            authenticationSucceededEvent(playerId);
-        }
+            if (authenticationSucceededEvent != null)
+            {
+                authenticationSucceededEvent(playerId);
+            }
+        });
     }
 
     internal static void RaiseLicenseCheckFailed()
     {
-        if (licenseCheckFailedEvent != null)
+        Engine.Later(() =>
         {
-            licenseCheckFailedEvent();
-        }
+            if (licenseCheckFailedEvent != null)
+            {
+                licenseCheckFailedEvent();
+            }
+        });
     }
 
     internal static void RaiseLoadScoresSucceeded(List<GPGScore> scores)
     {
-        if (loadScoresSucceededEvent != null)
+        Engine.Later(() =>
         {
-            loadScoresSucceededEvent(scores);
-        }
+            if (loadScoresSucceededEvent != null)
+            {
+                loadScoresSucceededEvent(scores);
+            }
+        });
     }
 }

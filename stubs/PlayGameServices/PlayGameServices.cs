@@ -118,7 +118,7 @@ public class PlayGameServices
         }
     }
 
-    // Answers at once through GPGManager.loadScoresSucceededEvent, best first, rank 1 = best (ties
+    // Answers on the next frame through GPGManager.loadScoresSucceededEvent, best first, rank 1 = best (ties
     // share a rank). Every score of this session counts for every time scope. The local player has
     // no circles here, so a social load holds the local player's own row only; the whole board is
     // answered, personalWindow or not. Nothing answers while signed out.

@@ -19,6 +19,7 @@ namespace UnityEngine
         private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         private static readonly Dictionary<string, MethodInfo[]> methodCache = new Dictionary<string, MethodInfo[]>();
         private static readonly List<Exception> errors = new List<Exception>();
+        private static List<Action> laterCalls = new List<Action>();
         private static int nextOrder;
         private static int deferDepth;
         private static bool inStep;
@@ -42,10 +43,13 @@ namespace UnityEngine
         {
             if (inStep) throw new InvalidOperationException("Engine.Step is already running");
             inStep = true;
+            List<Action> calls = laterCalls;
+            laterCalls = new List<Action>();
             try
             {
                 Time.Advance(seconds);
                 RunStarts();
+                RunLaterCalls(calls);
                 foreach (MonoBehaviour mb in Running()) Call(mb, "FixedUpdate", null);
                 Physics.Simulate(Time.deltaTime);
                 foreach (MonoBehaviour mb in Running()) Call(mb, "Update", null);
@@ -89,6 +93,7 @@ namespace UnityEngine
             resources.Clear();
             scenes.Clear();
             errors.Clear();
+            laterCalls.Clear();
             pendingLevel = null;
             pendingLoad = null;
             deferDepth = 0;
@@ -265,6 +270,21 @@ namespace UnityEngine
                 if (value == null ? !pt.IsValueType : pt.IsInstanceOfType(value)) return value == null && zero != null ? zero : mi;
             }
             return zero;
+        }
+
+        /// <summary>For stand-ins of outside services: runs the call on the next Step, after Start, never inside the caller.</summary>
+        internal static void Later(Action call)
+        {
+            laterCalls.Add(call);
+        }
+
+        private static void RunLaterCalls(List<Action> calls)
+        {
+            foreach (Action call in calls)
+            {
+                try { call(); }
+                catch (Exception e) { errors.Add(e); }
+            }
         }
 
         /// <summary>Calls a lifecycle method or message by name; true when the component has it.</summary>

@@ -109,6 +109,7 @@ public class Job10ScoreTests : GameTest
         ScoreData score = Job10Scene.Load(false, playedBefore);
         Run(0.1f);
         Assert.Equal(playedBefore ? "3" : "0", Job10Scene.Hud.highscoreLabel.text);
+        Assert.Equal(playedBefore ? "Bea" : "", Job10Scene.Hud.topScoreNameLabel.text);
         score.AddToScore(points);
         Assert.Equal(target, score.highscore);
         Assert.Equal(target.ToString(), Job10Scene.Hud.highscoreLabel.text);

@@ -219,6 +219,7 @@ public class Job12CrashGameOverTests : GameTest
         List<GPGScore> board = null;
         GPGManager.loadScoresSucceededEvent += s => board = s;
         PlayGameServices.loadScoresForLeaderboard(SocialGamingManager.LEADERBOARD_CLASSIC, GPGLeaderboardTimeScope.AllTime, false, false);
+        Engine.Step(1f / 30f);
         Assert.Equal(1234, board[0].value);
 
         Job12Scene.Find("leaderboard").SendMessage("OnClick");
@@ -231,5 +232,6 @@ public class Job12CrashGameOverTests : GameTest
         Assert.False(GameFlowControl.IsGameOver);
         Assert.True(GameObject.FindGameObjectWithTag("Player").activeSelf);
         Assert.Equal(0, Job12Scene.Score.score);
+        Assert.Single(GameObject.FindGameObjectsWithTag("socialGamingManager"));
     }
 }

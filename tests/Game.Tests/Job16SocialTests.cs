@@ -16,7 +16,7 @@ public class Job16SocialTests : GameTest
         var names = new List<string>();
         Messenger<string>.AddListener("playerSignedIn", names.Add);
         Job16Scene.Load(withPanel: true);
-        Engine.Step(1f / 30f);
+        Run(0.1f);
 
         Assert.Equal(new[] { "Me" }, names);
         Assert.True(SocialGamingManager.IsSignedin);
@@ -44,7 +44,7 @@ public class Job16SocialTests : GameTest
     {
         Job16Scene.Board(local);
         Job16Scene.Load(withPanel: false);
-        Engine.Step(1f / 30f);
+        Run(0.1f);
 
         LeaderboardModel model = Job16Scene.Keeper.GetComponent<LeaderboardModel>();
         Assert.True(model.isLoaded);
@@ -90,7 +90,7 @@ static class Job16Scene
         if (local >= 0) PlayGameServices.AddScoreForPlayer(SocialGamingManager.LEADERBOARD_CLASSIC, PlayGameServices.localPlayerId, "Me", local);
     }
 
-    /// <summary>A scene as the game's holds: the social manager (kept across loads), a leaderboard panel and the score keeper.</summary>
+    /// <summary>A scene as the game's holds: the social manager (kept across loads), the score keeper and its leaderboard panel.</summary>
     public static void Load(bool withPanel)
     {
         Engine.AddScene("Board", () =>
@@ -106,10 +106,14 @@ static class Job16Scene
             trackers.AddComponent<LongestGameTracker>();
             trackers.AddComponent<BiggestComboTracker>();
             trackers.AddComponent<MostTricksInGameTracker>();
+            new GameObject("pauseTrigger") { tag = "pauseTrigger" }.AddComponent<PauseManager>();
+            new GameObject("ComboMonitor").AddComponent<ComboMonitor>();
+            Keeper = new GameObject("scoreKeeper") { tag = "scoreKeeper" };
+            Keeper.AddComponent<LeaderboardModel>();
+            Keeper.AddComponent<ScoreData>();
             if (withPanel)
             {
-                Panel = new GameObject("panel");
-                View = Panel.AddComponent<LeaderboardView>();
+                View = Keeper.AddComponent<LeaderboardView>();
                 View.rungLabels = new List<UILabel>();
                 View.scoreLabels = new List<UILabel>();
                 for (int i = 0; i < 5; i++)
@@ -118,14 +122,10 @@ static class Job16Scene
                     View.scoreLabels.Add(new GameObject("score").AddComponent<UILabel>());
                 }
                 LeaderboardLoaderHelper helper = new GameObject("loader").AddComponent<LeaderboardLoaderHelper>();
-                helper.targetModel = Panel.GetComponent<LeaderboardModel>();
+                helper.targetModel = Keeper.GetComponent<LeaderboardModel>();
+                Panel = new GameObject("panel");
                 helper.targetObject = Panel;
             }
-            new GameObject("pauseTrigger") { tag = "pauseTrigger" }.AddComponent<PauseManager>();
-            new GameObject("ComboMonitor").AddComponent<ComboMonitor>();
-            Keeper = new GameObject("scoreKeeper") { tag = "scoreKeeper" };
-            Keeper.AddComponent<LeaderboardModel>();
-            Keeper.AddComponent<ScoreData>();
         });
         Application.LoadLevel("Board");
     }
@@ -146,6 +146,7 @@ static class Job16Scene
         Action<List<GPGScore>> read = scores => best = scores.Single(s => s.playerId == PlayGameServices.localPlayerId).value;
         GPGManager.loadScoresSucceededEvent += read;
         PlayGameServices.loadScoresForLeaderboard(board, GPGLeaderboardTimeScope.AllTime, false, false);
+        Engine.Step(1f / 30f);
         GPGManager.loadScoresSucceededEvent -= read;
         return best;
     }

@@ -6,7 +6,6 @@ using UnityEngine;
 /// removed first, and an existing disguise has its time extended instead of a second one being
 /// added.
 /// </summary>
-[AddComponentMenu("SYVEVO/Tilt to Live 2/Pick Ups/Atomic Shield PickUp")]
 public class AtomicShieldPickUp : PickUp
 {
 	public GameObject atomicShieldPrefab;

@@ -31,7 +31,13 @@ public class BGToMenuLinker : MonoBehaviour {
         Messenger<GameObject>.RemoveListener("OnMainMenuChanged", OnItemChange);
     }
 
-    void Awake() { SetupEvents(); }
+    void Awake()
+    {
+        SetupEvents();
+    }
 
-    void OnDestroy() { RemoveEvents(); }
+    void OnDestroy()
+    {
+        RemoveEvents();
+    }
 }

@@ -7,8 +7,7 @@ public class MenuItemListener : MonoBehaviour {
 
     public GameObject targetItem;
 
-    //setup event until object has been created. disable until setting the
-    //target item to prevent weirdness such as start() etc.
+    //listening starts on Awake and stops on destroy, not on enable or disable
     public void SetupEvents()
     {
         Messenger<GameObject>.AddListener("OnMainMenuChanged", OnItemChange);
@@ -19,9 +18,15 @@ public class MenuItemListener : MonoBehaviour {
         Messenger<GameObject>.RemoveListener("OnMainMenuChanged", OnItemChange);
     }
 
-    void Awake() { SetupEvents(); }
+    void Awake()
+    {
+        SetupEvents();
+    }
 
-    void OnDestroy() { RemoveEvents(); }
+    void OnDestroy()
+    {
+        RemoveEvents();
+    }
 
     #region Events
     private void OnItemChange(GameObject newlyActiveObject)

@@ -23,8 +23,6 @@ public abstract class AbstractGoTween
     // Advance on unscaled time (Time.realtimeSinceStartup) instead of Time.deltaTime.
     public bool isTimeScaleIndependent { get; set; }
 
-    internal bool isComplete { get { return _complete; } }
-
     // Reads the start values of every property; called each time the tween starts from its beginning.
     protected abstract void onStart();
 

@@ -1,4 +1,4 @@
-// Stand-in for Prime31's FlurryAndroid analytics: logs each session and event in memory; sends nothing.
+// Stand-in for Prime31's FlurryAndroid analytics: logs each event in memory; sends nothing.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,24 +12,16 @@ public class FlurryAndroid
         public bool isTimed;
     }
 
-    // Host: the API key of each session started, in order.
-    public static readonly List<string> sessions = new List<string>();
-
     // Host: every event logged, in order.
     public static readonly List<LoggedEvent> loggedEvents = new List<LoggedEvent>();
 
     static FlurryAndroid()
     {
-        Engine.Resetting += () =>
-        {
-            sessions.Clear();
-            loggedEvents.Clear();
-        };
+        Engine.Resetting += () => loggedEvents.Clear();
     }
 
     public static void onStartSession(string apiKey, bool initializeAds, bool enableTestAds)
     {
-        sessions.Add(apiKey);
     }
 
     public static void logEvent(string eventName, bool isTimed)

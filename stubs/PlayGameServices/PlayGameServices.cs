@@ -26,12 +26,6 @@ public class PlayGameServices
     // "showLeaderboard <id> <timeScope>").
     public static readonly List<string> shownViews = new List<string>();
 
-    // Host: the toast settings last given, or null.
-    public static GPGToastPlacement? achievementToastPlacement;
-    public static int achievementToastOffset;
-    public static GPGToastPlacement? welcomeBackToastPlacement;
-    public static int welcomeBackToastOffset;
-
     // leaderboard id -> rows in submission order, one per player holding that player's best.
     static readonly Dictionary<string, List<ScoreRow>> _leaderboards = new Dictionary<string, List<ScoreRow>>();
     // achievement id -> its metadata, in the order first touched.
@@ -51,10 +45,6 @@ public class PlayGameServices
         defaultAchievementSteps = 100;
         signedIn = false;
         shownViews.Clear();
-        achievementToastPlacement = null;
-        achievementToastOffset = 0;
-        welcomeBackToastPlacement = null;
-        welcomeBackToastOffset = 0;
         _leaderboards.Clear();
         _achievements.Clear();
         _achievementOrder.Clear();
@@ -176,16 +166,13 @@ public class PlayGameServices
         shownViews.Add("showAchievements");
     }
 
+    // No toasts are shown here.
     public static void setAchievementToastSettings(GPGToastPlacement placement, int offset)
     {
-        achievementToastPlacement = placement;
-        achievementToastOffset = offset;
     }
 
     public static void setWelcomeBackToastSettings(GPGToastPlacement placement, int offset)
     {
-        welcomeBackToastPlacement = placement;
-        welcomeBackToastOffset = offset;
     }
 
     // Steps add up to the achievement's step count, which unlocks it. Ignored while signed out.

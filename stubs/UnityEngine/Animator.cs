@@ -30,7 +30,5 @@ namespace UnityEngine
         {
             integers[name] = value;
         }
-
-        // A trigger is a bool that stays set until something consumes it (nothing does here).
     }
 }

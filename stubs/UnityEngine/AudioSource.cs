@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AudioSource: holds its clip, volume and play state; plays nothing, reads back silence.
+// Stand-in for UnityEngine.AudioSource: holds its clip and play state; plays nothing, reads back silence.
 using System;
 
 namespace UnityEngine
@@ -6,19 +6,12 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         [SerializeField] private AudioClip m_Clip;
-        [SerializeField] private float m_Volume = 1f;
         [NonSerialized] private bool playing;
 
         public AudioClip clip
         {
             get { return m_Clip; }
             set { m_Clip = value; }
-        }
-
-        public float volume
-        {
-            get { return m_Volume; }
-            set { m_Volume = Mathf.Clamp01(value); }
         }
 
         public bool isPlaying

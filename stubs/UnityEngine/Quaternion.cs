@@ -152,87 +152,12 @@ namespace UnityEngine
                 (float)(a.w * wa + b.w * wb)));
         }
 
-        public static Quaternion Lerp(Quaternion from, Quaternion to, float t)
-        {
-            t = Mathf.Clamp01(t);
-            if (Dot(from, to) < 0f) to = new Quaternion(-to.x, -to.y, -to.z, -to.w);
-            return Normalized(new Quaternion(
-                from.x + (to.x - from.x) * t,
-                from.y + (to.y - from.y) * t,
-                from.z + (to.z - from.z) * t,
-                from.w + (to.w - from.w) * t));
-        }
-
         public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
         {
             float angle = Angle(from, to);
             if (angle == 0f) return to;
             float t = Math.Min(1f, maxDegreesDelta / angle);
             return SlerpUnclamped(from, to, t);
-        }
-
-        public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
-        {
-            Vector3 f = fromDirection.normalized;
-            Vector3 t = toDirection.normalized;
-            if (f.sqrMagnitude < 1e-12f || t.sqrMagnitude < 1e-12f) return identity;
-            float d = Mathf.Clamp(Vector3.Dot(f, t), -1f, 1f);
-            if (d > 1f - 1e-6f) return identity;
-            if (d < -1f + 1e-6f)
-            {
-                // Opposite directions: half a turn about any axis perpendicular to f.
-                Vector3 axis = Vector3.Cross(Vector3.right, f);
-                if (axis.sqrMagnitude < 1e-6f) axis = Vector3.Cross(Vector3.up, f);
-                return AngleAxis(180f, axis);
-            }
-            return AngleAxis((float)(Math.Acos(d) * Mathf.Rad2Deg), Vector3.Cross(f, t));
-        }
-
-        public static Quaternion LookRotation(Vector3 forward)
-        {
-            return LookRotation(forward, Vector3.up);
-        }
-
-        public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
-        {
-            Vector3 f = forward.normalized;
-            if (f.sqrMagnitude < 1e-12f) return identity;
-            Vector3 r = Vector3.Cross(upwards, f);
-            if (r.sqrMagnitude < 1e-12f) return FromToRotation(Vector3.forward, f);
-            r = r.normalized;
-            Vector3 u = Vector3.Cross(f, r);
-            return FromBasis(r, u, f);
-        }
-
-        // Rotation whose matrix has the columns r, u, f.
-        static Quaternion FromBasis(Vector3 r, Vector3 u, Vector3 f)
-        {
-            float m00 = r.x, m01 = u.x, m02 = f.x;
-            float m10 = r.y, m11 = u.y, m12 = f.y;
-            float m20 = r.z, m21 = u.z, m22 = f.z;
-            float trace = m00 + m11 + m22;
-            Quaternion q;
-            if (trace > 0f)
-            {
-                float s = (float)Math.Sqrt(trace + 1f) * 2f;
-                q = new Quaternion((m21 - m12) / s, (m02 - m20) / s, (m10 - m01) / s, 0.25f * s);
-            }
-            else if (m00 > m11 && m00 > m22)
-            {
-                float s = (float)Math.Sqrt(1f + m00 - m11 - m22) * 2f;
-                q = new Quaternion(0.25f * s, (m01 + m10) / s, (m02 + m20) / s, (m21 - m12) / s);
-            }
-            else if (m11 > m22)
-            {
-                float s = (float)Math.Sqrt(1f + m11 - m00 - m22) * 2f;
-                q = new Quaternion((m01 + m10) / s, 0.25f * s, (m12 + m21) / s, (m02 - m20) / s);
-            }
-            else
-            {
-                float s = (float)Math.Sqrt(1f + m22 - m00 - m11) * 2f;
-                q = new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s);
-            }
-            return Normalized(q);
         }
 
         public static Quaternion operator *(Quaternion lhs, Quaternion rhs)

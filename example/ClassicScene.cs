@@ -28,7 +28,7 @@ public static class ClassicScene
         Engine.AddScene("EmptyLoadingScene", () => new GameObject("SceneLoader").AddComponent<SceneLoader>());
     }
 
-    static GameObject Make(string name, string tag, GameObject parent = null)
+    public static GameObject Make(string name, string tag, GameObject parent = null)
     {
         GameObject go = new GameObject(name);
         if (tag != null) go.tag = tag;
@@ -180,7 +180,7 @@ public static class ClassicScene
         award.AddComponent<AwardListener>();
     }
 
-    static GameObject ScreenPrefab(string name)
+    public static GameObject ScreenPrefab(string name)
     {
         GameObject screen = Engine.Asset(name);
         screen.AddComponent<GameScreen>();
@@ -188,7 +188,7 @@ public static class ClassicScene
         return screen;
     }
 
-    static UILabel Label(GameObject parent, string name)
+    public static UILabel Label(GameObject parent, string name)
     {
         return Make(name, null, parent).AddComponent<UILabel>();
     }

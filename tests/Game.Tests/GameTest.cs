@@ -13,6 +13,15 @@ public abstract class GameTest
         PlayerPrefs.DeleteAll();
     }
 
+    /// <summary>A new object under parent at the given local position.</summary>
+    public static GameObject Child(GameObject parent, string name, float x = 0f, float y = 0f, float z = 0f)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        go.transform.localPosition = new Vector3(x, y, z);
+        return go;
+    }
+
     /// <summary>Steps frames of 1/30 s for the given seconds.</summary>
     protected static void Run(float seconds)
     {

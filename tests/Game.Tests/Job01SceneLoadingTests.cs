@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static GameTest;
 
 /// <summary>
 /// The scenes and screen prefabs of jobs 1-3, as the host builds them: "MainMenu" (the ring menu),
@@ -32,14 +33,6 @@ static class MenuScenes
         screen.AddComponent<GameScreen>();
         foreach (System.Type t in buttons) Child(screen, t.Name).AddComponent(t);
         return screen;
-    }
-
-    public static GameObject Child(GameObject parent, string name, Vector3 localPosition = default(Vector3))
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        go.transform.localPosition = localPosition;
-        return go;
     }
 
     /// <summary>The active, untagged object of that name.</summary>
@@ -78,7 +71,7 @@ static class MenuScenes
     // over its jewel sprite.
     static GameObject Item(UICenterOnChildCircle circle, string name, Vector3 pos, System.Type button, out GameObject jewel)
     {
-        GameObject item = Child(circle.gameObject, name, pos);
+        GameObject item = Child(circle.gameObject, name, pos.x, pos.y, pos.z);
         MenuItemFocuser focuser = item.AddComponent<MenuItemFocuser>();
         focuser.childManager = circle;
         focuser.targetItem = item;
@@ -116,7 +109,7 @@ static class MenuScenes
 
     static GameObject Grip(GameObject screen, string name, System.Type button, float x)
     {
-        GameObject go = Child(screen, name, new Vector3(x, 0f, 0f));
+        GameObject go = Child(screen, name, x);
         go.AddComponent(button);
         go.AddComponent<AssumePositionAutoSelect>().autoSelectName = name;
         return go;

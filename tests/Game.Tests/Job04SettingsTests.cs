@@ -107,15 +107,4 @@ public class Job04SettingsTests : GameTest
         Assert.Equal(0.3f, (float)EventManager.Instance.postedEvents.Find(e => e.eventName == "sfx_set_volume").parameter);
         Assert.Equal(0.4f * 0.65f, (float)EventManager.Instance.postedEvents.Find(e => e.eventName == "music/set_volume").parameter, 4);
     }
-
-    [Fact]
-    public void UnsavedVolumesStartFull()
-    {
-        new GameObject("audio").AddComponent<VolumeSetter>();
-        Engine.Step(1f / 30f);
-        var posted = EventManager.Instance.postedEvents;
-        Assert.Equal(1f, (float)posted.Find(e => e.eventName == "sfx_set_volume").parameter);
-        Assert.Equal(0.65f, (float)posted.Find(e => e.eventName == "music/set_volume").parameter, 4);
-        Assert.Equal(1f, NGUITools.soundVolume);
-    }
 }

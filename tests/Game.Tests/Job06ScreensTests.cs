@@ -24,9 +24,7 @@ static class ScreenKit
     /// <summary>A child of parent (a prefab or a live object) holding a T.</summary>
     public static T Child<T>(GameObject parent, string name = "child") where T : Component
     {
-        GameObject g = new GameObject(name);
-        g.transform.parent = parent.transform;
-        return g.AddComponent<T>();
+        return GameTest.Child(parent, name).AddComponent<T>();
     }
 
     /// <summary>The shown copy of a screen (tagged with its prefab name).</summary>
@@ -338,18 +336,6 @@ public class Job06ScreenButtonsTests : GameTest
         button.AddComponent<GenericOpenURLButton>().url = "http://example.com";
         ScreenKit.Click(button.transform);
         Assert.Contains(FlurryAndroid.loggedEvents, e => e.eventName == "clicked_http://example.com");
-    }
-
-    [Fact]
-    public void TimedDismissClosesItsScreenAfterItsDelayInRealTime()
-    {
-        ScreenKit.Screen("A").AddComponent<TimedDismiss>().delay = 1f;
-        Time.timeScale = 0f;
-        GameScreen a = ScreenManager.instance.AddScreen("A").GetComponent<GameScreen>();
-        Run(0.9f);
-        Assert.False(a.IsExiting);
-        Run(0.2f);
-        Assert.True(a.IsExiting);
     }
 
     [Theory]

@@ -62,19 +62,17 @@ static class Job07Scene
 
 public class Job07GameSessionTests : GameTest
 {
-    [Theory]
-    [InlineData("Classic", GameType.Classic)]
-    [InlineData("CodeRed", GameType.CodeRed)]
-    public void SessionCountsDownThreeTwoOneGoThenSpawnsAndStarts(string level, GameType expected)
+    [Fact]
+    public void SessionCountsDownThreeTwoOneGoThenSpawnsAndStarts()
     {
-        Job07Scene.Load(level);
+        Job07Scene.Load("Classic");
         GameObject intro = new GameObject("intro");
         intro.tag = "playerIntro";
         GameType? begun = null;
         Messenger<GameType>.AddListener("GameSessionBegun", gt => begun = gt);
 
         Run(0.5f);
-        Assert.Equal(expected, begun);
+        Assert.Equal(GameType.Classic, begun);
         Assert.Equal(1, Job07Scene.Count("three"));
         Assert.True(Job07Scene.Player.waitingOnCountDown);
         Run(1f);

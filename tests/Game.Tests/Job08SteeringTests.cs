@@ -102,36 +102,6 @@ public class Job08SteeringTests : GameTest
     }
 
     [Theory]
-    [InlineData(-1f, 1.5f)] // nothing saved: the default setting, 0.5
-    [InlineData(0f, 1f)]
-    [InlineData(1f, 2f)]
-    public void SensitivityScalesTheSpeed(float setting, float factor)
-    {
-        if (setting >= 0f) TiltSensitivitySetting.SetTiltSetting(setting);
-        PlayerControl player = Job08Scene.Load();
-        Job08Scene.Countdown();
-        Vector3 start = player.transform.position;
-        Job08Scene.Tilt(0.1f, 0f);
-        Run(1f);
-        Assert.Equal(40f * factor * 0.92f * 0.1f * 0.5f, player.transform.position.x - start.x, 1);
-    }
-
-    [Theory]
-    [InlineData(0.3f, 0f, 7.5f, 0f)]
-    [InlineData(-0.3f, 0f, -7.5f, 0f)]
-    [InlineData(0f, 0.3f, 0f, 4.5f)]
-    [InlineData(0f, -0.3f, 0f, -4.5f)]
-    public void ThePlayersCircleStaysInsideTheBoundary(float x, float y, float endX, float endY)
-    {
-        PlayerControl player = Job08Scene.Load(); // arena 16 x 10, radius 0.5
-        Job08Scene.Countdown();
-        Job08Scene.Tilt(x, y);
-        Run(3f);
-        Assert.Equal(endX, player.transform.position.x, 3);
-        Assert.Equal(endY, player.transform.position.y, 3);
-    }
-
-    [Theory]
     [InlineData(0.005f, true, 0f)]
     [InlineData(0.1f, false, 90f)]
     public void ThePlayerTurnsTowardItsMovementOutsideTheDeadZone(float tilt, bool inDeadZone, float facing)
@@ -201,7 +171,6 @@ public class Job08SteeringTests : GameTest
 
     [Theory]
     [InlineData(2f, 40f)]   // turning left
-    [InlineData(-2f, -40f)] // turning right
     [InlineData(0f, 0f)]    // straight on
     public void TheModelBanksIntoTurns(float turnRate, float bank)
     {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static GameTest;
 
 /// <summary>
 /// The Classic scene with every weapon pick-up and the prefabs their actions spawn, built as the
@@ -10,14 +11,6 @@ static class Job11Scene
 {
     public static readonly Dictionary<string, GameObject> PickUps = new Dictionary<string, GameObject>();
     public static GameObject Missile;
-
-    static GameObject Make(string name, GameObject parent, string tag = null)
-    {
-        GameObject go = new GameObject(name);
-        if (tag != null) go.tag = tag;
-        go.transform.parent = parent.transform;
-        return go;
-    }
 
     static T Trigger<T>(GameObject go, float radius) where T : Collider
     {
@@ -56,7 +49,7 @@ static class Job11Scene
         ClassicScene.Register();
         ClassicScene.WaveSpawnerPrefab.GetComponent<DotSpawner>().dotCount = 0;
         // A dot's hit collider is a child tagged enemyDotCollider; the stuck dot is sucked in.
-        SphereCollider hit = Make("hit", ClassicScene.DotPrefab, "enemyDotCollider").AddComponent<SphereCollider>();
+        SphereCollider hit = ClassicScene.Make("hit", "enemyDotCollider", ClassicScene.DotPrefab).AddComponent<SphereCollider>();
         hit.radius = 0.5f;
         ClassicScene.DotPrefab.AddComponent<HungryDotSuck>().suckCurve = AnimationCurve.Linear(0f, 1f, 1f, 0f);
 
@@ -69,7 +62,7 @@ static class Job11Scene
         Counter(mace, WeaponCounterType.Mace);
         MaceWeapon weapon = mace.AddComponent<MaceWeapon>();
         weapon.timeLeft = 3f;
-        weapon.maceHead = Make("head", mace);
+        weapon.maceHead = Child(mace, "head");
         Trigger<SphereCollider>(weapon.maceHead, 0.6f);
         weapon.maceHead.AddComponent<DotKillData>();
         mace.AddComponent<HingeJoint>();
@@ -115,7 +108,7 @@ static class Job11Scene
         // The blade's monitor hears its beam's contacts through the charge's body.
         charge.AddComponent<Rigidbody>().isKinematic = true;
         charge.AddComponent<LaserSwordComboMonitor>();
-        GameObject beam = Make("beam", charge);
+        GameObject beam = Child(charge, "beam");
         beam.AddComponent<BoxCollider>().isTrigger = true;
         beam.GetComponent<BoxCollider>().center = new Vector3(0.5f, 0f, 0f);
         beam.AddComponent<LaserBeamStretcher>();
@@ -125,7 +118,7 @@ static class Job11Scene
         GameObject cracker = Engine.Asset("PlanetCracker");
         KillCounter crackerCounter = Counter(cracker, WeaponCounterType.DeathLaser);
         PlanetCrackerManager crackerManager = cracker.AddComponent<PlanetCrackerManager>();
-        crackerManager.beam = Make("beam", cracker);
+        crackerManager.beam = Child(cracker, "beam");
         crackerManager.beam.AddComponent<BoxCollider>().size = new Vector3(1f, 20f, 1f);
         crackerManager.beam.GetComponent<BoxCollider>().isTrigger = true;
         crackerManager.beam.AddComponent<DotKillData>();
@@ -147,8 +140,8 @@ static class Job11Scene
         Counter(stone, WeaponCounterType.Brimstone);
         BrimstoneRoller roller = stone.AddComponent<BrimstoneRoller>();
         roller.timeToLive = 1f;
-        roller.ball = Make("ball", stone);
-        roller.trail = Make("trail", stone).AddComponent<ParticleSystem>();
+        roller.ball = Child(stone, "ball");
+        roller.trail = Child(stone, "trail").AddComponent<ParticleSystem>();
         roller.deathPrefab = Engine.Asset("BrimstoneDeath");
         stone.AddComponent<BrimstoneComboMonitor>();
         PickUp<PumellBallPickUp>("PumellBallPickUp", WeaponCounterType.Brimstone).GetComponent<PumellBallPickUp>().brimStonePrefab = stone;

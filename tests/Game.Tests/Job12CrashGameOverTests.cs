@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static GameTest;
 
 /// <summary>The Classic scene with what the game's prefabs add for a crash: the revival target's bonus
 /// pop-outs and the game-over screen's buttons.</summary>
@@ -28,14 +29,6 @@ static class Job12Scene
         Input.acceleration = Vector3.zero;
         for (int i = 0; i < 120 && !GameFlowControl.GameHasStarted; i++) Engine.Step(1f / 30f);
         return GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerControl>();
-    }
-
-    public static GameObject Child(GameObject parent, string name, float x = 0f, float y = 0f)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        go.transform.localPosition = new Vector3(x, y, 0f);
-        return go;
     }
 
     public static List<GameObject> All(string name)

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static GameTest;
 
 /// <summary>The Classic scene with what boss fights need (walls, iris, cinematic filter), and boss prefabs.</summary>
 static class Job13Scene
@@ -52,12 +53,12 @@ static class Job13Scene
         root.tag = "boss";
         if (!miniBoss) root.AddComponent<BossSpawnHandler>().spawnLocations = new List<GameObject>();
         if (typeof(T) != typeof(Transform)) root.AddComponent<T>();
-        BossCore core = Job12Scene.Child(root, "core").AddComponent<BossCore>();
+        BossCore core = Child(root, "core").AddComponent<BossCore>();
         core.isMiniBoss = miniBoss;
         core.weakpoints = new List<GameObject>();
         for (int i = 0; i < weakpoints; i++)
         {
-            GameObject wp = Job12Scene.Child(root, "weakpoint" + i, 6f * i - 3f, 3f);
+            GameObject wp = Child(root, "weakpoint" + i, 6f * i - 3f, 3f);
             wp.AddComponent<SphereCollider>().isTrigger = true;
             wp.AddComponent<BossWeakpoint>().dependentObjects = new List<GameObject>();
             core.weakpoints.Add(wp);
@@ -166,14 +167,14 @@ public class Job13BossTests : GameTest
         BossCore core = prefab.GetComponentInChildren<BossCore>();
         GameObject weakpoint = core.weakpoints[0];
         BossWeakpoint wp = weakpoint.GetComponent<BossWeakpoint>();
-        wp.weakpointDeathSequencer = Job12Scene.Child(prefab, "wpDeath");
+        wp.weakpointDeathSequencer = Child(prefab, "wpDeath");
         wp.weakpointDeathSequencer.SetActive(false);
         wp.deathDuration = 0.5f;
-        GameObject arm = Job12Scene.Child(prefab, "arm", 6f, -3f);
+        GameObject arm = Child(prefab, "arm", 6f, -3f);
         arm.AddComponent<KillPlayerCollider>();
         wp.dependentObjects.Add(arm);
-        Job12Scene.Child(core.gameObject, "blade", -6f, -3f).AddComponent<KillPlayerCollider>();
-        core.deathSequencerRootObject = Job12Scene.Child(prefab, "death");
+        Child(core.gameObject, "blade", -6f, -3f).AddComponent<KillPlayerCollider>();
+        core.deathSequencerRootObject = Child(prefab, "death");
         core.deathDuration = 1f;
         BossFinalExplosion explosion = core.deathSequencerRootObject.AddComponent<BossFinalExplosion>();
         explosion.explosionPrefab = Engine.Asset("Explosion");
@@ -209,17 +210,17 @@ public class Job13BossTests : GameTest
         axe.transform.position = new Vector3(-6f, y, 0f);
         axe.AddComponent<BossSpawnHandler>().spawnLocations = new List<GameObject>();
         AxeBoss boss = axe.AddComponent<AxeBoss>();
-        boss.axeBody = Job12Scene.Child(axe, "axeBody");
+        boss.axeBody = Child(axe, "axeBody");
         boss.axeBody.AddComponent<Rigidbody>();
         boss.axeBody.AddComponent<BoxCollider>();
         boss.axeBody.AddComponent<AxeBossHelper>().axeBossScriptOwner = axe;
-        GameObject blade = Job12Scene.Child(boss.axeBody, "blade");
+        GameObject blade = Child(boss.axeBody, "blade");
         SphereCollider edge = blade.AddComponent<SphereCollider>();
         edge.isTrigger = true;
         edge.radius = 1f;
         boss.colliders = new List<GameObject> { blade };
-        boss.flash = Job12Scene.Child(axe, "flash");
-        boss.dotSpawnMarkers = new List<GameObject> { Job12Scene.Child(boss.axeBody, "m0", 0f, 0.5f), Job12Scene.Child(boss.axeBody, "m1", 0f, -0.5f) };
+        boss.flash = Child(axe, "flash");
+        boss.dotSpawnMarkers = new List<GameObject> { Child(boss.axeBody, "m0", 0f, 0.5f), Child(boss.axeBody, "m1", 0f, -0.5f) };
         return (GameObject)Object.Instantiate(axe);
     }
 
@@ -256,14 +257,14 @@ public class Job13BossTests : GameTest
     {
         GameObject prefab = Job13Scene.Boss<CrateBoss>("CrateBoss", 2);
         CrateBoss crate = prefab.GetComponent<CrateBoss>();
-        crate.crateRigidBody = crate.colliderObject = Job12Scene.Child(prefab, "crateBody");
+        crate.crateRigidBody = crate.colliderObject = Child(prefab, "crateBody");
         crate.crateRigidBody.AddComponent<Rigidbody>();
         crate.crateRigidBody.AddComponent<SphereCollider>().isTrigger = true;
         CrateBossHelper fuse = crate.crateRigidBody.AddComponent<CrateBossHelper>();
         fuse.crateBossOwner = prefab;
-        fuse.crateTimer = Job12Scene.Child(crate.crateRigidBody, "timer");
+        fuse.crateTimer = Child(crate.crateRigidBody, "timer");
         fuse.crateTimer.AddComponent<TextMesh>();
-        crate.dotSpawnMarkers = new List<GameObject> { Job12Scene.Child(prefab, "m0", -1f, 0f), Job12Scene.Child(prefab, "m1", 1f, 0f) };
+        crate.dotSpawnMarkers = new List<GameObject> { Child(prefab, "m0", -1f, 0f), Child(prefab, "m1", 1f, 0f) };
         return (GameObject)Object.Instantiate(prefab);
     }
 
@@ -303,12 +304,12 @@ public class Job13BossTests : GameTest
         Job13Scene.Load();
         GameObject prefab = Engine.Asset("CannonBoss");
         CannonBoss cannon = prefab.AddComponent<CannonBoss>();
-        cannon.endPoint1 = Job12Scene.Child(prefab, "end1", -5f, 0f);
-        cannon.endPoint2 = Job12Scene.Child(prefab, "end2", 5f, 0f);
-        cannon.travelingContainer = Job12Scene.Child(prefab, "container", -5f, 0f);
+        cannon.endPoint1 = Child(prefab, "end1", -5f, 0f);
+        cannon.endPoint2 = Child(prefab, "end2", 5f, 0f);
+        cannon.travelingContainer = Child(prefab, "container", -5f, 0f);
         cannon.travelTime = 1f;
         cannon.lifeTime = 3.5f;
-        Job12Scene.Child(cannon.travelingContainer, "barrel").AddComponent<CannonBossHelper>().rotationSpeed = 90f;
+        Child(cannon.travelingContainer, "barrel").AddComponent<CannonBossHelper>().rotationSpeed = 90f;
         GameObject boss = (GameObject)Object.Instantiate(prefab);
         Run(1f);
         Assert.Equal(5f, Job13Scene.Part(boss, "container").transform.position.x, 2);
@@ -341,7 +342,7 @@ public class Job13BossTests : GameTest
         DotBombBoss bomb = prefab.GetComponent<DotBombBoss>();
         bomb.deathPrefab = Engine.Asset("BombDeath");
         bomb.nukeExplosionPrefab = Engine.Asset("BombNuke");
-        bomb.dotSpawnMarkers = new List<GameObject> { Job12Scene.Child(prefab, "m0", -1f, 0f), Job12Scene.Child(prefab, "m1", 1f, 0f) };
+        bomb.dotSpawnMarkers = new List<GameObject> { Child(prefab, "m0", -1f, 0f), Child(prefab, "m1", 1f, 0f) };
         prefab.AddComponent<DotBombBossComboMonitor>().killCounter = prefab.AddComponent<KillCounter>();
         return (GameObject)Object.Instantiate(prefab);
     }

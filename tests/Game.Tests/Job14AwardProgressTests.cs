@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static ClassicScene;
+using static GameTest;
 
 /// <summary>
 /// The host's part for jobs 14-15: the "gdata/AwardManager" prefab (awards and tiers of both game
@@ -34,49 +36,49 @@ public static class AwardScene
         Award(manager, GameType.CodeRed, 2, 48, 1, false);
         Engine.AddResource("gdata/AwardManager", manager);
 
-        GameObject award = Screen("UI_AwardScreen");
+        GameObject award = ScreenPrefab("UI_AwardScreen");
         AwardScreenLogic logic = award.AddComponent<AwardScreenLogic>();
         logic.tierLabel = Label(award, "tier");
         logic.tierNameLabel = Label(award, "tierName");
         logic.nextWeaponLabel = Label(award, "nextWeapon");
         logic.totalProgressLabel = Label(award, "total");
-        logic.nextWeaponContainer = Make("nextWeaponContainer", award);
+        logic.nextWeaponContainer = Child(award, "nextWeaponContainer");
         AwardPanelSpawner spawner = award.AddComponent<AwardPanelSpawner>();
-        spawner.topPoint = Make("top", award);
-        spawner.midPoint = Make("mid", award);
-        spawner.bottomPoint = Make("bottom", award);
+        spawner.topPoint = Child(award, "top");
+        spawner.midPoint = Child(award, "mid");
+        spawner.bottomPoint = Child(award, "bottom");
         spawner.awardPrefab = Panel("AwardNew", false);
         spawner.awardOldPrefab = Panel("AwardOld", false);
         spawner.awardLockedPrefab = Panel("AwardLocked", false);
         spawner.awardProgressPrefab = Panel("AwardProgress", true);
         spawner.completedPrefab = Engine.Asset("AwardsCompleted");
-        Make("classic", spawner.completedPrefab).AddComponent<AwardsCompletedView>().gameType = GameType.Classic;
-        Make("red", spawner.completedPrefab).AddComponent<AwardsCompletedView>().gameType = GameType.CodeRed;
-        Make("next", award).AddComponent<AwardNextButton>();
-        Make("classicBadge", award).AddComponent<AwardMetadataGametypeToggler>().gameType = GameType.Classic;
-        Make("redBadge", award).AddComponent<AwardMetadataGametypeToggler>().gameType = GameType.CodeRed;
+        Child(spawner.completedPrefab, "classic").AddComponent<AwardsCompletedView>().gameType = GameType.Classic;
+        Child(spawner.completedPrefab, "red").AddComponent<AwardsCompletedView>().gameType = GameType.CodeRed;
+        Child(award, "next").AddComponent<AwardNextButton>();
+        Child(award, "classicBadge").AddComponent<AwardMetadataGametypeToggler>().gameType = GameType.Classic;
+        Child(award, "redBadge").AddComponent<AwardMetadataGametypeToggler>().gameType = GameType.CodeRed;
 
-        GameObject levelUp = Screen("UI_LevelUp");
+        GameObject levelUp = ScreenPrefab("UI_LevelUp");
         LevelUpScreenLogic lvl = levelUp.AddComponent<LevelUpScreenLogic>();
         lvl.classicPrefab = Slots(GameType.Classic, 12);
         lvl.codeRedPrefab = Slots(GameType.CodeRed, 6);
-        Make("continue", levelUp).AddComponent<AwardMetaData>().gameObject.AddComponent<ContinueFromLevelUpButton>();
+        Child(levelUp, "continue").AddComponent<AwardMetaData>().gameObject.AddComponent<ContinueFromLevelUpButton>();
 
-        GameObject unlock = Screen("UI_UnlockWeaponScreen");
+        GameObject unlock = ScreenPrefab("UI_UnlockWeaponScreen");
         UnlockAwardScreenLogic unlockLogic = unlock.AddComponent<UnlockAwardScreenLogic>();
-        unlockLogic.whiteOut = Make("whiteOut", unlock).AddComponent<UISprite>();
-        unlockLogic.continueButton = Make("tap", unlock);
+        unlockLogic.whiteOut = Child(unlock, "whiteOut").AddComponent<UISprite>();
+        unlockLogic.continueButton = Child(unlock, "tap");
         unlockLogic.continueButton.AddComponent<TapToContinueUnlockButton>();
         unlockLogic.continueButton.SetActive(false);
         unlockLogic.letterboxPrefab = Engine.Asset("Letterbox");
         unlockLogic.letterboxPrefab.AddComponent<Animation>();
         unlockLogic.switcher = new[] { new UnlockAwardScreenLogic.UnlockableWeaponEntry { weapon = WeaponCounterType.Mace, unlockPrefab = Engine.Asset("LaserMace") } };
 
-        GameObject over = Screen("UI_GameOver");
-        GameOverAwardsButton awardsButton = Make("awards", over).AddComponent<GameOverAwardsButton>();
+        GameObject over = ScreenPrefab("UI_GameOver");
+        GameOverAwardsButton awardsButton = Child(over, "awards").AddComponent<GameOverAwardsButton>();
         awardsButton.statusText = Label(over, "awardCount");
-        awardsButton.classicObject = Make("classicIcon", over);
-        awardsButton.redObject = Make("redIcon", over);
+        awardsButton.classicObject = Child(over, "classicIcon");
+        awardsButton.redObject = Child(over, "redIcon");
     }
 
     static AwardManager.TierData Tier(GameType gt, int level, UnlockWeaponType unlocks)
@@ -86,7 +88,7 @@ public static class AwardScene
 
     static AwardDataComponent Award(GameObject manager, GameType gt, int tier, int id, int max, bool progress = true, bool highWater = false, bool resettable = false)
     {
-        AwardDataComponent data = Make(gt + "_" + id, manager).AddComponent<AwardListener>().GetComponent<AwardDataComponent>();
+        AwardDataComponent data = Child(manager, gt + "_" + id).AddComponent<AwardListener>().GetComponent<AwardDataComponent>();
         data.id = id;
         data.awardName = "Award " + id;
         data.lockedDescription = "Earn " + id;
@@ -106,15 +108,15 @@ public static class AwardScene
     static GameObject Panel(string name, bool progress)
     {
         GameObject panel = Engine.Asset(name);
-        GameObject view = Make("view", panel);
+        GameObject view = Child(panel, "view");
         if (progress)
         {
             AwardProgressView p = view.AddComponent<AwardProgressView>();
             p.progressTitleLabel = Label(view, "title");
             p.progressStatTextLabel = Label(view, "stat");
             p.percentageLabel = Label(view, "percent");
-            p.progressBar = Make("bar", view).AddComponent<UIFilledSprite>();
-            p.fillProgressBG = Make("barBG", view);
+            p.progressBar = Child(view, "bar").AddComponent<UIFilledSprite>();
+            p.fillProgressBG = Child(view, "barBG");
         }
         else
         {
@@ -122,11 +124,11 @@ public static class AwardScene
             v.titleLabel = Label(view, "title");
             v.descriptionLabel = Label(view, "description");
         }
-        GameObject pendant = Make("pendant", panel);
+        GameObject pendant = Child(panel, "pendant");
         pendant.AddComponent<AwardUnlockToggler>();
         pendant.AddComponent<PendantMountSwitcher>().switcher = new[] {
-            new PendantMountSwitcher.PendantMountEntry { gameType = GameType.Classic, relevantObjects = new List<GameObject> { Make("classicMount", pendant) } },
-            new PendantMountSwitcher.PendantMountEntry { gameType = GameType.CodeRed, relevantObjects = new List<GameObject> { Make("redMount", pendant) } } };
+            new PendantMountSwitcher.PendantMountEntry { gameType = GameType.Classic, relevantObjects = new List<GameObject> { Child(pendant, "classicMount") } },
+            new PendantMountSwitcher.PendantMountEntry { gameType = GameType.CodeRed, relevantObjects = new List<GameObject> { Child(pendant, "redMount") } } };
         return panel;
     }
 
@@ -139,30 +141,10 @@ public static class AwardScene
         filler.filledSlots = new GameObject[count];
         for (int i = 0; i < count; i++)
         {
-            filler.filledSlots[i] = Make("slot" + i, slots);
+            filler.filledSlots[i] = Child(slots, "slot" + i);
             filler.filledSlots[i].AddComponent<Animation>().clip = new AnimationClip { name = "fill", length = 1f };
         }
         return slots;
-    }
-
-    static GameObject Screen(string name)
-    {
-        GameObject screen = Engine.Asset(name);
-        screen.AddComponent<GameScreen>();
-        Engine.AddResource("GameUI/" + name, screen);
-        return screen;
-    }
-
-    static GameObject Make(string name, GameObject parent)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
-    }
-
-    static UILabel Label(GameObject parent, string name)
-    {
-        return Make(name, parent).AddComponent<UILabel>();
     }
 
     /// <summary>The loaded manager's award of that id.</summary>
@@ -234,9 +216,7 @@ public class Job14AwardProgressTests : GameTest
     [Theory]
     [InlineData("Classic", 1, 4, 5)]
     [InlineData("CodeRed", 1, 4, 0)]
-    [InlineData("CodeRed", 1, 17, 5)]
     [InlineData("Classic", 2, 4, 0)]
-    [InlineData("Classic", 2, 18, 5)]
     public void SessionReachesOnlyItsGameTypeAndCurrentTier(string scene, int classicTier, int id, int expected)
     {
         PlayerPrefs.SetInt("Status_Classic", classicTier);

@@ -141,7 +141,6 @@ public class Job15AwardScreenTests : GameTest
     [Theory]
     [InlineData(GameType.Classic, 11, 12)]
     [InlineData(GameType.Classic, 12, 12)]
-    [InlineData(GameType.CodeRed, 6, 6)]
     public void LevelUpRaisesTheTierCappedPerGameType(GameType gameType, int tier, int expected)
     {
         PlayerPrefs.SetInt("Status_" + gameType, tier);

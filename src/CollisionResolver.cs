@@ -233,14 +233,14 @@ public class CollisionResolver : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Drops dots that were destroyed or went back to the pool some other way.
+	/// Drops dots that were destroyed.
 	/// </summary>
 	void RemoveReleasedDots()
 	{
 		for (int i = _enemies.Count - 1; i >= 0; i--)
 		{
 			EnemyDotAI dot = _enemies[i];
-			if (dot == null || ObjectPool.instance.ObjectAlreadyPooled(dot.gameObject))
+			if (dot == null)
 			{
 				_enemies.RemoveAt(i);
 			}

@@ -20,7 +20,6 @@ public class MaceWeapon : MonoBehaviour
 	private static List<MaceWeapon> _maces = new List<MaceWeapon>();
 
 	private PlayerControl _player;
-	private KillCounter _counter;
 	private HingeJoint _joint;
 	private Vector3 _headPosition;
 	private Vector3 _headVelocity;
@@ -40,9 +39,6 @@ public class MaceWeapon : MonoBehaviour
 	void Start()
 	{
 		this._player = GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerControl>();
-		// Requires a KillCounter on the same object; the head's kill colliders report to it.
-		this._counter = this.GetComponent<KillCounter>();
-		DotKillData.AssignKillCounter( this.gameObject, this._counter );
 
 		// With no physics solver the mace turns its own hinge, which MaceComboMonitor reads.
 		this._joint = this.GetComponentInChildren<HingeJoint>();

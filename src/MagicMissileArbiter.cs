@@ -16,11 +16,6 @@ public class MagicMissileArbiter : MonoBehaviour
 		this._missiles.Add( missile );
 	}
 
-	public void RemoveMissile( ShotgunPellet missile )
-	{
-		this._missiles.Remove( missile );
-	}
-
 	void Update()
 	{
 		// A missile pooled or taken over by another volley no longer counts as in flight.

@@ -12,7 +12,6 @@ public class PlanetCrackerManager : MonoBehaviour
 	public float chargeTime = 1f;
 	public float sweepTime = 2f;
 
-	private KillCounter _counter;
 	private WorldBoundary _boundary;
 	private float _chargeTimeLeft;
 	private float _sweep;
@@ -22,9 +21,6 @@ public class PlanetCrackerManager : MonoBehaviour
 
 	void Start()
 	{
-		// Requires a KillCounter on the same object; the beam's kill colliders report to it.
-		this._counter = this.GetComponent<KillCounter>();
-		DotKillData.AssignKillCounter( this.gameObject, this._counter );
 		this._boundary = GameObject.FindGameObjectWithTag("worldBounds").GetComponent<WorldBoundary>();
 
 		this._chargeTimeLeft = this.chargeTime;

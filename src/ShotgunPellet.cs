@@ -69,11 +69,6 @@ public class ShotgunPellet : MonoBehaviour
 	void Finish()
 	{
 		this._finished = true;
-		if( this.arbiter != null )
-		{
-			this.arbiter.RemoveMissile( this );
-		}
-		this.arbiter = null;
 		ObjectPool.instance.PoolObject( this.gameObject );
 	}
 }

@@ -152,13 +152,14 @@ public class StickyShield : MonoBehaviour
 
 	void Capture( EnemyDotAI ai )
 	{
-		// Out of play: no crashing into the player, no other weapon, no wall bounces.
-		ai.skipCollisionResolution = true;
-		ai.disableBounceMovement = true;
 		if( ai.GetComponent<CapturedEnemy>() != null )
 		{
 			ai.ChangeToState( "CapturedEnemy" );
 		}
+		// Out of play: no crashing into the player, no other weapon, no wall bounces. Set after the
+		// state change, which switches off a physics dot's behaviour and with it its bounce setting.
+		ai.skipCollisionResolution = true;
+		ai.disableBounceMovement = true;
 		// Stuck dots ride on the shield; HungryDotSuck pulls toward this origin.
 		ai.gameObject.transform.parent = this.gameObject.transform;
 		this._captured.Add( ai );

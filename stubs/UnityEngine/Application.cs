@@ -12,14 +12,13 @@ namespace UnityEngine
 
         public static void LoadLevel(string name)
         {
-            Engine.LoadLevel(name, null);
+            Engine.LoadLevel(name);
         }
 
         public static AsyncOperation LoadLevelAsync(string name)
         {
-            AsyncOperation op = new AsyncOperation();
-            Engine.LoadLevel(name, op);
-            return op;
+            Engine.LoadLevel(name);
+            return new AsyncOperation();
         }
 
         /// <summary>No browser here: nothing opens.</summary>
@@ -54,7 +53,7 @@ namespace UnityEngine
 
         public static AsyncOperation UnloadUnusedAssets()
         {
-            return new AsyncOperation { done = true };
+            return new AsyncOperation();
         }
     }
 }

@@ -10,7 +10,6 @@ namespace UnityEngine
         internal void Attach(GameObject go)
         {
             _gameObject = go;
-            name = go.name;
         }
 
         public GameObject gameObject { get { return _gameObject; } }

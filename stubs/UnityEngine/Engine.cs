@@ -20,11 +20,9 @@ namespace UnityEngine
         private static readonly Dictionary<string, MethodInfo[]> methodCache = new Dictionary<string, MethodInfo[]>();
         private static readonly List<Exception> errors = new List<Exception>();
         private static List<Action> laterCalls = new List<Action>();
-        private static int nextOrder;
         private static int deferDepth;
         private static bool inStep;
         private static string pendingLevel;
-        private static AsyncOperation pendingLoad;
 
         /// <summary>Raised by Reset after everything is destroyed; stand-ins with static state clear it here.</summary>
         internal static event Action Resetting;
@@ -61,12 +59,9 @@ namespace UnityEngine
                 if (pendingLevel != null)
                 {
                     string level = pendingLevel;
-                    AsyncOperation op = pendingLoad;
                     pendingLevel = null;
-                    pendingLoad = null;
                     try { LoadNow(level); }
                     catch (Exception e) { errors.Add(e); }
-                    if (op != null) op.done = true;
                 }
             }
             finally
@@ -95,7 +90,6 @@ namespace UnityEngine
             errors.Clear();
             laterCalls.Clear();
             pendingLevel = null;
-            pendingLoad = null;
             deferDepth = 0;
             Time.ResetClock();
             Application.ResetState();
@@ -125,7 +119,6 @@ namespace UnityEngine
 
         internal static void Register(GameObject go)
         {
-            go.order = nextOrder++;
             objects.Add(go);
         }
 
@@ -201,11 +194,6 @@ namespace UnityEngine
             {
                 foreach (Component c in g.components.ToArray()) Reconcile(c);
             }
-        }
-
-        internal static void Reparented(GameObject go)
-        {
-            Refresh(go);
         }
 
         private static void Reconcile(Component c)
@@ -294,16 +282,14 @@ namespace UnityEngine
             MethodInfo mi = Pick(Methods(mb.GetType(), name), value);
             if (mi == null) return false;
             object[] args = mi.GetParameters().Length == 0 ? null : new object[] { value };
-            object result = null;
             try
             {
-                result = mi.Invoke(mb, args);
+                mi.Invoke(mb, args);
             }
             catch (TargetInvocationException e)
             {
                 Report(e.InnerException);
             }
-            if (result is IEnumerator routine) StartCoroutine(mb, routine);
             return true;
         }
 
@@ -347,8 +333,6 @@ namespace UnityEngine
         {
             co.resumeAt = -1f;
             co.atEndOfFrame = false;
-            co.waitingFor = null;
-            co.waitingForLoad = null;
             bool more;
             try
             {
@@ -363,7 +347,6 @@ namespace UnityEngine
             if (!more)
             {
                 Finish(co);
-                WakeParent(co);
                 return;
             }
             object y = co.routine.Current;
@@ -377,35 +360,6 @@ namespace UnityEngine
                 co.atEndOfFrame = true;
                 co.readyFrame = Time.frameCount;
             }
-            else if (y is Coroutine child)
-            {
-                WaitOn(co, child);
-            }
-            else if (y is IEnumerator nested)
-            {
-                WaitOn(co, StartCoroutine(co.owner, nested));
-            }
-            else if (y is AsyncOperation op)
-            {
-                co.waitingForLoad = op;
-            }
-        }
-
-        private static void WaitOn(Coroutine co, Coroutine child)
-        {
-            if (child.done)
-            {
-                Advance(co);
-                return;
-            }
-            co.waitingFor = child;
-            child.parent = co;
-        }
-
-        private static void WakeParent(Coroutine child)
-        {
-            Coroutine parent = child.parent;
-            if (parent != null && !parent.done && parent.waitingFor == child) Advance(parent);
         }
 
         private static void RunCoroutines(bool endOfFrame)
@@ -418,12 +372,7 @@ namespace UnityEngine
                     Finish(co);
                     continue;
                 }
-                if (co.atEndOfFrame != endOfFrame || co.waitingFor != null) continue;
-                if (co.waitingForLoad != null)
-                {
-                    if (co.waitingForLoad.done) Advance(co);
-                    continue;
-                }
+                if (co.atEndOfFrame != endOfFrame) continue;
                 if (co.resumeAt >= 0f)
                 {
                     if (Time.scaledTime >= co.resumeAt) Advance(co);
@@ -525,17 +474,15 @@ namespace UnityEngine
 
         // ---- scenes ----
 
-        internal static void LoadLevel(string name, AsyncOperation op)
+        internal static void LoadLevel(string name)
         {
             if (!scenes.ContainsKey(name)) throw new ArgumentException("Level '" + name + "' is not registered with Engine.AddScene");
             if (inStep)
             {
                 pendingLevel = name;
-                pendingLoad = op;
                 return;
             }
             LoadNow(name);
-            if (op != null) op.done = true;
         }
 
         private static void LoadNow(string name)
@@ -568,13 +515,7 @@ namespace UnityEngine
         internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if (source == null)
-            {
-                Object copy = (Object)CopyPlain(original, new Dictionary<object, object>(ReferenceEqualityComparer.Instance), true);
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            GameObject source = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
             deferDepth++;
@@ -716,7 +657,7 @@ namespace UnityEngine
         private static object CopyPlain(object v, Dictionary<object, object> map, bool stubField)
         {
             Type type = v.GetType();
-            object copy = !(v is Object) && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+            object copy = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
                 ? Activator.CreateInstance(type, true)
                 : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
             map[v] = copy;
@@ -724,9 +665,8 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsDefined(typeof(NonSerializedAttribute), false) && t != typeof(Object)) continue;
+                    if (!Serialized(f)) continue;
                     bool stub = f.DeclaringType.Assembly == stubAssembly;
-                    if (!stub && !f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
                     object value;
                     if (CopyValue(f.GetValue(v), stub, map, out value)) f.SetValue(copy, value);
                 }

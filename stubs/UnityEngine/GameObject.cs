@@ -11,7 +11,6 @@ namespace UnityEngine
         internal bool activeSelfFlag = true;
         internal bool isAsset;
         internal bool keepOnLoad;
-        internal int order;
         private Transform _transform;
 
         public GameObject() : this("New Game Object") { }

@@ -49,13 +49,9 @@ namespace UnityEngine
         internal int readyFrame;
         internal float resumeAt = -1f;
         internal bool atEndOfFrame;
-        internal Coroutine waitingFor;
-        internal AsyncOperation waitingForLoad;
-        internal Coroutine parent;
     }
 
     public class AsyncOperation : YieldInstruction
     {
-        internal bool done;
     }
 }

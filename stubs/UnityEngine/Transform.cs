@@ -71,7 +71,7 @@ namespace UnityEngine
                 rotation = rot;
                 Vector3 ps = _parent == null ? Vector3.one : _parent.lossyScale;
                 _localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
-                Engine.Reparented(gameObject);
+                Engine.Refresh(gameObject);
             }
         }
 

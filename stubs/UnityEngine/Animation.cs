@@ -19,7 +19,7 @@ namespace UnityEngine
             {
                 m_Animation = value;
                 if (value != null && Find(value.name) == null)
-                    AddClip(value, value.name);
+                    GetOrCreate(value.name).clip = value;
             }
         }
 
@@ -29,35 +29,10 @@ namespace UnityEngine
             set { m_PlayAutomatically = value; }
         }
 
-        public bool isPlaying
-        {
-            get
-            {
-                foreach (AnimationState state in m_States)
-                    if (state.enabled)
-                        return true;
-                return false;
-            }
-        }
-
         // Like Unity's indexer, but a missing state is created on demand (the host need not add clips).
         public AnimationState this[string name]
         {
             get { return GetOrCreate(name); }
-        }
-
-        public void AddClip(AnimationClip clip, string newName)
-        {
-            AnimationState state = Find(newName);
-            if (state == null)
-            {
-                state = new AnimationState(newName, clip);
-                m_States.Add(state);
-            }
-            else
-            {
-                state.clip = clip;
-            }
         }
 
         public bool Play()
@@ -74,13 +49,9 @@ namespace UnityEngine
             foreach (AnimationState state in m_States)
             {
                 if (state != target && state.enabled)
-                {
-                    state.enabled = false;
-                    state.time = 0f;
-                }
+                    Stop(state);
             }
             target.enabled = true;
-            target.weight = 1f;
             return true;
         }
 
@@ -98,20 +69,20 @@ namespace UnityEngine
         public void Stop()
         {
             foreach (AnimationState state in m_States)
-            {
-                state.enabled = false;
-                state.time = 0f;
-            }
+                Stop(state);
         }
 
         public void Stop(string name)
         {
             AnimationState state = Find(name);
             if (state != null)
-            {
-                state.enabled = false;
-                state.time = 0f;
-            }
+                Stop(state);
+        }
+
+        private static void Stop(AnimationState state)
+        {
+            state.enabled = false;
+            state.time = 0f;
         }
 
         public void Rewind()
@@ -150,7 +121,7 @@ namespace UnityEngine
             AnimationState state = Find(name);
             if (state == null)
             {
-                state = new AnimationState(name, null);
+                state = new AnimationState(name);
                 m_States.Add(state);
             }
             return state;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AnimationState: one clip's play state (time, speed, weight, enabled).
+// Stand-in for UnityEngine.AnimationState: one clip's play state (time, wrap mode, enabled).
 using System;
 
 namespace UnityEngine
@@ -10,15 +10,12 @@ namespace UnityEngine
         [SerializeField] private AnimationClip m_Clip;
         [SerializeField] private float m_Time;
         [SerializeField] private float m_NormalizedTime;
-        [SerializeField] private float m_Speed = 1f;
         [SerializeField] private WrapMode m_WrapMode = WrapMode.Default;
         [SerializeField] private bool m_Enabled;
-        [SerializeField] private float m_Weight;
 
-        internal AnimationState(string name, AnimationClip clip)
+        internal AnimationState(string name)
         {
             m_Name = name;
-            this.clip = clip;
         }
 
         private AnimationState()
@@ -28,7 +25,6 @@ namespace UnityEngine
         public string name
         {
             get { return m_Name; }
-            set { m_Name = value; }
         }
 
         public AnimationClip clip
@@ -67,28 +63,15 @@ namespace UnityEngine
             }
         }
 
-        public float speed
-        {
-            get { return m_Speed; }
-            set { m_Speed = value; }
-        }
-
         public WrapMode wrapMode
         {
             get { return m_WrapMode; }
-            set { m_WrapMode = value; }
         }
 
         public bool enabled
         {
             get { return m_Enabled; }
             set { m_Enabled = value; }
-        }
-
-        public float weight
-        {
-            get { return m_Weight; }
-            set { m_Weight = value; }
         }
     }
 }

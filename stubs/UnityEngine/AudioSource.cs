@@ -1,34 +1,10 @@
-// Stand-in for UnityEngine.AudioSource: holds its clip and play state; plays nothing, reads back silence.
+// Stand-in for UnityEngine.AudioSource: plays nothing, reads back silence.
 using System;
 
 namespace UnityEngine
 {
     public class AudioSource : Behaviour
     {
-        [SerializeField] private AudioClip m_Clip;
-        [NonSerialized] private bool playing;
-
-        public AudioClip clip
-        {
-            get { return m_Clip; }
-            set { m_Clip = value; }
-        }
-
-        public bool isPlaying
-        {
-            get { return playing; }
-        }
-
-        public void Play()
-        {
-            playing = true;
-        }
-
-        public void Stop()
-        {
-            playing = false;
-        }
-
         public void GetOutputData(float[] samples, int channel)
         {
             Array.Clear(samples, 0, samples.Length);

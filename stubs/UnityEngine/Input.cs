@@ -22,19 +22,16 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key)
         {
-            lock (heldKeys) return heldKeys.Contains(key);
+            return heldKeys.Contains(key);
         }
 
         // Host member: holds or releases a key.
         public static void SetKey(KeyCode key, bool held)
         {
-            lock (heldKeys)
-            {
-                if (held)
-                    heldKeys.Add(key);
-                else
-                    heldKeys.Remove(key);
-            }
+            if (held)
+                heldKeys.Add(key);
+            else
+                heldKeys.Remove(key);
         }
 
         private static void Clear()
@@ -42,7 +39,7 @@ namespace UnityEngine
             acceleration = new Vector3(0f, 0f, -1f);
             mousePosition = Vector3.zero;
             touchCount = 0;
-            lock (heldKeys) heldKeys.Clear();
+            heldKeys.Clear();
         }
     }
 }

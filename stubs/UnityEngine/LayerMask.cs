@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.LayerMask: a layer bit mask, and layer names given indices as they are first asked for.
+// Stand-in for UnityEngine.LayerMask: layer names given indices as they are first asked for.
 using System;
 using System.Collections.Generic;
 
@@ -19,44 +19,20 @@ namespace UnityEngine
             { "Water", 4 }
         };
 
-        [SerializeField] private int m_Mask;
-
-        public int value
-        {
-            get { return m_Mask; }
-            set { m_Mask = value; }
-        }
-
-        public static implicit operator int(LayerMask mask)
-        {
-            return mask.m_Mask;
-        }
-
-        public static implicit operator LayerMask(int intVal)
-        {
-            LayerMask mask = new LayerMask();
-            mask.m_Mask = intVal;
-            return mask;
-        }
-
         public static int NameToLayer(string layerName)
         {
             if (string.IsNullOrEmpty(layerName))
                 return -1;
-            lock (layers)
-            {
-                int layer;
-                if (layers.TryGetValue(layerName, out layer))
-                    return layer;
-                layer = FirstUserLayer;
-                while (layers.ContainsValue(layer))
-                    layer++;
-                if (layer >= LayerCount)
-                    return -1;
-                layers[layerName] = layer;
+            int layer;
+            if (layers.TryGetValue(layerName, out layer))
                 return layer;
-            }
+            layer = FirstUserLayer;
+            while (layers.ContainsValue(layer))
+                layer++;
+            if (layer >= LayerCount)
+                return -1;
+            layers[layerName] = layer;
+            return layer;
         }
-
     }
 }

@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.ParticleSystem: holds its emission settings and whether it plays; emits nothing.
-using System;
+// Stand-in for UnityEngine.ParticleSystem: holds its emission settings; emits nothing.
 
 namespace UnityEngine
 {
@@ -8,7 +7,6 @@ namespace UnityEngine
         [SerializeField] private float m_EmissionRate = 10f;
         [SerializeField] private float m_StartLifetime = 5f;
         [SerializeField] private float m_StartSize = 1f;
-        [NonSerialized] private bool playing;
 
         public float emissionRate
         {
@@ -26,21 +24,6 @@ namespace UnityEngine
         {
             get { return m_StartSize; }
             set { m_StartSize = value; }
-        }
-
-        public bool isPlaying
-        {
-            get { return playing; }
-        }
-
-        public void Play()
-        {
-            playing = true;
-        }
-
-        public void Stop()
-        {
-            playing = false;
         }
     }
 }

@@ -40,7 +40,6 @@ namespace UnityEngine
         }
 
         internal virtual IEnumerable<Vector3> Corners() { yield return transform.position; }
-        internal virtual bool Contains(Vector3 p) { return false; }
         internal virtual bool Ray(Vector3 origin, Vector3 dir, out float t) { t = 0f; return false; }
     }
 
@@ -67,8 +66,6 @@ namespace UnityEngine
             yield return c - new Vector3(r, r, r);
             yield return c + new Vector3(r, r, r);
         }
-
-        internal override bool Contains(Vector3 p) { return (p - worldCenter).sqrMagnitude < worldRadius * worldRadius; }
 
         internal override bool Ray(Vector3 origin, Vector3 dir, out float t)
         {
@@ -105,7 +102,7 @@ namespace UnityEngine
             return transform.TransformPoint(l + center);
         }
 
-        internal override bool Contains(Vector3 p)
+        private bool Contains(Vector3 p)
         {
             Vector3 l = transform.InverseTransformPoint(p) - center;
             Vector3 h = size * 0.5f;
@@ -147,7 +144,6 @@ namespace UnityEngine
         public Vector3 angularVelocity { get; set; }
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
-        public float mass { get; set; } = 1f;
 
         public void AddForce(Vector3 force)
         {
@@ -169,10 +165,8 @@ namespace UnityEngine
             if (isKinematic) return Vector3.zero;
             switch (mode)
             {
-                case ForceMode.Impulse: return v / mass;
-                case ForceMode.VelocityChange: return v;
-                case ForceMode.Acceleration: return v * Time.fixedDeltaTime;
-                default: return v / mass * Time.fixedDeltaTime;
+                case ForceMode.Impulse: return v;
+                default: return v * Time.fixedDeltaTime;
             }
         }
     }
@@ -180,16 +174,12 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
-        public float distance { get; set; }
-        public Collider collider { get; set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
     public class Collision
     {
         public Collider collider { get; internal set; }
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public static class Physics
@@ -222,7 +212,7 @@ namespace UnityEngine
                 {
                     best = t;
                     hit = true;
-                    hitInfo = new RaycastHit { point = origin + dir * t, distance = t, collider = c };
+                    hitInfo = new RaycastHit { point = origin + dir * t };
                 }
             }
             return hit;

@@ -11,7 +11,7 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value)
         {
-            lock (values) values[key] = value;
+            values[key] = value;
         }
 
         public static int GetInt(string key)
@@ -26,7 +26,7 @@ namespace UnityEngine
 
         public static void SetFloat(string key, float value)
         {
-            lock (values) values[key] = value;
+            values[key] = value;
         }
 
         public static float GetFloat(string key)
@@ -41,7 +41,7 @@ namespace UnityEngine
 
         public static void SetString(string key, string value)
         {
-            lock (values) values[key] = value;
+            values[key] = value;
         }
 
         public static string GetString(string key)
@@ -56,7 +56,7 @@ namespace UnityEngine
 
         public static void DeleteAll()
         {
-            lock (values) values.Clear();
+            values.Clear();
         }
 
         // Everything is kept in memory already.
@@ -67,13 +67,10 @@ namespace UnityEngine
         // A key stored with another type reads as the default, as in Unity.
         private static T Get<T>(string key, T defaultValue)
         {
-            lock (values)
-            {
-                object value;
-                if (values.TryGetValue(key, out value) && value is T)
-                    return (T)value;
-                return defaultValue;
-            }
+            object value;
+            if (values.TryGetValue(key, out value) && value is T)
+                return (T)value;
+            return defaultValue;
         }
     }
 }

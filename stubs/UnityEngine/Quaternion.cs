@@ -61,10 +61,6 @@ namespace UnityEngine
                     WrapDegrees((float)(ey * Mathf.Rad2Deg)),
                     WrapDegrees((float)(ez * Mathf.Rad2Deg)));
             }
-            set
-            {
-                this = Euler(value);
-            }
         }
 
         static float WrapDegrees(float a)

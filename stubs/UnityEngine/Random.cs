@@ -6,21 +6,10 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random s_Random = new System.Random(0);
-        static int s_Seed;
 
         static Random()
         {
-            Engine.Resetting += () => seed = 0;
-        }
-
-        public static int seed
-        {
-            get { return s_Seed; }
-            set
-            {
-                s_Seed = value;
-                s_Random = new System.Random(value);
-            }
+            Engine.Resetting += () => s_Random = new System.Random(0);
         }
 
         // In [0, 1], both ends included.

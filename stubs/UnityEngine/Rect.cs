@@ -1,86 +1,22 @@
 // Stand-in for UnityEngine.Rect: an axis-aligned 2D rectangle (position and size).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
     [Serializable]
     public struct Rect
     {
-        float m_XMin;
-        float m_YMin;
-        float m_Width;
-        float m_Height;
-
         public Rect(float left, float top, float width, float height)
         {
-            m_XMin = left;
-            m_YMin = top;
-            m_Width = width;
-            m_Height = height;
+            x = left;
+            y = top;
+            this.width = width;
+            this.height = height;
         }
 
-        public float x { get { return m_XMin; } set { m_XMin = value; } }
-        public float y { get { return m_YMin; } set { m_YMin = value; } }
-        public float width { get { return m_Width; } set { m_Width = value; } }
-        public float height { get { return m_Height; } set { m_Height = value; } }
-
-        public float xMin
-        {
-            get { return m_XMin; }
-            set { float oldMax = xMax; m_XMin = value; m_Width = oldMax - m_XMin; }
-        }
-
-        public float yMin
-        {
-            get { return m_YMin; }
-            set { float oldMax = yMax; m_YMin = value; m_Height = oldMax - m_YMin; }
-        }
-
-        public float xMax
-        {
-            get { return m_XMin + m_Width; }
-            set { m_Width = value - m_XMin; }
-        }
-
-        public float yMax
-        {
-            get { return m_YMin + m_Height; }
-            set { m_Height = value - m_YMin; }
-        }
-
-        public bool Contains(Vector2 point)
-        {
-            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-        }
-
-        public bool Contains(Vector3 point)
-        {
-            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-        }
-
-        public static bool operator ==(Rect lhs, Rect rhs)
-        {
-            return lhs.x == rhs.x && lhs.y == rhs.y && lhs.width == rhs.width && lhs.height == rhs.height;
-        }
-
-        public static bool operator !=(Rect lhs, Rect rhs) { return !(lhs == rhs); }
-
-        public override bool Equals(object other)
-        {
-            if (!(other is Rect)) return false;
-            Rect o = (Rect)other;
-            return x.Equals(o.x) && y.Equals(o.y) && width.Equals(o.width) && height.Equals(o.height);
-        }
-
-        public override int GetHashCode()
-        {
-            return x.GetHashCode() ^ (width.GetHashCode() << 2) ^ (y.GetHashCode() >> 2) ^ (height.GetHashCode() >> 1);
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
-        }
+        public float x { get; }
+        public float y { get; }
+        public float width { get; }
+        public float height { get; }
     }
 }

@@ -66,8 +66,8 @@ public class iTween : MonoBehaviour
     Vector3 _startVector;
     Vector3 _endVector;
     Quaternion _startRotation;
-    object _from;
-    object _to;
+    float _from;
+    float _to;
 
     // ---- public API ----
 
@@ -146,7 +146,6 @@ public class iTween : MonoBehaviour
         foreach (iTween tween in target.GetComponents<iTween>())
         {
             tween._paused = false;
-            tween._lastRealtime = Time.realtimeSinceStartup;
         }
     }
 
@@ -272,7 +271,7 @@ public class iTween : MonoBehaviour
                 _endVector = TargetVector(_startVector, "scale");
                 break;
             case Kind.RotateAdd:
-                _startRotation = _isLocal ? t.localRotation : t.rotation;
+                _startRotation = t.localRotation;
                 _endVector = TargetVector(Vector3.zero, "amount");
                 break;
             case Kind.Shake:
@@ -284,8 +283,8 @@ public class iTween : MonoBehaviour
                 _endVector = TargetVector(Vector3.zero, "amount");
                 break;
             case Kind.Value:
-                _from = NormaliseValue(_args["from"]);
-                _to = NormaliseValue(_args["to"]);
+                _from = Convert.ToSingle(_args["from"]);
+                _to = Convert.ToSingle(_args["to"]);
                 break;
         }
     }
@@ -294,12 +293,7 @@ public class iTween : MonoBehaviour
     Vector3 TargetVector(Vector3 start, string key)
     {
         if (_args.Contains(key))
-        {
-            object value = _args[key];
-            if (value is Transform)
-                return key == "scale" ? ((Transform)value).localScale : ((Transform)value).position;
-            return (Vector3)value;
-        }
+            return (Vector3)_args[key];
         Vector3 result = start;
         if (_args.Contains("x"))
             result.x = Convert.ToSingle(_args["x"]);
@@ -308,14 +302,6 @@ public class iTween : MonoBehaviour
         if (_args.Contains("z"))
             result.z = Convert.ToSingle(_args["z"]);
         return result;
-    }
-
-    // Numbers of any type tween as float.
-    static object NormaliseValue(object value)
-    {
-        if (value is Vector3 || value is Vector2 || value is Color || value is Rect)
-            return value;
-        return Convert.ToSingle(value);
     }
 
     // Sets the state at the fraction (1 = exactly the end) and returns the ValueTo value, if any.
@@ -335,11 +321,7 @@ public class iTween : MonoBehaviour
                 return null;
             case Kind.RotateAdd:
             {
-                Quaternion added = Quaternion.Euler(_endVector * f);
-                if (_isLocal)
-                    t.localRotation = _startRotation * added;
-                else
-                    t.rotation = added * _startRotation;
+                t.localRotation = _startRotation * Quaternion.Euler(_endVector * f);
                 return null;
             }
             case Kind.Shake:
@@ -371,28 +353,7 @@ public class iTween : MonoBehaviour
 
     object ValueAt(float f)
     {
-        if (f >= 1f)
-            return _to;
-        if (_from is Vector3)
-            return Lerp((Vector3)_from, (Vector3)_to, f);
-        if (_from is Vector2)
-        {
-            Vector2 a = (Vector2)_from, b = (Vector2)_to;
-            return new Vector2(a.x + (b.x - a.x) * f, a.y + (b.y - a.y) * f);
-        }
-        if (_from is Color)
-        {
-            Color a = (Color)_from, b = (Color)_to;
-            return new Color(a.r + (b.r - a.r) * f, a.g + (b.g - a.g) * f, a.b + (b.b - a.b) * f, a.a + (b.a - a.a) * f);
-        }
-        if (_from is Rect)
-        {
-            Rect a = (Rect)_from, b = (Rect)_to;
-            return new Rect(a.x + (b.x - a.x) * f, a.y + (b.y - a.y) * f,
-                a.width + (b.width - a.width) * f, a.height + (b.height - a.height) * f);
-        }
-        float from = (float)_from, to = (float)_to;
-        return from + (to - from) * f;
+        return f >= 1f ? _to : _from + (_to - _from) * f;
     }
 
     static Vector3 Lerp(Vector3 a, Vector3 b, float f)
@@ -402,7 +363,7 @@ public class iTween : MonoBehaviour
         return new Vector3(a.x + (b.x - a.x) * f, a.y + (b.y - a.y) * f, a.z + (b.z - a.z) * f);
     }
 
-    // Sends the named callback to its target (default: the tweened object) with the value or "<name>params".
+    // Sends the named callback to its target (default: the tweened object) with the value.
     void CallBack(string key, object value)
     {
         if (!_args.Contains(key))
@@ -417,8 +378,6 @@ public class iTween : MonoBehaviour
             if (target == null)
                 return;
         }
-        if (value == null && _args.Contains(key + "params"))
-            value = _args[key + "params"];
         target.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
     }
 }

@@ -12,7 +12,6 @@ namespace Fabric
             public string eventName;
             public EventAction eventAction;
             public object parameter;
-            public GameObject parentGameObject;
         }
 
         static EventManager _instance;
@@ -57,8 +56,7 @@ namespace Fabric
             {
                 eventName = eventName,
                 eventAction = eventAction,
-                parameter = parameter,
-                parentGameObject = parentGameObject
+                parameter = parameter
             });
             return true;
         }

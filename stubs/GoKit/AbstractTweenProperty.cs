@@ -1,21 +1,19 @@
-// Stand-in for GoKit's AbstractTweenProperty: one value a GoTween drives, read and written by member name.
+// Stand-in for GoKit's AbstractTweenProperty: one value a GoTween drives, read and written by property name.
 using System;
 using System.Reflection;
 
 public abstract class AbstractTweenProperty
 {
     protected readonly bool _isRelative;
-    protected GoEaseType _easeType = GoEaseType.Linear;
 
     protected AbstractTweenProperty(bool isRelative)
     {
         _isRelative = isRelative;
     }
 
-    // Kept for the record; every ease runs linearly here.
+    // Every ease runs linearly here.
     public void setEaseType(GoEaseType easeType)
     {
-        _easeType = easeType;
     }
 
     // Reads the start value from the target.
@@ -26,53 +24,19 @@ public abstract class AbstractTweenProperty
 
     protected static object getMember(object target, string name)
     {
-        PropertyInfo property = findProperty(target, name);
-        if (property != null)
-            return property.GetValue(target, null);
-        FieldInfo field = findField(target, name);
-        if (field != null)
-            return field.GetValue(target);
-        throw new MissingMemberException(target.GetType().Name, name);
+        return property(target, name).GetValue(target, null);
     }
 
     protected static void setMember(object target, string name, object value)
     {
-        PropertyInfo property = findProperty(target, name);
-        if (property != null)
-        {
-            property.SetValue(target, value, null);
-            return;
-        }
-        FieldInfo field = findField(target, name);
-        if (field != null)
-        {
-            field.SetValue(target, value);
-            return;
-        }
-        throw new MissingMemberException(target.GetType().Name, name);
+        property(target, name).SetValue(target, value, null);
     }
 
-    const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-    static PropertyInfo findProperty(object target, string name)
+    static PropertyInfo property(object target, string name)
     {
-        for (Type type = target.GetType(); type != null; type = type.BaseType)
-        {
-            PropertyInfo property = type.GetProperty(name, Flags | BindingFlags.DeclaredOnly);
-            if (property != null && property.CanRead && property.CanWrite)
-                return property;
-        }
-        return null;
-    }
-
-    static FieldInfo findField(object target, string name)
-    {
-        for (Type type = target.GetType(); type != null; type = type.BaseType)
-        {
-            FieldInfo field = type.GetField(name, Flags | BindingFlags.DeclaredOnly);
-            if (field != null)
-                return field;
-        }
-        return null;
+        PropertyInfo found = target.GetType().GetProperty(name);
+        if (found == null)
+            throw new MissingMemberException(target.GetType().Name, name);
+        return found;
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for GoKit's ColorTweenProperty: tweens a Color property or field of the target by name.
+// Stand-in for GoKit's ColorTweenProperty: tweens a Color property of the target by name.
 using UnityEngine;
 
 public class ColorTweenProperty : AbstractTweenProperty
@@ -23,13 +23,7 @@ public class ColorTweenProperty : AbstractTweenProperty
 
     internal override void apply(object target, float fraction)
     {
-        Color value = fraction >= 1f ? _targetValue
-            : fraction <= 0f ? _startValue
-            : new Color(
-                _startValue.r + (_targetValue.r - _startValue.r) * fraction,
-                _startValue.g + (_targetValue.g - _startValue.g) * fraction,
-                _startValue.b + (_targetValue.b - _startValue.b) * fraction,
-                _startValue.a + (_targetValue.a - _startValue.a) * fraction);
+        Color value = fraction >= 1f ? _targetValue : Color.Lerp(_startValue, _targetValue, fraction);
         setMember(target, _propertyName, value);
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for GoKit's FloatTweenProperty: tweens a float property or field of the target by name.
+// Stand-in for GoKit's FloatTweenProperty: tweens a float property of the target by name.
 using System;
 
 public class FloatTweenProperty : AbstractTweenProperty
@@ -23,9 +23,7 @@ public class FloatTweenProperty : AbstractTweenProperty
 
     internal override void apply(object target, float fraction)
     {
-        float value = fraction >= 1f ? _targetValue
-            : fraction <= 0f ? _startValue
-            : _startValue + (_targetValue - _startValue) * fraction;
+        float value = fraction >= 1f ? _targetValue : UnityEngine.Mathf.Lerp(_startValue, _targetValue, fraction);
         setMember(target, _propertyName, value);
     }
 }

@@ -7,8 +7,6 @@ public class Go : MonoBehaviour
     static Go _instance;
     static readonly List<AbstractGoTween> _tweens = new List<AbstractGoTween>();
 
-    float _lastRealtime;
-
     static Go()
     {
         Engine.Resetting += () =>
@@ -24,7 +22,6 @@ public class Go : MonoBehaviour
             return;
         GameObject host = new GameObject("GoKit");
         _instance = host.AddComponent<Go>();
-        _instance._lastRealtime = Time.realtimeSinceStartup;
         DontDestroyOnLoad(host);
     }
 
@@ -49,10 +46,6 @@ public class Go : MonoBehaviour
 
     void Update()
     {
-        float now = Time.realtimeSinceStartup;
-        float realDelta = now - _lastRealtime;
-        _lastRealtime = now;
-
         // Callbacks may add, remove or restart tweens, so walk a copy.
         foreach (AbstractGoTween tween in _tweens.ToArray())
         {
@@ -64,7 +57,7 @@ public class Go : MonoBehaviour
                 _tweens.Remove(tween);
                 continue;
             }
-            tween.update(tween.isTimeScaleIndependent ? realDelta : Time.deltaTime);
+            tween.update(tween.isTimeScaleIndependent ? Time.unscaledDeltaTime : Time.deltaTime);
         }
     }
 }

@@ -7,7 +7,6 @@ public class GoTweenConfig
     internal readonly List<AbstractTweenProperty> tweenProperties = new List<AbstractTweenProperty>();
     internal float delay;
     internal int iterations = 1;
-    internal GoEaseType easeType = GoEaseType.Linear;
 
     public GoLoopType loopType = GoLoopType.RestartFromBeginning;
 
@@ -31,10 +30,9 @@ public class GoTweenConfig
         return this;
     }
 
-    // Kept for the record; every ease runs linearly here.
+    // Every ease runs linearly here.
     public GoTweenConfig setEaseType(GoEaseType easeType)
     {
-        this.easeType = easeType;
         return this;
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for GoKit's IntTweenProperty: tweens an int property or field of the target by name (rounded).
+// Stand-in for GoKit's IntTweenProperty: tweens an int property of the target by name (rounded).
 using System;
 
 public class IntTweenProperty : AbstractTweenProperty

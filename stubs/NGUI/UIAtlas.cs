@@ -10,11 +10,6 @@ public class UIAtlas : MonoBehaviour
     public float pixelSize
     {
         get { return mReplacement != null ? mReplacement.pixelSize : mPixelSize; }
-        set
-        {
-            if (mReplacement != null) mReplacement.pixelSize = value;
-            else mPixelSize = value;
-        }
     }
 
     /// <summary>The atlas this one stands for (a reference atlas); one that leads back here clears it.</summary>

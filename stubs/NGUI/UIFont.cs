@@ -10,10 +10,10 @@ public class UIFont : MonoBehaviour
     }
 
     /// <summary>Width of every printed character, in font units.</summary>
-    public float characterWidth = 10f;
+    const float characterWidth = 10f;
 
     /// <summary>Height of one printed line, in font units.</summary>
-    public float lineHeight = 20f;
+    const float lineHeight = 20f;
 
     [SerializeField] UIFont mReplacement;
 

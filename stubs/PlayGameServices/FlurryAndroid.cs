@@ -9,7 +9,6 @@ public class FlurryAndroid
     {
         public string eventName;
         public Dictionary<string, string> parameters;
-        public bool isTimed;
     }
 
     // Host: every event logged, in order.
@@ -26,12 +25,12 @@ public class FlurryAndroid
 
     public static void logEvent(string eventName, bool isTimed)
     {
-        loggedEvents.Add(new LoggedEvent { eventName = eventName, parameters = null, isTimed = isTimed });
+        logEvent(eventName, null, isTimed);
     }
 
     public static void logEvent(string eventName, Dictionary<string, string> parameters, bool isTimed)
     {
         var copy = parameters == null ? null : new Dictionary<string, string>(parameters);
-        loggedEvents.Add(new LoggedEvent { eventName = eventName, parameters = copy, isTimed = isTimed });
+        loggedEvents.Add(new LoggedEvent { eventName = eventName, parameters = copy });
     }
 }

@@ -5,32 +5,23 @@ using UnityEngine;
 
 public class PlayGameServices
 {
-    class ScoreRow
-    {
-        public string playerId;
-        public string displayName;
-        public long value;
-    }
-
     // Host: who signs in on this device.
     public static string localPlayerId;
     public static string localPlayerName;
 
-    // Host: the step count given to an achievement the service first hears of.
-    public static int defaultAchievementSteps;
+    // The step count given to an achievement the service first hears of.
+    const int AchievementSteps = 100;
 
-    // Host: whether the local player is signed in.
-    public static bool signedIn { get; private set; }
+    static bool signedIn;
 
     // Host: the service's screens asked for, in order ("showAchievements", "showLeaderboards",
     // "showLeaderboard <id> <timeScope>").
     public static readonly List<string> shownViews = new List<string>();
 
     // leaderboard id -> rows in submission order, one per player holding that player's best.
-    static readonly Dictionary<string, List<ScoreRow>> _leaderboards = new Dictionary<string, List<ScoreRow>>();
-    // achievement id -> its metadata, in the order first touched.
-    static readonly Dictionary<string, GPGAchievementMetadata> _achievements = new Dictionary<string, GPGAchievementMetadata>();
-    static readonly List<string> _achievementOrder = new List<string>();
+    static readonly Dictionary<string, List<GPGScore>> _leaderboards = new Dictionary<string, List<GPGScore>>();
+    // every achievement touched, in the order first touched.
+    static readonly List<GPGAchievementMetadata> _achievements = new List<GPGAchievementMetadata>();
 
     static PlayGameServices()
     {
@@ -42,12 +33,10 @@ public class PlayGameServices
     {
         localPlayerId = "local-player";
         localPlayerName = "Player";
-        defaultAchievementSteps = 100;
         signedIn = false;
         shownViews.Clear();
         _leaderboards.Clear();
         _achievements.Clear();
-        _achievementOrder.Clear();
     }
 
     // The licence check never passes: the plug-in has no key here. A player who has signed in
@@ -90,16 +79,16 @@ public class PlayGameServices
     // Host: puts another player's score on a leaderboard (kept only if it beats their best).
     public static void AddScoreForPlayer(string leaderboardId, string playerId, string displayName, long score)
     {
-        List<ScoreRow> rows;
+        List<GPGScore> rows;
         if (!_leaderboards.TryGetValue(leaderboardId, out rows))
         {
-            rows = new List<ScoreRow>();
+            rows = new List<GPGScore>();
             _leaderboards[leaderboardId] = rows;
         }
-        ScoreRow row = rows.Find(r => r.playerId == playerId);
+        GPGScore row = rows.Find(r => r.playerId == playerId);
         if (row == null)
         {
-            rows.Add(new ScoreRow { playerId = playerId, displayName = displayName, value = score });
+            rows.Add(new GPGScore { leaderboardId = leaderboardId, playerId = playerId, displayName = displayName, value = score });
         }
         else if (score > row.value)
         {
@@ -118,22 +107,15 @@ public class PlayGameServices
         {
             return;
         }
-        var rows = new List<ScoreRow>();
-        List<ScoreRow> board;
-        if (_leaderboards.TryGetValue(leaderboardId, out board))
+        List<GPGScore> board;
+        if (!_leaderboards.TryGetValue(leaderboardId, out board))
         {
-            foreach (ScoreRow row in board)
-            {
-                if (!isSocial || row.playerId == localPlayerId)
-                {
-                    rows.Add(row);
-                }
-            }
+            board = new List<GPGScore>();
         }
         // OrderByDescending is stable: equal scores keep the order they were first posted in.
         var scores = new List<GPGScore>();
         int rank = 0;
-        foreach (ScoreRow row in rows.OrderByDescending(r => r.value))
+        foreach (GPGScore row in board.Where(r => !isSocial || r.playerId == localPlayerId).OrderByDescending(r => r.value))
         {
             if (scores.Count == 0 || row.value < scores[scores.Count - 1].value)
             {
@@ -210,9 +192,8 @@ public class PlayGameServices
     public static List<GPGAchievementMetadata> getAllAchievementMetadata()
     {
         var list = new List<GPGAchievementMetadata>();
-        foreach (string id in _achievementOrder)
+        foreach (GPGAchievementMetadata a in _achievements)
         {
-            GPGAchievementMetadata a = _achievements[id];
             list.Add(new GPGAchievementMetadata
             {
                 achievementId = a.achievementId,
@@ -226,18 +207,17 @@ public class PlayGameServices
 
     static GPGAchievementMetadata Touch(string achievementId)
     {
-        GPGAchievementMetadata achievement;
-        if (!_achievements.TryGetValue(achievementId, out achievement))
+        GPGAchievementMetadata achievement = _achievements.Find(a => a.achievementId == achievementId);
+        if (achievement == null)
         {
             achievement = new GPGAchievementMetadata
             {
                 achievementId = achievementId,
                 completedSteps = 0,
-                numberOfSteps = defaultAchievementSteps,
+                numberOfSteps = AchievementSteps,
                 state = 1
             };
-            _achievements[achievementId] = achievement;
-            _achievementOrder.Add(achievementId);
+            _achievements.Add(achievement);
         }
         return achievement;
     }

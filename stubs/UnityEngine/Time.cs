@@ -23,10 +23,14 @@ namespace UnityEngine
 
         internal static float scaledTime { get; private set; }
 
+        /// <summary>This frame's unscaled seconds, for the tween stand-ins.</summary>
+        internal static float unscaledDeltaTime { get; private set; }
+
         internal static void Advance(float seconds)
         {
             frameCount++;
             realtimeSinceStartup += seconds;
+            unscaledDeltaTime = seconds;
             deltaTime = seconds * _timeScale;
             scaledTime += deltaTime;
         }
@@ -35,6 +39,7 @@ namespace UnityEngine
         {
             _timeScale = 1f;
             deltaTime = 0f;
+            unscaledDeltaTime = 0f;
             realtimeSinceStartup = 0f;
             scaledTime = 0f;
             frameCount = 0;

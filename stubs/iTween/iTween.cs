@@ -57,7 +57,6 @@ public class iTween : MonoBehaviour
     string _name;
 
     double _elapsed;    // seconds since the tween began (less the delay once started)
-    float _lastRealtime;
     bool _started;
     bool _paused;
     bool _stopped;
@@ -205,18 +204,14 @@ public class iTween : MonoBehaviour
             tween._isLocal = Convert.ToBoolean(clean["islocal"]);
         tween._name = clean["name"] as string;
         // "easetype" is accepted and every ease runs linearly.
-        tween._lastRealtime = Time.realtimeSinceStartup;
     }
 
     void Update()
     {
-        float now = Time.realtimeSinceStartup;
-        float realDelta = now - _lastRealtime;
-        _lastRealtime = now;
         if (_stopped || _paused || _args == null)
             return;
 
-        _elapsed += _ignoreTimeScale ? realDelta : Time.deltaTime;
+        _elapsed += _ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
         if (!_started)
         {
             if (_elapsed < _delay - Tolerance)
@@ -358,9 +353,7 @@ public class iTween : MonoBehaviour
 
     static Vector3 Lerp(Vector3 a, Vector3 b, float f)
     {
-        if (f >= 1f)
-            return b;
-        return new Vector3(a.x + (b.x - a.x) * f, a.y + (b.y - a.y) * f, a.z + (b.z - a.z) * f);
+        return f >= 1f ? b : Vector3.Lerp(a, b, f);
     }
 
     // Sends the named callback to its target (default: the tweened object) with the value.

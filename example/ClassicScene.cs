@@ -12,7 +12,7 @@ public static class ClassicScene
     public static GameObject DotPrefab, DotDeathPrefab, GemPrefab, LargeGemPrefab;
     public static GameObject WaveSpawnerPrefab, PickUpMonitorPrefab, NukePickUpPrefab, SlowMoPickUpPrefab;
     public static GameObject RevivalTargetPrefab, SmokePrefab, ReticlePrefab, PlayerDeathPrefab;
-    public static GameObject AwardManagerPrefab, GameOverScreenPrefab, AwardScreenPrefab;
+    public static GameObject AwardManagerPrefab, GameOverScreenPrefab;
 
     /// <summary>The arena, centred on the origin.</summary>
     public static Vector3 ArenaSize = new Vector3(16f, 10f, 1f);
@@ -66,9 +66,8 @@ public static class ClassicScene
     static GameObject Gem(string name, int value)
     {
         GameObject gem = Engine.Asset(name);
-        Make("sprite", null, gem).AddComponent<tk2dSprite>();
         Pointonium p = gem.AddComponent<Pointonium>();
-        p.sprite = gem.GetComponentInChildren<tk2dSprite>();
+        p.sprite = Make("sprite", null, gem).AddComponent<tk2dSprite>();
         p.multiplierValue = value;
         return gem;
     }
@@ -76,11 +75,12 @@ public static class ClassicScene
     static void BuildPickUpPrefabs()
     {
         GameObject explosion = Engine.Asset("NukeExplosion");
-        explosion.AddComponent<KillCounter>().counterType = WeaponCounterType.Nuke;
+        KillCounter counter = explosion.AddComponent<KillCounter>();
+        counter.counterType = WeaponCounterType.Nuke;
         SphereCollider blast = explosion.AddComponent<SphereCollider>();
         blast.isTrigger = true;
         blast.radius = 4f;
-        explosion.AddComponent<DotKillData>().killCounter = explosion.GetComponent<KillCounter>();
+        explosion.AddComponent<DotKillData>().killCounter = counter;
         explosion.AddComponent<DestroyObjectAfterElapsedTime>().timeToLive = 0.5f;
 
         NukePickUpPrefab = PickUpPrefab<NukePickUp>("NukePickUp", WeaponCounterType.Nuke);
@@ -155,13 +155,13 @@ public static class ClassicScene
         data.timeLabel = Label(GameOverScreenPrefab, "time");
         data.model = GameOverScreenPrefab.AddComponent<LeaderboardModel>();
 
-        AwardScreenPrefab = ScreenPrefab("UI_AwardScreen");
-        AwardScreenLogic logic = AwardScreenPrefab.AddComponent<AwardScreenLogic>();
-        logic.tierLabel = Label(AwardScreenPrefab, "tier");
-        logic.tierNameLabel = Label(AwardScreenPrefab, "tierName");
-        logic.nextWeaponLabel = Label(AwardScreenPrefab, "nextWeapon");
-        logic.totalProgressLabel = Label(AwardScreenPrefab, "totalProgress");
-        logic.nextWeaponContainer = Make("nextWeaponContainer", null, AwardScreenPrefab);
+        GameObject awardScreen = ScreenPrefab("UI_AwardScreen");
+        AwardScreenLogic logic = awardScreen.AddComponent<AwardScreenLogic>();
+        logic.tierLabel = Label(awardScreen, "tier");
+        logic.tierNameLabel = Label(awardScreen, "tierName");
+        logic.nextWeaponLabel = Label(awardScreen, "nextWeapon");
+        logic.totalProgressLabel = Label(awardScreen, "totalProgress");
+        logic.nextWeaponContainer = Make("nextWeaponContainer", null, awardScreen);
 
         Engine.AddResource("GameUI/LoadingPrefab", ScreenPrefab("LoadingPrefab"));
     }

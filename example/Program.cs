@@ -95,17 +95,11 @@ public static class Program
 
     static string ScreenShown()
     {
-        foreach (GameScreen screen in new[] { Find("UI_AwardScreen(Clone)"), Find("UI_GameOver(Clone)") })
+        foreach (string screen in new[] { "UI_AwardScreen", "UI_GameOver" })
         {
-            if (screen != null) return screen.name.Replace("(Clone)", "");
+            if (Named(screen + "(Clone)") != null) return screen;
         }
         return null;
-    }
-
-    static GameScreen Find(string name)
-    {
-        GameObject go = Named(name);
-        return go == null ? null : go.GetComponent<GameScreen>();
     }
 
     static GameObject Named(string name)

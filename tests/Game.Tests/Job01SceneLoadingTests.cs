@@ -21,16 +21,15 @@ static class MenuScenes
         }
         Engine.AddScene("MainMenu", BuildMainMenu);
         Engine.AddResource("GameUI/LoadingPrefab", Engine.Asset("LoadingPrefab"));
-        Engine.AddResource("GameUI/UI_GameOver", Screen("UI_GameOver", typeof(GameOverRetryButton), typeof(GameOverMainButton)));
-        Engine.AddResource("GameUI/UI_AssumeThePosition", AssumeThePosition());
-        Engine.AddResource("GameUI/UI_CustomCalibrationScreen", CalibrationScreen());
+        Screen("UI_GameOver", typeof(GameOverRetryButton), typeof(GameOverMainButton));
+        AssumeThePosition();
+        CalibrationScreen();
     }
 
     /// <summary>A screen prefab with one child button per component type, named after the type.</summary>
     public static GameObject Screen(string name, params System.Type[] buttons)
     {
-        GameObject screen = Engine.Asset(name);
-        screen.AddComponent<GameScreen>();
+        GameObject screen = ClassicScene.ScreenPrefab(name);
         foreach (System.Type t in buttons) Child(screen, t.Name).AddComponent(t);
         return screen;
     }
@@ -130,14 +129,8 @@ static class MenuScenes
         CalibrationScreenLogic logic = screen.AddComponent<CalibrationScreenLogic>();
         logic.playerPrefab = player;
         logic.calibrationCameraPrefab = camera;
-        Find(screen, "CalibrationSetButton").GetComponent<CalibrationSetButton>().logic = logic;
+        screen.GetComponentInChildren<CalibrationSetButton>().logic = logic;
         return screen;
-    }
-
-    static GameObject Find(GameObject root, string name)
-    {
-        foreach (Transform t in root.transform) if (t.name == name) return t.gameObject;
-        return null;
     }
 }
 

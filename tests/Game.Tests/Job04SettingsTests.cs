@@ -35,7 +35,7 @@ public class Job04SettingsTests : GameTest
     static float Travel(Transform player, float seconds)
     {
         Vector3 from = player.position;
-        for (int i = 0; i < seconds * 30; i++) Engine.Step(1f / 30f);
+        Run(seconds);
         return (player.position - from).magnitude;
     }
 

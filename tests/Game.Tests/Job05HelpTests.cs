@@ -69,15 +69,12 @@ public class Job05HelpTests : GameTest
     public void IntroCentresTheTargetPageAfterItsDelayInRealTimeAndDotsFollow()
     {
         GameObject help = ScreenKit.Screen("UI_HelpScreen");
-        GameObject pages = new GameObject("pages");
-        pages.transform.parent = help.transform;
+        GameObject pages = Child(help, "pages");
         UICenterOnChild centre = pages.AddComponent<UICenterOnChild>();
         HelpMenuIntro intro = pages.AddComponent<HelpMenuIntro>();
         for (int i = 0; i < 2; i++)
         {
-            GameObject page = new GameObject("page" + i);
-            page.transform.parent = pages.transform;
-            page.transform.localPosition = new Vector3(10 * i, 0, 0);
+            GameObject page = Child(pages, "page" + i, 10 * i);
             PageSelector dot = ScreenKit.Child<UISprite>(help, "dot" + i).gameObject.AddComponent<PageSelector>();
             dot.centerManager = centre;
             dot.targetPage = page;

@@ -175,8 +175,7 @@ public class Job08SteeringTests : GameTest
     public void TheModelBanksIntoTurns(float turnRate, float bank)
     {
         PlayerControl player = Job08Scene.Load(4f);
-        GameObject model = new GameObject("model");
-        model.transform.parent = player.transform;
+        GameObject model = Child(player.gameObject, "model");
         PlayerBankingControl banking = model.AddComponent<PlayerBankingControl>();
         player.gameObject.AddComponent<PlayerAnimControl>().animator = model.AddComponent<Animator>();
         Job08Scene.Countdown();
@@ -217,17 +216,10 @@ public class Job08SteeringTests : GameTest
         Job08Scene.Tilt(0f, 0.2f);
         player.CrashAndBurn();
         Run(2f);
-        ReticleTiltControl reticle = FindReticle();
+        ReticleTiltControl reticle = AwardScene.Find<ReticleTiltControl>();
         Assert.Equal(90f, reticle.angle, 1);
         Assert.Equal(90f, Job08Scene.Facing(reticle.transform), 0);
         Assert.True((player.lastHeading - Vector3.up).magnitude < 1e-3f);
         Assert.True(player.transform.position.y > 2f);
-    }
-
-    static ReticleTiltControl FindReticle()
-    {
-        foreach (GameObject go in GameObject.FindGameObjectsWithTag("Untagged"))
-            if (go.GetComponent<ReticleTiltControl>() != null) return go.GetComponent<ReticleTiltControl>();
-        return null;
     }
 }

@@ -99,7 +99,7 @@ public class Job09EnemiesTests : GameTest
 
         Assert.Equal(new[] { dot }, removed);
         Assert.True(ObjectPool.instance.ObjectAlreadyPooled(dot.gameObject));
-        GameObject death = System.Array.Find(GameObject.FindGameObjectsWithTag("Untagged"), go => go.GetComponent<DotDeathAnim>() != null);
+        GameObject death = AwardScene.Find<DotDeathAnim>().gameObject;
         Assert.Equal(3f, death.transform.position.x, 3);
         Assert.Equal(1, Job09Scene.Score);
 
@@ -237,9 +237,7 @@ public class Job09EnemiesTests : GameTest
         Job09Scene.Load();
         GameObject cannon = new GameObject("cannon");
         cannon.transform.position = new Vector3(6f, 0f, 0f);
-        GameObject mount = new GameObject("mount");
-        mount.transform.parent = cannon.transform;
-        mount.transform.localPosition = new Vector3(0f, 1f, 0f);
+        GameObject mount = Child(cannon, "mount", 0f, 1f);
         DotCannon dotCannon = cannon.AddComponent<DotCannon>();
         dotCannon.gunMount = mount;
         dotCannon.activiationDelay = 0.5f;
@@ -295,9 +293,7 @@ public class Job09EnemiesTests : GameTest
         wall.transform.position = new Vector3(5f, 0f, 0f);
         GameObject cannon = new GameObject("laser");
         cannon.transform.position = new Vector3(-5f, 0f, 0f);
-        GameObject origin = new GameObject("origin");
-        origin.transform.parent = cannon.transform;
-        origin.transform.localPosition = new Vector3(1f, 0f, 0f);
+        GameObject origin = Child(cannon, "origin", 1f);
         EnemyLaserCannon laser = cannon.AddComponent<EnemyLaserCannon>();
         laser.laserBeamPrefab = beam;
         laser.laserChargeGlowPrefab = glow;
@@ -342,9 +338,7 @@ public class Job09EnemiesTests : GameTest
         wave.markers = new List<PointoniumDataMarker>();
         for (int i = 0; i < 3; i++)
         {
-            PointoniumDataMarker marker = new GameObject("gemMarker").AddComponent<PointoniumDataMarker>();
-            marker.transform.position = new Vector3(-6f + i, 4f, 0f);
-            marker.transform.parent = wave.transform;
+            PointoniumDataMarker marker = Child(wave.gameObject, "gemMarker", -6f + i, 4f).AddComponent<PointoniumDataMarker>();
             wave.markers.Add(marker);
         }
         wave.spawnDelay = 0.2f;

@@ -262,6 +262,7 @@ public class Job11PickUpWeaponTests : GameTest
 
         Assert.Equal(new[] { "hit Nuke", "collected", "finished NukeExplosion(Clone) 2" }, heard);
         Assert.Equal(1, DotsLeft());
+        Assert.NotNull((object)counter);
         Assert.True(counter == null, "the blast is gone");
         Assert.True(score.score > 0);
         Assert.Equal(2, OnField());

@@ -3,18 +3,14 @@ using UnityEngine;
 using Xunit;
 using static GameTest;
 
-/// <summary>The Classic scene with what the game's prefabs add for a crash: the revival target's bonus
-/// pop-outs and the game-over screen's buttons.</summary>
+/// <summary>The Classic scene with what the game's prefabs add for a crash: the game-over screen's
+/// buttons.</summary>
 static class Job12Scene
 {
     public static PlayerControl Load(bool revival = true, System.Action beforeLoading = null)
     {
         ClassicScene.Register();
         if (beforeLoading != null) beforeLoading();
-        RevivalTarget target = ClassicScene.RevivalTargetPrefab.GetComponent<RevivalTarget>();
-        target.bonus10Prefab = Engine.Asset("bonus10");
-        target.bonus20Prefab = Engine.Asset("bonus20");
-        target.bonus30Prefab = Engine.Asset("bonus30");
         GameObject screen = ClassicScene.GameOverScreenPrefab;
         Child(screen, "retry").AddComponent<GameOverRetryButton>();
         Child(screen, "main").AddComponent<GameOverMainButton>();
@@ -209,11 +205,7 @@ public class Job12CrashGameOverTests : GameTest
         Assert.True(awards.classicObject.activeSelf);
         Assert.False(awards.redObject.activeSelf);
 
-        List<GPGScore> board = null;
-        GPGManager.loadScoresSucceededEvent += s => board = s;
-        PlayGameServices.loadScoresForLeaderboard(SocialGamingManager.LEADERBOARD_CLASSIC, GPGLeaderboardTimeScope.AllTime, false, false);
-        Engine.Step(1f / 30f);
-        Assert.Equal(1234, board[0].value);
+        Assert.Equal(1234, Job16Scene.Best(SocialGamingManager.LEADERBOARD_CLASSIC));
 
         Job12Scene.Find("leaderboard").SendMessage("OnClick");
         Job12Scene.Find("awards").SendMessage("OnClick");

@@ -26,11 +26,9 @@ static class Job13Scene
         Wall("rightWall", 8.5f, 0f, 1f, 10f);
         Wall("topWall", 0f, 5.5f, 16f, 1f);
         Wall("bottomWall", 0f, -5.5f, 16f, 1f);
-        player.GetComponent<SphereCollider>().isTrigger = true;
-        player.gameObject.AddComponent<PlayerColliderControl>();
 
         GameObject physicsDot = Engine.Asset("EnemyDotWithPhysics");
-        new GameObject("sprite").transform.parent = physicsDot.transform;
+        Child(physicsDot, "sprite");
         physicsDot.AddComponent<SphereCollider>();
         physicsDot.AddComponent<EnemyDotAI>();
         physicsDot.AddComponent<PhysicsDotBehavior>().enabled = false;

@@ -153,9 +153,18 @@ public static class AwardScene
         return System.Array.Find(AwardManager.instance.GetComponentsInChildren<AwardDataComponent>(), a => a.id == id);
     }
 
+    /// <summary>The game scene of that name, loaded with the award manager and screens.</summary>
+    public static void Load(string scene)
+    {
+        ClassicScene.Register();
+        Register();
+        Application.LoadLevel(scene);
+        Run(0.1f);
+    }
+
     public static bool Shown(string name)
     {
-        return System.Array.Exists(GameObject.FindGameObjectsWithTag("Untagged"), go => go.name == name);
+        return MenuScenes.Find(name) != null;
     }
 
     /// <summary>The first active scene object carrying a T.</summary>
@@ -180,18 +189,10 @@ public class Job14AwardProgressTests : GameTest
         Messenger<string>.AddListener("ShowAchievementToast", toasts.Add);
     }
 
-    static void Load(string scene)
-    {
-        ClassicScene.Register();
-        AwardScene.Register();
-        Application.LoadLevel(scene);
-        Run(0.1f);
-    }
-
     [Fact]
     public void ClassicSessionProgressUnlocksAndCommitsItsTierAwards()
     {
-        Load("Classic");
+        AwardScene.Load("Classic");
         for (int i = 0; i < 5; i++) Messenger<int>.Invoke("scoredata_addToScore", 100);
         for (int i = 0; i < 4; i++) ComboMonitor.Instance.AddLink(new ComboChainLink("link"));
 
@@ -220,7 +221,7 @@ public class Job14AwardProgressTests : GameTest
     public void SessionReachesOnlyItsGameTypeAndCurrentTier(string scene, int classicTier, int id, int expected)
     {
         PlayerPrefs.SetInt("Status_Classic", classicTier);
-        Load(scene);
+        AwardScene.Load(scene);
         AwardListener.UpdateAwardProgressWithDelta(id, 5);
         Assert.Equal(expected, AwardScene.Get(id).progress);
     }

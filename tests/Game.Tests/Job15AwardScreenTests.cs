@@ -57,10 +57,7 @@ public class Job15AwardScreenTests : GameTest
     [Fact]
     public void IncompleteTierGoesToGameOverWithTheModesAwardCount()
     {
-        ClassicScene.Register();
-        AwardScene.Register();
-        Application.LoadLevel("CodeRed");
-        Run(0.1f);
+        AwardScene.Load("CodeRed");
         AwardListener.UnlockAward(31);
         GameObject.FindGameObjectWithTag("GameController").GetComponent<GameFlowControl>().EndGame();
         Run(2.5f);

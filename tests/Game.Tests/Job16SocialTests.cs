@@ -133,7 +133,7 @@ static class Job16Scene
     /// <summary>Plays for the given seconds with one combo of the given tricks, then ends the game as GameFlowControl.EndGame does.</summary>
     public static void PlayGame(float seconds, int tricks)
     {
-        for (float t = 0f; t < seconds - 1e-4f; t += 1f / 30f) Engine.Step(1f / 30f);
+        GameTest.Run(seconds);
         for (int i = 0; i < tricks; i++) ComboMonitor.Instance.AddLink(new ComboChainLink("trick" + i));
         Keeper.GetComponent<ScoreData>().OnEndGame();
         Messenger.Invoke("GameHasEnded");

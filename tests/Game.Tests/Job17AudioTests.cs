@@ -26,8 +26,7 @@ public class Job17AudioTests : GameTest
         theme.themesToPlay = new[] { "music/theme" };
         theme.dontDestroyOnLoad = true;
         AudioPoolSilencer silencer = manager.AddComponent<AudioPoolSilencer>();
-        silencer.sfxChild = new GameObject("sfx");
-        silencer.sfxChild.transform.parent = manager.transform;
+        silencer.sfxChild = Child(manager, "sfx");
         silencer.levelsToDisableOn = new[] { 0 }; // "Classic", the first scene ClassicScene registers
         manager.AddComponent<AudioCustomTimer>();
         GameObject resetter = Engine.Asset("ThemeResetter");

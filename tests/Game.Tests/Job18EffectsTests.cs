@@ -28,9 +28,7 @@ public class Job18EffectsTests : GameTest
         fx.SetActive(false);
         GameObject boss = new GameObject("boss");
         boss.SetActive(false);
-        GameObject live = new GameObject("live");
-        live.transform.parent = boss.transform;
-        live.transform.position = new Vector3(3f, 4f, 0f);
+        GameObject live = Child(boss, "live", 3f, 4f);
         GameObject deadPrefab = Engine.Asset("dead");
         SwapPrefab swap = boss.AddComponent<SwapPrefab>();
         swap.prefabToSwap = deadPrefab;

@@ -38,7 +38,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        [NonSerialized] private bool _enabled = true;
+        private bool _enabled = true;
 
         public bool enabled
         {
@@ -50,8 +50,6 @@ namespace UnityEngine
                 if (gameObject != null) Engine.Refresh(gameObject, this);
             }
         }
-
-        internal void SetEnabledQuietly(bool value) { _enabled = value; }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]

@@ -556,7 +556,6 @@ namespace UnityEngine
                 copy.Attach(go);
                 go.components.Add(copy);
                 map[c] = copy;
-                if (c is Behaviour b) ((Behaviour)copy).SetEnabledQuietly(b.enabled);
                 pairs.Add(new KeyValuePair<Component, Component>(c, copy));
             }
             foreach (Transform child in src.transform.children.ToArray())
@@ -577,7 +576,7 @@ namespace UnityEngine
 
         private static void CopyFields(object src, object dst, Dictionary<object, object> map)
         {
-            for (Type t = src.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+            for (Type t = src.GetType(); t != typeof(Component); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {

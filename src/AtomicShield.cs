@@ -79,10 +79,10 @@ public class AtomicShield : MonoBehaviour
 		{
 			this.followTarget.MakeInvincible( 2.5f );
 
-			// Scales to one, not zero; the tween's oncomplete callback is what destroys the object
-			// after 2.5 seconds.
+			// Shrinks to zero; the tween's oncomplete callback is what destroys the object after
+			// 2.5 seconds.
 			iTween.ScaleTo( this.gameObject, 
-							iTween.Hash( "scale", Vector3.one, 
+							iTween.Hash( "scale", Vector3.zero, 
 										"time", 2.5, 
 										"easetype", iTween.EaseType.easeInBack,
 										"oncomplete", "FinishedShrink",

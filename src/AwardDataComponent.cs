@@ -196,9 +196,8 @@ public class AwardDataComponent : MonoBehaviour
 			int progress1000Based = (int)gpAward.numberOfSteps;
 			// Guards against division by zero when steps are not reported.
 			if (progress1000Based == 0) progress1000Based = 1;
-			// Integer division: below the full step count this gives 0, so only a full completion
-			// raises progress.
-			int tempProgress = (int)(maxProgress * (gpAward.completedSteps / progress1000Based));
+			// Multiplied before dividing, so partial completion also raises progress.
+			int tempProgress = (int)(maxProgress * gpAward.completedSteps / progress1000Based);
 			if (tempProgress > progress)
 			{
 				progress = tempProgress;
@@ -224,6 +223,7 @@ public class AwardDataComponent : MonoBehaviour
 		progress = 0;
 		unlocked = false;
 		_isDirty = true;
+		_preCommitDelta = 0;
 		Commit();
 	}
 
@@ -243,7 +243,8 @@ public class AwardDataComponent : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// _preCommitDelta / maxProgress is integer division, so a delta below maxProgress sends 0.
+	/// Steps are percent of maxProgress: the percent now less the percent before the pending delta,
+	/// so a part of a percent is sent once later progress completes it.
 	/// </summary>
 	private int GetGPDeltaProgress()
 	{
@@ -253,7 +254,7 @@ public class AwardDataComponent : MonoBehaviour
 			return 0;
 
 		if (progressBased)
-			return (int)(_preCommitDelta / maxProgress);
+			return progress * 100 / maxProgress - (progress - _preCommitDelta) * 100 / maxProgress;
 		
 		if (unlocked) return 100;
 

@@ -90,10 +90,6 @@ public class AwardProgressView : MonoBehaviour {
 		Messenger<AwardDataComponent>.AddListener("SetAwardViewData", SetData);		
 	}
 	
-	void OnDisable() {
-		Messenger<AwardDataComponent>.RemoveListener("SetAwardViewData", SetData);		
-	}
-	
 	/// <summary>
 	/// Every view on the screen receives every award's data, so the id check keeps each view to its
 	/// own award.
@@ -183,9 +179,9 @@ public class AwardProgressView : MonoBehaviour {
 	
 	
 	void ShrinkTextIfNeeded() {
-		// More than two line breaks in the rendered text means three or more lines; the label is
+		// Two or more line breaks in the rendered text means three or more lines; the label is
 		// rescaled to tripleLineShrinkValue to fit.
-		if(GameUtils.CountNewLinesInText(progressStatTextLabel.processedText) > 2) {
+		if(GameUtils.CountNewLinesInText(progressStatTextLabel.processedText) > 1) {
 			progressStatTextLabel.gameObject.transform.localScale = new Vector3(
 				tripleLineShrinkValue,
 				tripleLineShrinkValue,
@@ -197,6 +193,7 @@ public class AwardProgressView : MonoBehaviour {
 	}
 	
 	void OnDestroy() {
+		Messenger<AwardDataComponent>.RemoveListener("SetAwardViewData", SetData);
 		if(_progressFillTweener != null)
 			Go.removeTween(_progressFillTweener);
 	}

@@ -28,7 +28,7 @@ public class AwardView : MonoBehaviour {
 		Messenger<AwardDataComponent>.AddListener("SetAwardViewData", SetData);		
 	}
 	
-	void OnDisable() {
+	void OnDestroy() {
 		Messenger<AwardDataComponent>.RemoveListener("SetAwardViewData", SetData);		
 	}
 
@@ -61,7 +61,7 @@ public class AwardView : MonoBehaviour {
 
 		
 		// Same three-line shrink as in the progress view, with its own scale.
-		if(GameUtils.CountNewLinesInText(descriptionLabel.processedText) > 2) {
+		if(GameUtils.CountNewLinesInText(descriptionLabel.processedText) > 1) {
 			descriptionLabel.gameObject.transform.localScale = new Vector3(
 				tripleLineShrinkValue,
 				tripleLineShrinkValue,

@@ -68,7 +68,8 @@ public class BGFadeListener : MonoBehaviour
 
     private void FinishedFadeOut(AbstractGoTween tween)
     {
-        gameObject.SetActive(false);
+        // A FadeIn since the fade-out began keeps the object shown.
+        if (!_visible) gameObject.SetActive(false);
     }
 
     private void ChangeChildrenColors()

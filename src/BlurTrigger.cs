@@ -26,12 +26,14 @@ public class BlurTrigger : MonoBehaviour {
 
     public void BlurOn()
     {
-        // Guard stops a second fade starting while the blur is already shown.
-        if (!blurCamera.activeInHierarchy)
+        // Guard stops a second fade starting while the blur is fully shown; a fade still running
+        // is stopped, so a fade-out cannot turn the blur off after this.
+        if (!blurCamera.activeInHierarchy || _color.a < 1)
         {
+            iTween.StopByName(gameObject, "blur");
             blurCamera.SetActive(true);
             UpdateBlur(0);
-            iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", 1, "time", 0.5f, "onupdate", "UpdateBlur", "onupdatetarget", gameObject, "ignoretimescale", true));
+            iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", 1, "time", 0.5f, "onupdate", "UpdateBlur", "onupdatetarget", gameObject, "ignoretimescale", true, "name", "blur"));
         }
     }
 
@@ -42,7 +44,7 @@ public class BlurTrigger : MonoBehaviour {
             UpdateBlur(1);
             // Fades out over 1 second, slower than the 0.5 second fade in, and only then turns the
             // camera off.
-            iTween.ValueTo(gameObject, iTween.Hash("from", 1, "to", 0, "time", 1, "onupdate", "UpdateBlur", "onupdatetarget", gameObject, "oncomplete", "FinishBlurOff", "oncompletetarget", gameObject, "ignoretimescale", true));
+            iTween.ValueTo(gameObject, iTween.Hash("from", 1, "to", 0, "time", 1, "onupdate", "UpdateBlur", "onupdatetarget", gameObject, "oncomplete", "FinishBlurOff", "oncompletetarget", gameObject, "ignoretimescale", true, "name", "blur"));
         }
     }
 

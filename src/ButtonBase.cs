@@ -23,8 +23,8 @@ public class ButtonBase : IgnoreTimeScale {
 
         if(Application.platform == RuntimePlatform.Android && _listenToEscape)
         {
-            // GetKey stays true while held, so the cooldown limits repeats to once a second.
-            if (Input.GetKey(KeyCode.Escape))
+            // Only the frame the key goes down counts, so holding it closes one screen.
+            if (Input.GetKeyDown(KeyCode.Escape))
             {
                 OnClick();
             }

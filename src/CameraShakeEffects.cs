@@ -77,11 +77,10 @@ public class CameraShakeEffects : MonoBehaviour
     public void ShakeCamera(float amount, float time)
     {
         shakeTimeLeft = time;
+        // The rest position is captured again on every shake, but not mid-shake, where the
+        // position is already offset.
+        if (!shaking) _originalPosition = gameObject.transform.position;
         shaking = true;
-
-        // The rest position is captured again on every shake. A shake that starts mid-shake
-        // therefore stores a position that is already offset.
-        _originalPosition = gameObject.transform.position;
 
         // The tween runs twice as long as the timer, so Update cuts it off halfway through.
         iTween.ShakePosition(gameObject, iTween.Hash("x", amount, "y", amount, "time", time * 2, "name", "shake_cam", "ignoretimescale", true));

@@ -20,7 +20,8 @@ public class CascadeTransitionIn : MonoBehaviour
     void Start()
     {
         initialTimeLeft = initialDelay;
-        gapDelayLeft = gapDelay;
+        // The first object plays as soon as the initial delay ends.
+        gapDelayLeft = 0.0f;
 	}
 	
 	// Update is called once per frame

@@ -75,6 +75,7 @@ public class ComboBackgroundHighlight : MonoBehaviour
     {
         // Turn combo on...
         CancelInvoke("ToggleComboOff");
+        CancelInvoke("PlayComboOffSound");
         foreach ( GameObject go in comboToggles )
         {
             go.SetActive(true);

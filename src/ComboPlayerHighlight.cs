@@ -56,6 +56,8 @@ public class ComboPlayerHighlight : MonoBehaviour {
 		// left the scale partway down.
 		transform.localScale = Vector3.zero;
 		
+		// A shrink still running would fight the grow and hide the toggled objects when it ends.
+		Go.removeTween(_endTween);
 		Go.addTween(_startTween);
 		_startTween.restart(false);
 		

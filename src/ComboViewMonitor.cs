@@ -98,6 +98,8 @@ public class ComboViewMonitor : MonoBehaviour {
 			_endLinkTween.autoRemoveOnComplete = false;
 		}
 		
+		// A bounce-in still running would start the pulse when it ends.
+		Go.removeTween(_addLinkTween);
 		Go.removeTween(_pulseTween);
 		
 		transform.localScale = Vector3.one;

@@ -102,9 +102,9 @@ public class EnemyDotAI : MonoBehaviour
 		playerInfo 				= target.GetComponent<PlayerControl>() as PlayerControl;
 		boundary 				= (GameObject.FindGameObjectWithTag("worldBounds").GetComponent<WorldBoundary>() as WorldBoundary);
 		direction = (_targetTransform.position - _dotTransform.position).normalized;
-		// A normalized vector is under length 1 only when it is zero, meaning the dot spawned on
+		// A normalized vector is near length 0 only when it is zero, meaning the dot spawned on
 		// the player.
-		if (direction.sqrMagnitude < 1) {
+		if (direction.sqrMagnitude < 0.5f) {
 			direction = Vector3.right;
 		}
 		
@@ -178,7 +178,7 @@ public class EnemyDotAI : MonoBehaviour
 				Physics.IgnoreCollision(gameObject.collider, playerInfo.gameObject.collider);
 			}
 			direction = (_targetTransform.position - _dotTransform.position).normalized;
-			if (direction.sqrMagnitude < 1) {
+			if (direction.sqrMagnitude < 0.5f) {
 				direction = Vector3.right;
 			}
 		}

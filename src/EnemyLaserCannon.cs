@@ -172,8 +172,8 @@ public class EnemyLaserCannon : MonoBehaviour
         Animation anim = _glowObject.GetComponentInChildren<Animation>();
         anim.Rewind();
         anim.Play();
-        // FireLaser runs after chargeUpTime through Invoke. Nothing cancels it, so a TurnLaserOff
-        // that comes sooner is still followed by the beam switching back on.
+        // FireLaser runs after chargeUpTime through Invoke; a TurnLaserOff that comes sooner
+        // cancels it.
         Invoke("FireLaser", chargeUpTime);
     }
     
@@ -182,6 +182,7 @@ public class EnemyLaserCannon : MonoBehaviour
         Fabric.EventManager.Instance.PostEvent("boss/laser_firing", Fabric.EventAction.StopSound, gameObject);
         
         isOn = false;
+        CancelInvoke("FireLaser");
         _glowObject.SetActive(false);
         _beamObject.SetActive(false);
         

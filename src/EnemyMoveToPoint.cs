@@ -29,11 +29,11 @@ public class EnemyMoveToPoint : EnemyBehavior {
 		// behaviour.
 		float time = currentTime / timeToPoint;
 		
-		// Time is clamped here, but the held position is the last one written in the lerp branch,
-		// just short of the target.
+		// Past the end the dot is held on the target point.
 		if(time > 1.0f){
 			//this time is clamped
 			time = 1.0f;
+			gameObject.transform.position = targetPoint;
 			
 			currentWaitTime -= TimeManager.deltaTime;
 			

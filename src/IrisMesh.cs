@@ -36,6 +36,8 @@ public class IrisMesh : MonoBehaviour {
 		if(Application.isPlaying){
 			BuildMesh(this.startingIrisSize);
 			AnimateZoom(this.startingIrisSize, this.irisSize, shrinkTime, easing);
+			// Update draws the starting size until the tween's first update.
+			this.irisSize = this.startingIrisSize;
 		}
 	}
 	void Update () {
@@ -49,8 +51,8 @@ public class IrisMesh : MonoBehaviour {
 		float pyramid_height = this.outerSize;
 		List<Vector3> vertices = new List<Vector3>();
 		
-		// Build the bottom layer vertices.
-		float zPos = this.gameObject.transform.position.z;
+		// Build the bottom layer vertices, in local space: the transform already sets the depth.
+		float zPos = 0f;
 		
 		// 4-degree steps from 0 to 360 inclusive give 91 inner/outer pairs, 182 vertices; the last
 		// pair repeats the first to close the ring.

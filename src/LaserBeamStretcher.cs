@@ -9,7 +9,7 @@ public class LaserBeamStretcher : MonoBehaviour
     
     void Start ()
     {
-        _originalBeamXSize = gameObject.GetComponent<BoxCollider>().bounds.size.x;
+        _originalBeamXSize = gameObject.GetComponent<BoxCollider>().size.x;
     }
     
     void Update ()

@@ -78,6 +78,8 @@ public class LeaderboardModel : MonoBehaviour {
     #region Helper Methods
     public void ReloadData()
     {
+        // A load still running is detached first, so its late answer cannot end this one.
+        OnDisable();
         isLoaded = false;
         _entries.Clear();
         if (Application.platform == RuntimePlatform.OSXEditor)
@@ -160,7 +162,7 @@ public class LeaderboardModel : MonoBehaviour {
 
             for (int i = 0; i < 5; i++)
             {
-                ScoreEntry entry = new ScoreEntry(names[i], scores[i], string.Empty, false, 1, SocialGamingManager.LEADERBOARD_CLASSIC);
+                ScoreEntry entry = new ScoreEntry(names[i], scores[i], string.Empty, false, 1, SocialGamingManager.LEADERBOARD_CODERED);
                 _entries.Add(entry);
             }
 

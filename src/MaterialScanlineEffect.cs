@@ -43,6 +43,7 @@ public class MaterialScanlineEffect : MonoBehaviour {
 		_tileSizeIntroTween = new GoTween(this, 1.5f, config);
 		_tileSizeIntroTween.autoRemoveOnComplete = false;
 		Go.addTween(_tileSizeIntroTween);
+		_lastTime = Time.realtimeSinceStartup;
 	}
 	void OnDestroy(){
 		if(_tileSizeIntroTween != null){
@@ -57,7 +58,7 @@ public class MaterialScanlineEffect : MonoBehaviour {
 		// Keeps the tiling between 0.1 and 50.
 		currentTilingSize = Mathf.Clamp(this.TilingSize, 0.1f, 50f);
 		// Enforce even scroll updates
-		_scanLinePos = this.scanLineSpeed + (Time.realtimeSinceStartup - _lastTime);
+		_scanLinePos = this.scanLineSpeed * (Time.realtimeSinceStartup - _lastTime);
 		_lastTime = Time.realtimeSinceStartup;
 		Vector2 v = material.mainTextureOffset;
 		v.y += _scanLinePos;

@@ -31,9 +31,10 @@ public class MenuItemListener : MonoBehaviour {
     #region Events
     private void OnItemChange(GameObject newlyActiveObject)
     {
-        //if we are the target, make sure we are visible and play intro animation
-        if (newlyActiveObject == targetItem && !gameObject.activeInHierarchy)
+        //if we are the target, make sure we are visible and play intro animation, also when a hide is pending
+        if (newlyActiveObject == targetItem && (!gameObject.activeInHierarchy || IsInvoking("DisableFromScroll")))
         {
+            CancelInvoke("DisableFromScroll");
             gameObject.SetActive(true);
             gameObject.BroadcastMessage("TransitionIn", SendMessageOptions.DontRequireReceiver);
         }

@@ -16,8 +16,8 @@ public class MonitorActivityTrigger : MonoBehaviour {
 	void Awake() {
 		// scriptToMonitor must be assigned before Awake, or this line throws.
 		_scriptStatus = scriptToMonitor.enabled;
-		// just cause we started the game doesn't mean that we should be stopped, yo
-		_playing = true;
+		// the sound follows the monitored script from the start
+		_playing = _scriptStatus;
 		ToggleSound( _playing );
 	}
 

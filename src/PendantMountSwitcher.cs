@@ -27,7 +27,7 @@ public class PendantMountSwitcher : MonoBehaviour {
 		Messenger<AwardDataComponent>.AddListener("SetAwardViewData", SetPendantData);		
 	}
 	
-	void OnDisable() {
+	void OnDestroy() {
 		Messenger<AwardDataComponent>.RemoveListener("SetAwardViewData", SetPendantData);		
 	}
 

@@ -53,9 +53,9 @@ public class PickUp : MonoBehaviour
 		float playerRadius = this.player.playerRadius;
 		Vector3 position = base.gameObject.transform.position;
 		Vector3 vector3 = this.player.gameObject.transform.position;
-		Vector3 vector31 = vector3 - position;
 		vector3.z = 0f;
 		position.z = 0f;
+		Vector3 vector31 = vector3 - position;
 		float sqrMagnitude = vector31.sqrMagnitude;
 		float single = playerRadius + sqrRadius;
 		// A hit needs squared distance <= (player radius + own radius)^2 and a living player. For

@@ -24,12 +24,13 @@ public class PlayerColorTrigger : MonoBehaviour
 	
 	void OnDestroy()
 	{
-		controller.RemoveColorTrigger(this);
+		// Start may not have run yet.
+		if (controller != null) controller.RemoveColorTrigger(this);
 	}
 	
 	void OnDisable()
 	{
-		controller.RemoveColorTrigger(this);
+		if (controller != null) controller.RemoveColorTrigger(this);
 	}
 	
 	void Update()

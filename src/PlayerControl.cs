@@ -355,6 +355,7 @@ public class PlayerControl : MonoBehaviour
 		{
 			Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			acceleration = (mousePos - gameObject.transform.position);
+			acceleration.z = 0;
 			acceleration.Normalize();
 
 			Vector3 rotatedVector = acceleration;

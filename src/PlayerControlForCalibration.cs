@@ -96,8 +96,8 @@ public class PlayerControlForCalibration : MonoBehaviour
 
     void OnDrawGizmos()
     {
-        Gizmos.DrawWireSphere(this.gameObject.transform.position, playerRadius);
         Gizmos.color = Color.cyan;
+        Gizmos.DrawWireSphere(this.gameObject.transform.position, playerRadius);
     }
 	
     void Update()
@@ -279,6 +279,7 @@ public class PlayerControlForCalibration : MonoBehaviour
         {
             Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             diff = mousePos - this.gameObject.transform.position;
+            diff.z = 0;
             diff.Normalize();
             normalizedVector = diff;
             diff *= playerSpeed * _timeScaler.realTimeDelta;

@@ -43,8 +43,6 @@ public class ScoreData : MonoBehaviour {
         // stored best.
         highscore = PlayerPrefs.GetInt("highscore" + leaderboardToSubmitTo);
         _model = gameObject.GetComponent<LeaderboardModel>();
-        // Added in Awake but removed in OnDisable, so re-enabling does not listen again.
-        Messenger<LeaderboardModel>.AddListener("onFinishedLoadingLeaderboard", OnLeaderboardLoaded);        
     }
 
 
@@ -64,6 +62,7 @@ public class ScoreData : MonoBehaviour {
         Messenger<int>.AddListener("scoredata_addCombo", AddToCombo);
         Messenger.AddListener("PlayerRevived", OnPlayerRevive);
         Messenger.AddListener("PlayerCrashedAndBurned", OnCrashNBurn);
+        Messenger<LeaderboardModel>.AddListener("onFinishedLoadingLeaderboard", OnLeaderboardLoaded);
     }
 
     void OnDisable()
@@ -260,8 +259,8 @@ public class ScoreData : MonoBehaviour {
             }
             else
             {
-                // With no entry to chase the shown target is reset to 0, not the stored best.
-                highscore = 0;
+                // With no entry to chase the shown target is the stored best.
+                highscore = PlayerPrefs.GetInt("highscore" + leaderboardToSubmitTo);
                 Messenger<string>.Invoke("highscore", commaNumber(highscore));
             }
         }

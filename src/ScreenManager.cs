@@ -212,7 +212,8 @@ public class ScreenManager : MonoBehaviour
             _gameObjects.Remove(g);
         }
 
-        _currentZOrder = 0.0f;
+        // The next screen goes one step in front of the kept one.
+        _currentZOrder = screen.transform.position.z + _zDirection;
     }
 
     public void PopScreen()

@@ -26,9 +26,9 @@ public class ShotgunPickUp : PickUp
 	{
 		Vector3 vector3 = this.playerController.gameObject.transform.position;
 		Vector3 lastHeading = this.playerController.lastHeading;
-		// Each pellet turns by spread/pellets degrees. With 30 degrees and 3 pellets that is 10
-		// degrees per step.
-		Quaternion quaternion = Quaternion.AngleAxis(this.angleSpread / (float)this.numberOfPellets, Vector3.forward);
+		// Each pellet turns by spread/(pellets - 1) degrees, so the fan ends at +half the spread.
+		// With 30 degrees and 3 pellets that is 15 degrees per step.
+		Quaternion quaternion = Quaternion.AngleAxis(this.angleSpread / (float)(this.numberOfPellets - 1), Vector3.forward);
 		// The fan starts at half the spread, -15 degrees for 30, measured from the heading.
 		Quaternion quaternion1 = Quaternion.AngleAxis(-this.angleSpread / 2f, Vector3.forward);
 		Vector3 vector31 = lastHeading;

@@ -21,7 +21,7 @@ public class TierStatusComponent : MonoBehaviour {
 	void OnEnable(){
 	
 	}
-	void OnDisable(){
+	void OnDestroy(){
 		Messenger<GameType>.RemoveListener("UpgradeTierStatus", UpgradeTierStatus);
 	}
 	public void ResetStatus(){

@@ -6,7 +6,8 @@ public class WallRiderData {
 	public Vector3 enterPoint;
 	public Vector3 exitPoint;
 	public GameObject wall;
-	public float distanceSquared;
+	public float distance;
+	public bool ended;
 }
 
 /// <summary>
@@ -62,7 +63,8 @@ public class WallRiderComboMonitor : BaseComboMonitor {
 		WallRiderData wallData = GetWallData( wall );
 		if ( wallData != null ) {
 			wallData.exitPoint = player.transform.position;
-			wallData.distanceSquared = (wallData.enterPoint - wallData.exitPoint).sqrMagnitude;
+			wallData.distance = (wallData.enterPoint - wallData.exitPoint).magnitude;
+			wallData.ended = true;
 		}
 		
 		_rideCount--;
@@ -84,23 +86,22 @@ public class WallRiderComboMonitor : BaseComboMonitor {
 	void Update() {
 		// check the total distance we've rode
 		if ( _rideCount > 0 && _player != null ) {
-			// The last entry is the ride still in progress; earlier entries contribute their
-			// finished squared lengths.
-			WallRiderData data = _ridingData[_ridingData.Count - 1];
+			// The latest ride not yet ended is the one in progress; the others contribute their
+			// finished lengths.
+			WallRiderData data = _ridingData.FindLast( x => !x.ended );
 			Vector3 entryPoint = data.enterPoint;
 			Vector3 myCurrentPosition = _player.transform.position;
-			// Squared lengths are summed, not real distances, so two legs of 3 and 4 give 25,
-			// compared against a tier of 5 squared.
-			float distSq = (entryPoint - myCurrentPosition).sqrMagnitude;
+			// Real lengths are summed, so two legs of 3 and 4 give 7, compared against a tier of 7.
+			float dist = (entryPoint - myCurrentPosition).magnitude;
 			
-			for ( int i = 0; i < _ridingData.Count - 1; ++i ) {
+			for ( int i = 0; i < _ridingData.Count; ++i ) {
 				WallRiderData wallData = _ridingData[i];
-				distSq += wallData.distanceSquared;
+				if ( wallData != data ) dist += wallData.distance;
 			}
 			
 			float currentTier = distanceTiers[_currentTier];
 			// Only one tier can be awarded per frame, even if the distance already passes several.
-			if ( distSq > currentTier * currentTier && !_maxxedOut) {
+			if ( dist > currentTier && !_maxxedOut) {
 				AddToCombo();
 			}
 		}

@@ -37,8 +37,9 @@ public class PlayerSpringControl : MonoBehaviour
 	
 	void PlayerDeleted()
 	{
-		// The spring point was unparented, so it has to be destroyed on its own.
+		// The spring point and anchor were unparented, so they have to be destroyed on their own.
 		if (springPoint != null) Destroy(springPoint.gameObject);
+		if (anchor != null) Destroy(anchor);
 		Destroy(this.gameObject);
 	}
 	

@@ -394,6 +394,11 @@ namespace UnityEngine
             invokes.RemoveAll(e => e.owner == (object)owner && (method == null || e.method == method));
         }
 
+        internal static bool IsInvoking(MonoBehaviour owner, string method)
+        {
+            return invokes.Exists(e => e.owner == (object)owner && e.method == method);
+        }
+
         private static void RunInvokes()
         {
             foreach (InvokeEntry e in invokes.ToArray())

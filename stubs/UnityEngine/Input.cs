@@ -7,6 +7,7 @@ namespace UnityEngine
     public static class Input
     {
         private static readonly HashSet<KeyCode> heldKeys = new HashSet<KeyCode>();
+        private static readonly Dictionary<KeyCode, int> downFrames = new Dictionary<KeyCode, int>();
 
         static Input()
         {
@@ -20,18 +21,20 @@ namespace UnityEngine
 
         public static int touchCount { get; set; }
 
-        public static bool GetKey(KeyCode key)
+        /// <summary>True only in the frame after the host pressed the key.</summary>
+        public static bool GetKeyDown(KeyCode key)
         {
-            return heldKeys.Contains(key);
+            int frame;
+            return downFrames.TryGetValue(key, out frame) && frame == Time.frameCount;
         }
 
-        // Host member: holds or releases a key.
+        // Host member: holds or releases a key; a press goes down in the next frame.
         public static void SetKey(KeyCode key, bool held)
         {
-            if (held)
-                heldKeys.Add(key);
-            else
+            if (!held)
                 heldKeys.Remove(key);
+            else if (heldKeys.Add(key))
+                downFrames[key] = Time.frameCount + 1;
         }
 
         private static void Clear()
@@ -40,6 +43,7 @@ namespace UnityEngine
             mousePosition = Vector3.zero;
             touchCount = 0;
             heldKeys.Clear();
+            downFrames.Clear();
         }
     }
 }

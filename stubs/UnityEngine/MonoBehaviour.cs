@@ -29,6 +29,11 @@ namespace UnityEngine
         {
             Engine.CancelInvoke(this, methodName);
         }
+
+        public bool IsInvoking(string methodName)
+        {
+            return Engine.IsInvoking(this, methodName);
+        }
     }
 
     public class YieldInstruction { }

@@ -77,4 +77,19 @@ public class Job02MainMenuTests : GameTest
         Assert.Equal("none", UIState.Instance.LevelToLoad);
         Assert.Null(MenuScenes.Find("UI_AssumeThePosition(Clone)"));
     }
+
+    [Fact]
+    public void TurningAwayAndStraightBackKeepsTheItemsPanelAndBackgroundShown()
+    {
+        MenuScenes.Register();
+        Application.LoadLevel("MainMenu");
+        Run(0.6f);
+        MenuScenes.CodeRedItem.SendMessage("OnClick");
+        Run(0.1f);
+        MenuScenes.ClassicItem.SendMessage("OnClick");
+        Run(1f);
+        Assert.True(MenuScenes.ClassicPanel.activeSelf);
+        Assert.True(MenuScenes.ClassicBG.activeSelf);
+        Assert.Equal(1f, MenuScenes.ClassicBG.GetComponent<tk2dSprite>().color.a);
+    }
 }

@@ -146,6 +146,17 @@ public class Job06ScreenRulesTests : GameTest
     }
 
     [Fact]
+    public void RemovingAllScreensButOnePutsTheNextScreenInFrontOfIt()
+    {
+        foreach (string n in new[] { "A", "B", "C" }) ScreenKit.Screen(n);
+        GameObject a = ScreenManager.instance.AddScreen("A");
+        GameObject b = ScreenManager.instance.AddScreen("B");
+        ScreenManager.instance.RemoveAllScreensExcept(b);
+        Assert.False(a);
+        Assert.True(ScreenManager.instance.AddScreen("C").transform.position.z < b.transform.position.z);
+    }
+
+    [Fact]
     public void ExitingFullScreenBringsBackScreensDownToTheFirstFullOne()
     {
         foreach (string n in new[] { "Z", "A", "C" }) ScreenKit.Screen(n);
@@ -252,12 +263,12 @@ public class Job06ScreenWidgetsTests : GameTest
 
         GameObject a = ScreenManager.instance.AddScreen("A");
         Animation[] items = a.GetComponentsInChildren<Animation>();
-        Run(0.65f);
+        Run(0.45f);
         Assert.DoesNotContain(items, i => i.IsPlaying("pop"));
         Run(0.1f);
         Assert.True(items[0].IsPlaying("pop"));
         Assert.False(items[1].IsPlaying("pop"));
-        Run(0.5f);
+        Run(0.45f);
         Assert.True(items[2].IsPlaying("pop"));
         Assert.False(a.GetComponentInChildren<CascadeTransitionIn>());
         Assert.True(a);
@@ -286,16 +297,23 @@ public class Job06ScreenButtonsTests : GameTest
     [Theory]
     [InlineData(RuntimePlatform.Android, true)]
     [InlineData(RuntimePlatform.IPhonePlayer, false)]
-    public void EscapeWorksTheBackButtonOnAndroidOnly(RuntimePlatform platform, bool closes)
+    public void EscapeWorksTheTopBackButtonOnAndroidOnly(RuntimePlatform platform, bool closes)
     {
-        GameObject prefab = ScreenKit.Screen("A");
-        ScreenKit.Child<BackButton>(prefab).owningScreen = prefab.GetComponent<GameScreen>();
+        foreach (string name in new[] { "Z", "A" })
+        {
+            GameObject prefab = ScreenKit.Screen(name);
+            ScreenKit.Child<BackButton>(prefab).owningScreen = prefab.GetComponent<GameScreen>();
+        }
         Application.platform = platform;
-        GameObject a = ScreenManager.instance.AddScreen("A");
-        Run(0.5f);
-        Input.SetKey(KeyCode.Escape, true);
+        GameObject z = ScreenManager.instance.AddScreen("Z");
         Run(1f);
+        GameObject a = ScreenManager.instance.AddScreen("A");
+        Run(1f);
+        // Held down, the key closes the top screen only, not the one that comes back below it.
+        Input.SetKey(KeyCode.Escape, true);
+        Run(2.5f);
         Assert.Equal(closes, !a);
+        Assert.True(z);
     }
 
     [Fact]

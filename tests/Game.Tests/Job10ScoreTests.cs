@@ -223,5 +223,43 @@ public class Job10ScoreTests : GameTest
         ComboMonitor.Instance.EndCombo();
         Run(1.1f);
         Assert.False(highlight.comboToggles[0].activeSelf || ring.toggeableObjects[0].activeSelf);
+        // The combo ended during the label's bounce-in: it shrinks and does not pulse.
+        Assert.Equal(0.01f, Job10Scene.ComboView.transform.localScale.x, 3);
+
+        // A combo that starts while the last one's ring still shrinks keeps its ring.
+        ComboMonitor.Instance.AddLink(new ComboChainLink("B"));
+        ComboMonitor.Instance.EndCombo();
+        Run(0.5f);
+        ComboMonitor.Instance.AddLink(new ComboChainLink("C"));
+        Run(1.1f);
+        Assert.True(ring.toggeableObjects[0].activeSelf);
+        Assert.Equal(Vector3.one, ring.transform.localScale);
+    }
+
+    [Fact]
+    public void AWallRideChainAddsTheLengthsOfItsOverlappingRides()
+    {
+        Job10Scene.Load(false);
+        Run(0.1f);
+        WallRiderComboMonitor rider = new GameObject("rider").AddComponent<WallRiderComboMonitor>();
+        rider.distanceTiers = new[] { 12f, 100f };
+        rider.tierNames = new[] { "Wall Rider", "Wall Master" };
+        // A long wall along y = 0, and a short one across it that is entered later and left first.
+        foreach (Vector3 size in new[] { new Vector3(16f, 1f, 1f), new Vector3(1f, 1f, 1f) })
+        {
+            GameObject wall = new GameObject("wall");
+            wall.transform.localScale = size;
+            wall.AddComponent<BoxCollider>().isTrigger = true;
+            wall.AddComponent<WallRiderComboHelper>();
+        }
+        List<string> links = new List<string>();
+        Messenger<ComboChainLink>.AddListener("comboLinkAdded", l => links.Add(l.LinkName));
+        Transform player = GameObject.FindGameObjectWithTag("Player").transform;
+        for (float x = -7f; x <= 6f; x += 0.25f)
+        {
+            player.position = new Vector3(x, 0f, 0f);
+            Engine.Step(1f / 30f);
+        }
+        Assert.Equal(new[] { "Wall Rider" }, links);
     }
 }

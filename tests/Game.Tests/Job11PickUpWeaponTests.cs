@@ -301,6 +301,28 @@ public class Job11PickUpWeaponTests : GameTest
         Assert.Equal(1f, TimeManager.timeScale);
     }
 
+    [Fact]
+    public void TheShotgunFansItsPelletsEvenlyAcrossItsSpreadAboutTheHeading()
+    {
+        Job11Scene.Missile.tag = "pellet";
+        PlayerControl player = Job11Scene.Load(1, "ShotgunPickUp");
+        Job11Scene.Tilt(new Vector2(0.1f, 0.05f));
+        Run(0.2f);
+        Touch(player, "ShotgunPickUp");
+        float heading = Mathf.Atan2(player.lastHeading.y, player.lastHeading.x) * Mathf.Rad2Deg;
+        List<float> angles = new List<float>();
+        foreach (GameObject pellet in GameObject.FindGameObjectsWithTag("pellet"))
+        {
+            Vector3 d = pellet.GetComponent<ShotgunPellet>().Direction;
+            angles.Add(Mathf.DeltaAngle(heading, Mathf.Atan2(d.y, d.x) * Mathf.Rad2Deg));
+        }
+        angles.Sort();
+        Assert.Equal(3, angles.Count);
+        Assert.Equal(-15f, angles[0], 1);
+        Assert.Equal(0f, angles[1], 1);
+        Assert.Equal(15f, angles[2], 1);
+    }
+
     [Theory]
     [InlineData(1, "Mace")]
     [InlineData(2, "Shotgun")]

@@ -207,6 +207,8 @@ public class Job14AwardProgressTests : GameTest
         GameObject.FindGameObjectWithTag("GameController").GetComponent<GameFlowControl>().EndGame();
         Run(2.5f);
         Assert.Contains(PlayGameServices.getAllAchievementMetadata(), a => a.achievementId == "gp_103" && a.state == 0);
+        // Half of award 4 is half of its steps online.
+        Assert.Contains(PlayGameServices.getAllAchievementMetadata(), a => a.achievementId == "gp_4" && a.completedSteps == 50);
 
         Engine.Reset();
         AwardScene.Register();
@@ -249,7 +251,7 @@ public class Job14AwardProgressTests : GameTest
     }
 
     [Fact]
-    public void SignInMergesFullCompletionsAndUnlocksButKeepsLocalUnlocks()
+    public void SignInMergesOnlineProgressAndUnlocksButKeepsLocalUnlocks()
     {
         Assert.NotNull(AwardManager.instance);
         AwardListener.UnlockAward(31);
@@ -264,7 +266,7 @@ public class Job14AwardProgressTests : GameTest
         Assert.True(AwardScene.Get(4).unlocked);
         Assert.Equal(1000, AwardScene.Get(4).progress);
         Assert.True(AwardScene.Get(16).unlocked);
-        Assert.Equal(0, AwardScene.Get(17).progress);
+        Assert.Equal(500, AwardScene.Get(17).progress);
         Assert.True(AwardScene.Get(31).unlocked);
     }
 
@@ -289,7 +291,7 @@ public class Job14AwardProgressTests : GameTest
         Assert.Equal(1, AwardManager.instance.GetCurrentTier(GameType.Classic));
         Assert.Equal(1, PlayerPrefs.GetInt("Status_Classic"));
         Assert.Equal(0, PlayerPrefs.GetInt("ThreesCompanyKey") + PlayerPrefs.GetInt("classic_boss_index"));
-        Assert.DoesNotContain(PlayGameServices.getAllAchievementMetadata(), a => a.state == 0);
+        Assert.DoesNotContain(PlayGameServices.getAllAchievementMetadata(), a => a.state == 0 || a.completedSteps > 0);
     }
 
     [Fact]

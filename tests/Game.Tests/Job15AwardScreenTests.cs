@@ -135,6 +135,29 @@ public class Job15AwardScreenTests : GameTest
         Assert.Equal(0f, Fabric.EventManager.Instance.parameters[("music/all_themes", "LevelUpVolume")]);
     }
 
+    [Fact]
+    public void HiddenAndShownAgainTheTiersViewsAndPendantsStillHearTheirMessages()
+    {
+        AwardScreenLogic.ShowAwardsScreen(0f, GameType.Classic);
+        Run(1f);
+        GameObject panel = AwardScene.Find<AwardPanelSpawner>().bottomPoint.transform.GetChild(0).gameObject;
+        GameObject redMount = panel.GetComponentInChildren<PendantMountSwitcher>().switcher[1].relevantObjects[0];
+        TierStatusComponent tier = AwardManager.instance.GetComponent<TierStatusComponent>();
+        foreach (Behaviour b in new Behaviour[] { tier, panel.GetComponentInChildren<AwardView>(), panel.GetComponentInChildren<PendantMountSwitcher>() })
+        {
+            b.enabled = false;
+            b.enabled = true;
+        }
+        redMount.SetActive(true);
+        AwardDataComponent data = AwardScene.Get(AwardID.COMBO_FINISHER);
+        data.Unlock();
+        Messenger<AwardDataComponent>.Invoke("SetAwardViewData", data);
+        Messenger<GameType>.Invoke("UpgradeTierStatus", GameType.Classic);
+        Assert.Equal("Earned 103", panel.GetComponentInChildren<AwardView>().descriptionLabel.text);
+        Assert.False(redMount.activeSelf);
+        Assert.Equal(2, AwardManager.instance.GetCurrentTier(GameType.Classic));
+    }
+
     [Theory]
     [InlineData(GameType.Classic, 11, 12)]
     [InlineData(GameType.Classic, 12, 12)]

@@ -63,7 +63,7 @@ public class Job18EffectsTests : GameTest
     }
 
     [Fact]
-    public void CamShakeReachesOnlyTheCameraOnItsLayerAndAUICameraComesBackExactly()
+    public void CamShakeReachesOnlyTheCameraOnItsLayerAndAUICameraComesBackExactlyFromOverlappingShakes()
     {
         GameObject game = Camera("Default");
         GameObject ui = Camera("2D UI");
@@ -76,6 +76,7 @@ public class Job18EffectsTests : GameTest
         Run(0.2f);
         Assert.NotEqual(new Vector3(1f, 2f, -10f), ui.transform.position);
         Assert.Equal(new Vector3(1f, 2f, -10f), game.transform.position);
+        Messenger<float, float, int>.Invoke("camShake", 0.5f, 0.3f, ui.layer);
         Run(0.4f);
         Assert.Equal(new Vector3(1f, 2f, -10f), ui.transform.position);
     }

@@ -10,10 +10,6 @@ public class AtomicShieldPickUp : PickUp
 {
 	public GameObject atomicShieldPrefab;
 
-	public AtomicShieldPickUp()
-	{
-	}
-
 	public override void Start()
 	{
 		base.Start();
@@ -32,8 +28,8 @@ public class AtomicShieldPickUp : PickUp
 		}
 		if (AtomicShield.SHIELD_COUNT <= 0)
 		{
-			AtomicShield component = (UnityEngine.Object.Instantiate(this.atomicShieldPrefab, this.player.gameObject.transform.position, Quaternion.identity) as GameObject).GetComponent<AtomicShield>();
-			component.followTarget = this.player;
+			AtomicShield atomicShield = (UnityEngine.Object.Instantiate(this.atomicShieldPrefab, this.player.gameObject.transform.position, Quaternion.identity) as GameObject).GetComponent<AtomicShield>();
+			atomicShield.followTarget = this.player;
 		}
 		else
 		{

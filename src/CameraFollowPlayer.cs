@@ -29,10 +29,6 @@ public class CameraFollowPlayer : MonoBehaviour
 	[HideInInspector]
 	public bool ignoreTimeScale;
 
-	public CameraFollowPlayer()
-	{
-	}
-
 	private void Awake()
 	{
 		this._origPos = base.gameObject.transform.position;
@@ -70,39 +66,39 @@ public class CameraFollowPlayer : MonoBehaviour
 
 	private void FollowPlayer(float dt)
 	{
-		float single = this.innerBounds.width / 2f;
-		float single1 = this.innerBounds.height / 2f;
-		Vector3 vector3 = this.playerToFollow.transform.position;
+		float halfWidth = this.innerBounds.width / 2f;
+		float halfHeight = this.innerBounds.height / 2f;
+		Vector3 playerPosition = this.playerToFollow.transform.position;
 		Vector3 position = base.gameObject.transform.position;
-		float single2 = this.player.playerRadius;
-		Vector3 vector31 = Vector3.zero;
-		if (vector3.x - single2 < position.x - single)
+		float playerRadius = this.player.playerRadius;
+		Vector3 leftOffset = Vector3.zero;
+		if (playerPosition.x - playerRadius < position.x - halfWidth)
 		{
-			vector31 = vector3 - new Vector3(position.x - single + single2, vector3.y, vector3.z);
+			leftOffset = playerPosition - new Vector3(position.x - halfWidth + playerRadius, playerPosition.y, playerPosition.z);
 		}
-		Vector3 vector32 = Vector3.zero;
-		if (vector3.x + single2 > position.x + single)
+		Vector3 rightOffset = Vector3.zero;
+		if (playerPosition.x + playerRadius > position.x + halfWidth)
 		{
-			vector32 = vector3 - new Vector3(position.x + single - single2, vector3.y, vector3.z);
+			rightOffset = playerPosition - new Vector3(position.x + halfWidth - playerRadius, playerPosition.y, playerPosition.z);
 		}
-		Vector3 vector33 = Vector3.zero;
-		Vector3 vector34 = Vector3.zero;
+		Vector3 topOffset = Vector3.zero;
+		Vector3 bottomOffset = Vector3.zero;
 		if (!this.lockY)
 		{
-			if (vector3.y + single2 > position.y + single1)
+			if (playerPosition.y + playerRadius > position.y + halfHeight)
 			{
-				vector33 = vector3 - new Vector3(vector3.x, position.y + single1 - single2, vector3.z);
+				topOffset = playerPosition - new Vector3(playerPosition.x, position.y + halfHeight - playerRadius, playerPosition.z);
 			}
-			if (vector3.y - single2 < position.y - single1)
+			if (playerPosition.y - playerRadius < position.y - halfHeight)
 			{
-				vector34 = vector3 - new Vector3(vector3.x, position.y - single1 + single2, vector3.z);
+				bottomOffset = playerPosition - new Vector3(playerPosition.x, position.y - halfHeight + playerRadius, playerPosition.z);
 			}
 		}
 		// The offset is how far the player's edge sticks out past the inner rect on each side.
-		Vector3 vector35 = vector31 + vector32 + vector33 + vector34;
+		Vector3 offset = leftOffset + rightOffset + topOffset + bottomOffset;
 		// The Lerp factor is followDampening*dt, so the camera covers that fraction of the gap
 		// each frame.
-		base.gameObject.transform.position = Vector3.Lerp(position, position + vector35, this.followDampening * dt);
+		base.gameObject.transform.position = Vector3.Lerp(position, position + offset, this.followDampening * dt);
 	}
 
 	public void FocusOnObject(GameObject obj, float time)
@@ -180,15 +176,14 @@ public class CameraFollowPlayer : MonoBehaviour
 	private IEnumerator UpdateFocus()
 	{
 		// Real time is used so that slow motion does not stretch the focus duration.
-		float single = Time.realtimeSinceStartup + this._focusTime;
-		while (Time.realtimeSinceStartup < single)
+		float endTime = Time.realtimeSinceStartup + this._focusTime;
+		while (Time.realtimeSinceStartup < endTime)
 		{
 			yield return 0;
 		}
 		this.playerToFollow = this.player.gameObject;
 		this._tempObject = null;
 		this.ignoreTimeScale = false;
-		yield break;
 	}
 
 	private void Update()

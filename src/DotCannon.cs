@@ -31,10 +31,6 @@ public class DotCannon : MonoBehaviour
     [HideInInspector]
     public int dotsFired = 0;
 
-    public DotCannon()
-    {
-    }
-
     void Start()
     {
         firingPatternIndex = 0;

@@ -5,10 +5,6 @@ using UnityEngine;
 /// </summary>
 public class FollowMouse : MonoBehaviour
 {
-	public FollowMouse()
-	{
-	}
-
 	private void Start()
 	{
 	}

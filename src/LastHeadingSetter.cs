@@ -12,10 +12,6 @@ public class LastHeadingSetter : MonoBehaviour
 
 	private Vector3 _newHeading;
 
-	public LastHeadingSetter()
-	{
-	}
-
 	private void Start()
 	{
 		this._newHeading = new Vector3();
@@ -25,10 +21,9 @@ public class LastHeadingSetter : MonoBehaviour
 
 	private void Update()
 	{
-		// 0.0174532924 is radians per degree. For example, an angle of 90 gives the heading (0, 1,
-		// 0).
-		this._newHeading.x = Mathf.Cos(0.0174532924f * (this._tilter.angle));
-		this._newHeading.y = Mathf.Sin(0.0174532924f * (this._tilter.angle));
+		// An angle of 90 gives the heading (0, 1, 0).
+		this._newHeading.x = Mathf.Cos(Mathf.Deg2Rad * this._tilter.angle);
+		this._newHeading.y = Mathf.Sin(Mathf.Deg2Rad * this._tilter.angle);
 		this._newHeading.z = 0f;
 		this._player.lastHeading = this._newHeading;
 	}

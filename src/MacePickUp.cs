@@ -9,10 +9,6 @@ public class MacePickUp : PickUp
 {
 	public GameObject maceObjectPrefab;
 
-	public MacePickUp()
-	{
-	}
-
 	public override void Start()
 	{
 		base.Start();

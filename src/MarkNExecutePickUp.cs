@@ -9,10 +9,6 @@ public class MarkNExecutePickUp : PickUp
 {
 	public GameObject markNExecuteManagerPrefab;
 
-	public MarkNExecutePickUp()
-	{
-	}
-
 	public override void Start()
 	{
 		base.Start();

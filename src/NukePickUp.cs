@@ -9,10 +9,6 @@ public class NukePickUp : PickUp
 {
 	public GameObject nukeExplosionPrefab;
 
-	public NukePickUp()
-	{
-	}
-
 	public override void Start()
 	{
 		base.Start();

@@ -35,10 +35,6 @@ public class PickUp : MonoBehaviour
 		}
 	}
 
-	public PickUp()
-	{
-	}
-
 	public virtual void Start()
 	{
 		this._capMovementController = base.gameObject.GetComponent<CapMovementController>();
@@ -49,18 +45,18 @@ public class PickUp : MonoBehaviour
 	private void DoCollisionUpdate()
 	{
 		// The collider's x extent serves as this pick-up's radius.
-		float sqrRadius = base.gameObject.GetComponent<SphereCollider>().bounds.extents.x;
+		float radius = base.gameObject.GetComponent<SphereCollider>().bounds.extents.x;
 		float playerRadius = this.player.playerRadius;
 		Vector3 position = base.gameObject.transform.position;
-		Vector3 vector3 = this.player.gameObject.transform.position;
-		vector3.z = 0f;
+		Vector3 playerPosition = this.player.gameObject.transform.position;
+		playerPosition.z = 0f;
 		position.z = 0f;
-		Vector3 vector31 = vector3 - position;
-		float sqrMagnitude = vector31.sqrMagnitude;
-		float single = playerRadius + sqrRadius;
+		Vector3 offset = playerPosition - position;
+		float sqrMagnitude = offset.sqrMagnitude;
+		float hitDistance = playerRadius + radius;
 		// A hit needs squared distance <= (player radius + own radius)^2 and a living player. For
 		// example, radii 0.5 and 1 give a threshold of 2.25.
-		if (sqrMagnitude <= single * single && this.player.IsAlive())
+		if (sqrMagnitude <= hitDistance * hitDistance && this.player.IsAlive())
 		{
 			// The hit messages go out before DoAction, so listeners see the pick-up before its
 			// effect starts.
@@ -81,10 +77,10 @@ public class PickUp : MonoBehaviour
 	protected virtual void DoMovementUpdate()
 	{
 		Vector3 direction = this.Direction;
-		Vector3 vector3 = base.gameObject.transform.position;
+		Vector3 position = base.gameObject.transform.position;
 		// Push force adds on top of base speed.
-		vector3 = vector3 + (direction * (this.speed + this._pushForce) * TimeManager.deltaTime);
-		base.gameObject.transform.position = vector3;
+		position = position + (direction * (this.speed + this._pushForce) * TimeManager.deltaTime);
+		base.gameObject.transform.position = position;
 		// Push decays 3% per frame: after 10 frames about 74% of it remains.
 		this._pushForce = this._pushForce * 0.97f;
 	}

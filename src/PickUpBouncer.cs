@@ -12,31 +12,25 @@ public class PickUpBouncer : MonoBehaviour
 
 	private CapMovementController _controller;
 
-	public PickUpBouncer()
-	{
-	}
-
 	private void Deflect(GameObject otherRoot)
 	{
-		Vector3 vector3 = this._root.transform.position;
-		Vector3 vector31 = otherRoot.transform.position;
-		CapMovementController component = otherRoot.GetComponent<CapMovementController>();
+		Vector3 position = this._root.transform.position;
+		Vector3 otherPosition = otherRoot.transform.position;
 		Vector3 direction = this._controller.direction;
 		// The normal points from the other pick-up to this one, which turns this pick-up away from
 		// it.
-		Vector3 vector32 = vector3 - vector31;
-		vector32.Normalize();
-		Vector3 vector33 = Vector3.Reflect(direction, vector32);
-		this._controller.direction = vector33;
+		Vector3 normal = position - otherPosition;
+		normal.Normalize();
+		this._controller.direction = Vector3.Reflect(direction, normal);
 	}
 
 	private void OnHitObj(Collider other)
 	{
 		// Roots are compared so that colliders on child objects still count as the tagged pick-up.
-		GameObject gameObject = other.gameObject.transform.root.gameObject;
-		if (gameObject.CompareTag("pickUp"))
+		GameObject root = other.gameObject.transform.root.gameObject;
+		if (root.CompareTag("pickUp"))
 		{
-			this.Deflect(gameObject);
+			this.Deflect(root);
 		}
 	}
 

@@ -26,10 +26,6 @@ public class PickUpManager : MonoBehaviour
 
 	private Dictionary<GameType, int> tierStatus;
 
-	public PickUpManager()
-	{
-	}
-
 	private GameObject GetValidPickUpPrefab(int index)
 	{
 		GameObject item = this.validPickUpPrefabs[index];

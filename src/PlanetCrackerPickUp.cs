@@ -9,10 +9,6 @@ public class PlanetCrackerPickUp : PickUp
 {
 	public GameObject planetCrackerManagerPrefab;
 
-	public PlanetCrackerPickUp()
-	{
-	}
-
 	public override void Start()
 	{
 		base.Start();

@@ -53,10 +53,6 @@ public class Pointonium : MonoBehaviour
 
 	private Color _origColor;
 
-	public Pointonium()
-	{
-	}
-
 	private void Awake()
 	{
 		// The colour is captured once so that pooled reuse can restore it after a yellow tint.
@@ -186,8 +182,8 @@ public class Pointonium : MonoBehaviour
 		if (!this._isHooked)
 		{
 			Vector3 position = base.gameObject.transform.position;
-			Vector3 vector3 = this._player.transform.position;
-			if ((position - vector3).sqrMagnitude <= this.hookRadius * this.hookRadius)
+			Vector3 playerPosition = this._player.transform.position;
+			if ((position - playerPosition).sqrMagnitude <= this.hookRadius * this.hookRadius)
 			{
 				this._isHooked = true;
 				// Drift and friction are cleared so that only DoPull moves a hooked orb.
@@ -227,14 +223,14 @@ public class Pointonium : MonoBehaviour
 	private void DoPull()
 	{
 		Vector3 position = base.gameObject.transform.position;
-		Vector3 vector3 = this._player.transform.position - position;
-		float single = vector3.magnitude;
+		Vector3 toPlayer = this._player.transform.position - position;
+		float distance = toPlayer.magnitude;
 		// Scale falls off inside shrinkRadius. For example, 0.75 away with shrinkRadius 1.5 gives
 		// a scale of 0.5, and anything 1.5 or more away gives full size.
-		float single1 = Mathf.Clamp(single / this.shrinkRadius, 0f, 1f);
-		base.gameObject.transform.localScale = new Vector3(single1, single1, single1);
-		vector3 = vector3.normalized * this.hookSpeed * TimeManager.deltaTime;
-		position = position + vector3;
+		float scale = Mathf.Clamp(distance / this.shrinkRadius, 0f, 1f);
+		base.gameObject.transform.localScale = new Vector3(scale, scale, scale);
+		toPlayer = toPlayer.normalized * this.hookSpeed * TimeManager.deltaTime;
+		position = position + toPlayer;
 		base.gameObject.transform.position = position;
 	}
 
@@ -252,11 +248,11 @@ public class Pointonium : MonoBehaviour
 	private void CheckCollision()
 	{
 		Vector3 position = base.gameObject.transform.position;
-		Vector3 vector3 = this._player.transform.position;
-		float sqrMagnitude = (position - vector3).sqrMagnitude;
-		float single = this.collisionRadius + this._plrRadius;
+		Vector3 playerPosition = this._player.transform.position;
+		float sqrMagnitude = (position - playerPosition).sqrMagnitude;
+		float hitDistance = this.collisionRadius + this._plrRadius;
 		// Collection uses squared distance against (collisionRadius + player radius)^2.
-		if (sqrMagnitude <= single * single)
+		if (sqrMagnitude <= hitDistance * hitDistance)
 		{
 			this.AddPointonium();
 			this.CleanUp();
@@ -288,26 +284,26 @@ public class Pointonium : MonoBehaviour
 			objectForType = ObjectPool.instance.GetObjectForType("Pointonium_large", false);
 		}
 		objectForType.transform.position = position;
-		Pointonium component = objectForType.GetComponent<Pointonium>();
+		Pointonium pointonium = objectForType.GetComponent<Pointonium>();
 		// This value is overwritten by the combo multiplier two lines down.
-		component.multiplierValue = Pointonium.GetPointoniumValue(large);
-		component.timeToLive = timeToLive;
+		pointonium.multiplierValue = Pointonium.GetPointoniumValue(large);
+		pointonium.timeToLive = timeToLive;
 		// _timeLeft is set here as well as timeToLive, so the orb has its lifetime whether or not
 		// OnEnable runs afterwards.
-		component._timeLeft = timeToLive;
-		component.velocity = velocity;
-		component._currentVelocity = velocity;
-		component.friction = friction;
-		component.multiplierValue = ComboMonitor.Instance.MultiplierValue;
+		pointonium._timeLeft = timeToLive;
+		pointonium.velocity = velocity;
+		pointonium._currentVelocity = velocity;
+		pointonium.friction = friction;
+		pointonium.multiplierValue = ComboMonitor.Instance.MultiplierValue;
 		// Orbs spawned under a combo multiplier above 1 are tinted yellow, and the rest get their
 		// original colour back.
-		if (component.multiplierValue <= 1)
+		if (pointonium.multiplierValue <= 1)
 		{
-			component.sprite.color = component._origColor;
+			pointonium.sprite.color = pointonium._origColor;
 		}
 		else
 		{
-			component.sprite.color = Color.yellow;
+			pointonium.sprite.color = Color.yellow;
 		}
 		return objectForType;
 	}

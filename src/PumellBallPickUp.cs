@@ -9,10 +9,6 @@ public class PumellBallPickUp : PickUp
 {
 	public GameObject brimStonePrefab;
 
-	public PumellBallPickUp()
-	{
-	}
-
 	public override void Start()
 	{
 		base.Start();
@@ -25,10 +21,10 @@ public class PumellBallPickUp : PickUp
 
 	public override void DoAction()
 	{
-		Vector3 vector3 = base.gameObject.transform.position;
-		GameObject gameObject = UnityEngine.Object.Instantiate(this.brimStonePrefab, vector3, Quaternion.identity) as GameObject;
-		gameObject.GetComponent<BrimstoneRoller>().speed = base.player.playerSpeed;
-		gameObject.GetComponent<CapMovementController>().direction = base.player.lastHeading.normalized;
+		Vector3 position = base.gameObject.transform.position;
+		GameObject brimstone = UnityEngine.Object.Instantiate(this.brimStonePrefab, position, Quaternion.identity) as GameObject;
+		brimstone.GetComponent<BrimstoneRoller>().speed = base.player.playerSpeed;
+		brimstone.GetComponent<CapMovementController>().direction = base.player.lastHeading.normalized;
 		Fabric.EventManager.Instance.PostEvent("weapon/brimstone_hit_player", Fabric.EventAction.PlaySound, base.gameObject);
 	}
 }

@@ -18,50 +18,43 @@ public class ShotgunPickUp : PickUp
 
 	private int selectedIndex;
 
-	public ShotgunPickUp()
-	{
-	}
-
 	public override void DoAction()
 	{
-		Vector3 vector3 = this.playerController.gameObject.transform.position;
+		Vector3 position = this.playerController.gameObject.transform.position;
 		Vector3 lastHeading = this.playerController.lastHeading;
 		// Each pellet turns by spread/(pellets - 1) degrees, so the fan ends at +half the spread.
 		// With 30 degrees and 3 pellets that is 15 degrees per step.
-		Quaternion quaternion = Quaternion.AngleAxis(this.angleSpread / (float)(this.numberOfPellets - 1), Vector3.forward);
+		Quaternion step = Quaternion.AngleAxis(this.angleSpread / (this.numberOfPellets - 1), Vector3.forward);
 		// The fan starts at half the spread, -15 degrees for 30, measured from the heading.
-		Quaternion quaternion1 = Quaternion.AngleAxis(-this.angleSpread / 2f, Vector3.forward);
-		Vector3 vector31 = lastHeading;
-		vector31 = quaternion1 * vector31;
-		GameObject gameObject = new GameObject();
+		Quaternion fanStart = Quaternion.AngleAxis(-this.angleSpread / 2f, Vector3.forward);
+		Vector3 direction = fanStart * lastHeading;
+		GameObject holder = new GameObject();
 		// The arbiter holder stays inactive until all missiles and kill counters are attached.
-		gameObject.SetActive(false);
-		MagicMissileArbiter magicMissileArbiter = gameObject.AddComponent<MagicMissileArbiter>();
-		KillCounter killCounter = gameObject.AddComponent<KillCounter>();
+		holder.SetActive(false);
+		MagicMissileArbiter magicMissileArbiter = holder.AddComponent<MagicMissileArbiter>();
+		KillCounter killCounter = holder.AddComponent<KillCounter>();
 		killCounter.counterType = WeaponCounterType.MagicMissile;
-		gameObject.transform.position = vector3;
-		int num = this.selectedIndex;
+		holder.transform.position = position;
 		Messenger<int>.Invoke("magicMissileTriggered", this.selectedIndex);
 		for (int i = 0; i < this.numberOfPellets; i++)
 		{
-			GameObject objectForType = ObjectPool.instance.GetObjectForType(this.missilePrefabNames[num], false);
-			objectForType.transform.position = vector3;
-			ShotgunPellet component = objectForType.GetComponent<ShotgunPellet>();
-			component.SafeStart();
-			component.Direction = vector31.normalized;
-			float single = Mathf.Atan2(vector31.y, vector31.x);
-			// 57.29578 is degrees per radian, converting the Atan2 result to degrees.
-			component.SetOrientation(single * 57.29578f);
-			vector31 = quaternion * vector31;
-			magicMissileArbiter.AddMissile(component);
+			GameObject objectForType = ObjectPool.instance.GetObjectForType(this.missilePrefabNames[this.selectedIndex], false);
+			objectForType.transform.position = position;
+			ShotgunPellet pellet = objectForType.GetComponent<ShotgunPellet>();
+			pellet.SafeStart();
+			pellet.Direction = direction.normalized;
+			float angle = Mathf.Atan2(direction.y, direction.x);
+			pellet.SetOrientation(angle * Mathf.Rad2Deg);
+			direction = step * direction;
+			magicMissileArbiter.AddMissile(pellet);
 			DotKillData[] componentsInChildren = objectForType.GetComponentsInChildren<DotKillData>();
-			for (int j = 0; j < (int)componentsInChildren.Length; j++)
+			for (int j = 0; j < componentsInChildren.Length; j++)
 			{
 				componentsInChildren[j].killCounter = killCounter;
 			}
 		}
-		gameObject.SetActive(true);
-		Fabric.EventManager.Instance.PostEvent("weapon/magic_missile_explodes", Fabric.EventAction.PlaySound, gameObject);
+		holder.SetActive(true);
+		Fabric.EventManager.Instance.PostEvent("weapon/magic_missile_explodes", Fabric.EventAction.PlaySound, holder);
 	}
 
 	public override void Start()

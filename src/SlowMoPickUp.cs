@@ -6,10 +6,6 @@ using UnityEngine;
 [AddComponentMenu("SYVEVO/Tilt to Live 2/Pick Ups/Slowmo Pickup")]
 public class SlowMoPickUp : PickUp
 {
-	public SlowMoPickUp()
-	{
-	}
-
 	public override void Start()
 	{
 		base.Start();

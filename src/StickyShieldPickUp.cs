@@ -10,10 +10,6 @@ public class StickyShieldPickUp : PickUp
 {
 	public GameObject stickyPrefab;
 
-	public StickyShieldPickUp()
-	{
-	}
-
 	public override void Start()
 	{
 		base.Start();
@@ -32,8 +28,8 @@ public class StickyShieldPickUp : PickUp
 		}
 		if (StickyShield.SHIELD_COUNT <= 0)
 		{
-			StickyShield component = (UnityEngine.Object.Instantiate(this.stickyPrefab, this.player.gameObject.transform.position, Quaternion.identity) as GameObject).GetComponent<StickyShield>();
-			component.player = this.player.gameObject;
+			StickyShield newShield = (UnityEngine.Object.Instantiate(this.stickyPrefab, this.player.gameObject.transform.position, Quaternion.identity) as GameObject).GetComponent<StickyShield>();
+			newShield.player = this.player.gameObject;
 		}
 		else
 		{

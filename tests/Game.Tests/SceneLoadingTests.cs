@@ -134,7 +134,7 @@ static class MenuScenes
     }
 }
 
-public class Job01SceneLoadingTests : GameTest
+public class SceneLoadingTests : GameTest
 {
     [Fact]
     public void GameOverRetryReloadsTheLevelThroughTheLoadingScene_AndMainGoesToTheMenu()

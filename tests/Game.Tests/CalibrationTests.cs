@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-public class Job03CalibrationTests : GameTest
+public class CalibrationTests : GameTest
 {
     // The device tilt at which a grip's calibration reads "no steering".
     static readonly Vector3 RegularRest = new Vector3(0f, -0.63f, -0.92f);

@@ -4,35 +4,35 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 16: sign-in, leaderboards and stats.</summary>
-public class Job16SocialTests : GameTest
+/// <summary>Sign-in, leaderboards and stats.</summary>
+public class SocialTests : GameTest
 {
     static readonly string Classic = SocialGamingManager.LEADERBOARD_CLASSIC;
 
     [Fact]
     public void SignInLoadsTheBoardAroundThePlayerAndShowsIt()
     {
-        Job16Scene.Board(450);
+        SocialScene.Board(450);
         var names = new List<string>();
         Messenger<string>.AddListener("playerSignedIn", names.Add);
-        Job16Scene.Load(withPanel: true);
+        SocialScene.Load(withPanel: true);
         Run(0.1f);
 
         Assert.Equal(new[] { "Me" }, names);
         Assert.True(SocialGamingManager.IsSignedin);
-        Assert.True(Job16Scene.Panel.activeSelf);
+        Assert.True(SocialScene.Panel.activeSelf);
         Assert.Equal(new[] { "[FFCB1C]1. [FFFFFF]P5", "[FFCB1C]2. [FFFFFF]P4", "[FFCB1C]3. [FFFFFF]Me", "[FFCB1C]4. [FFFFFF]P3", "[FFCB1C]5. [FFFFFF]P2" },
-            Job16Scene.View.rungLabels.Select(l => l.text));
-        Assert.Equal("500", Job16Scene.View.scoreLabels[1].text);
+            SocialScene.View.rungLabels.Select(l => l.text));
+        Assert.Equal("500", SocialScene.View.scoreLabels[1].text);
         // The score to beat is the row above the player, then the next one once it is passed.
-        ScoreData score = Job16Scene.Keeper.GetComponent<ScoreData>();
+        ScoreData score = SocialScene.Keeper.GetComponent<ScoreData>();
         Assert.Equal(500, score.highscore);
         Messenger<int>.Invoke("scoredata_addToScore", 520);
         Assert.Equal(600, score.highscore);
 
         score.OnEndGame();
-        Assert.Equal(520, Job16Scene.Best(Classic));
-        Job16Scene.Keeper.AddComponent<GameOverLeaderboardButton>().SendMessage("OnClick");
+        Assert.Equal(520, SocialScene.Best(Classic));
+        SocialScene.Keeper.AddComponent<GameOverLeaderboardButton>().SendMessage("OnClick");
         Assert.Equal(new[] { "showLeaderboard " + Classic + " AllTime" }, PlayGameServices.shownViews);
     }
 
@@ -42,11 +42,11 @@ public class Job16SocialTests : GameTest
     [InlineData(-1L, "P7,P6,P5,P4,P3")]
     public void TheBoardIsFiveRowsAroundThePlayer(long local, string expected)
     {
-        Job16Scene.Board(local);
-        Job16Scene.Load(withPanel: false);
+        SocialScene.Board(local);
+        SocialScene.Load(withPanel: false);
         Run(0.1f);
 
-        LeaderboardModel model = Job16Scene.Keeper.GetComponent<LeaderboardModel>();
+        LeaderboardModel model = SocialScene.Keeper.GetComponent<LeaderboardModel>();
         Assert.True(model.isLoaded);
         List<ScoreEntry> rows = model.GetInGameLeaderboardList();
         Assert.Equal(expected, string.Join(",", rows.Select(r => r.displayName)));
@@ -58,24 +58,24 @@ public class Job16SocialTests : GameTest
     {
         PlayerPrefs.SetInt("Records_GamesPlayed", 221);
         PlayerPrefs.SetInt("Records_TimePlayed", 35998);
-        Job16Scene.Board(-1);
-        Job16Scene.Load(withPanel: false);
-        Job16Scene.PlayGame(2.5f, tricks: 3);
+        SocialScene.Board(-1);
+        SocialScene.Load(withPanel: false);
+        SocialScene.PlayGame(2.5f, tricks: 3);
 
-        Assert.Equal(new long[] { 222, 36000, 2, 4, 3 }, Job16Scene.Records.Select(Job16Scene.Best));
+        Assert.Equal(new long[] { 222, 36000, 2, 4, 3 }, SocialScene.Records.Select(SocialScene.Best));
         Assert.All(PlayGameServices.getAllAchievementMetadata(), a => Assert.Equal(0, a.state));
         Assert.Equal(new[] { SocialGamingManager.AWARD_DONT_QUIT, SocialGamingManager.AWARD_PATIENCE },
             PlayGameServices.getAllAchievementMetadata().Select(a => a.achievementId));
 
         // A shorter game with fewer tricks only adds to the totals.
-        Job16Scene.Load(withPanel: false);
-        Job16Scene.PlayGame(1.5f, tricks: 2);
+        SocialScene.Load(withPanel: false);
+        SocialScene.PlayGame(1.5f, tricks: 2);
         Assert.Equal(new[] { 223, 36001, 2, 4, 3 }, new[] { GamesPlayedTracker.GetGamesPlayed(), TimePlayedTracker.GetTimePlayed(),
             LongestGameTracker.GetLongestGame(), BiggestComboTracker.GetBiggestCombo(), MostTricksInGameTracker.GetMostTricks() });
     }
 }
 
-static class Job16Scene
+static class SocialScene
 {
     public static GameObject Keeper, Panel;
     public static LeaderboardView View;

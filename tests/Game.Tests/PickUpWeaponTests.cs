@@ -7,7 +7,7 @@ using static GameTest;
 /// The Classic scene with every weapon pick-up and the prefabs their actions spawn, built as the
 /// game's prefabs would hold them.
 /// </summary>
-static class Job11Scene
+static class PickUpScene
 {
     public static readonly Dictionary<string, GameObject> PickUps = new Dictionary<string, GameObject>();
     public static GameObject Missile;
@@ -201,11 +201,11 @@ static class Job11Scene
     }
 }
 
-public class Job11PickUpWeaponTests : GameTest
+public class PickUpWeaponTests : GameTest
 {
-    public Job11PickUpWeaponTests()
+    public PickUpWeaponTests()
     {
-        Job11Scene.Register();
+        PickUpScene.Register();
     }
 
     static void Dots(params float[] xs)
@@ -227,8 +227,8 @@ public class Job11PickUpWeaponTests : GameTest
     static void Touch(PlayerControl player, string prefab, GameObject pickUp = null)
     {
         (pickUp ?? FieldPickUp(prefab)).transform.position = player.transform.position;
-        Job11Scene.Step();
-        Job11Scene.Step();
+        PickUpScene.Step();
+        PickUpScene.Step();
     }
 
     static List<string> Links()
@@ -246,7 +246,7 @@ public class Job11PickUpWeaponTests : GameTest
     [Fact]
     public void TheFieldsNukeIsCollectedKillsTheDotsNearAndFinishesAndTheFieldIsRefilled()
     {
-        PlayerControl player = Job11Scene.Load(2, "Nuke");
+        PlayerControl player = PickUpScene.Load(2, "Nuke");
         ScoreData score = GameObject.FindGameObjectWithTag("scoreKeeper").GetComponent<ScoreData>();
         List<string> heard = new List<string>();
         Messenger<WeaponCounterType>.AddListener("pickUpHit", t => heard.Add("hit " + t));
@@ -279,17 +279,17 @@ public class Job11PickUpWeaponTests : GameTest
     [InlineData("PumellBallPickUp", "")]
     public void EachWeaponKillsTheDotsItReachesCountsThemAddsItsLinksAndFinishes(string pickUp, string link)
     {
-        PlayerControl player = Job11Scene.Load(1, pickUp);
+        PlayerControl player = PickUpScene.Load(1, pickUp);
         List<KillCounter> counters = new List<KillCounter>();
         Messenger<KillCounter>.AddListener("killCounterAdded", counters.Add);
         List<int> finished = new List<int>();
         Messenger<GameObject>.AddListener("weaponFinished", w => finished.Add(w.GetComponent<KillCounter>().DotKills));
         List<string> links = Links();
         Dots(1.5f, 3f, 4.5f, -3f);
-        Job11Scene.Tilt(new Vector2(0.1f, 0f));
+        PickUpScene.Tilt(new Vector2(0.1f, 0f));
         Touch(player, pickUp);
         Run(0.1f);
-        Job11Scene.Tilt(Vector2.zero);
+        PickUpScene.Tilt(Vector2.zero);
         player.MakeInvincible(30f);
         Assert.Single(counters);
         Run(6f);
@@ -304,9 +304,9 @@ public class Job11PickUpWeaponTests : GameTest
     [Fact]
     public void TheShotgunFansItsPelletsEvenlyAcrossItsSpreadAboutTheHeading()
     {
-        Job11Scene.Missile.tag = "pellet";
-        PlayerControl player = Job11Scene.Load(1, "ShotgunPickUp");
-        Job11Scene.Tilt(new Vector2(0.1f, 0.05f));
+        PickUpScene.Missile.tag = "pellet";
+        PlayerControl player = PickUpScene.Load(1, "ShotgunPickUp");
+        PickUpScene.Tilt(new Vector2(0.1f, 0.05f));
         Run(0.2f);
         Touch(player, "ShotgunPickUp");
         float heading = Mathf.Atan2(player.lastHeading.y, player.lastHeading.x) * Mathf.Rad2Deg;
@@ -331,9 +331,9 @@ public class Job11PickUpWeaponTests : GameTest
         PlayerPrefs.SetInt("Status_Classic", classicTier);
         List<string> created = new List<string>();
         Messenger<GameObject>.AddListener("pickUp_created", p => created.Add(p.name.Replace("PickUp(Clone)", "")));
-        Job11Scene.PickUps["ShotgunPickUp"].GetComponent<PickUp>().tier = 2;
-        ClassicScene.PickUpMonitorPrefab.GetComponent<PickUpManager>().replacementPickUpPrefabs = new List<GameObject> { Job11Scene.PickUps["MacePickUp"] };
-        Job11Scene.Load(4, "Nuke", "ShotgunPickUp", "Nuke", "Nuke");
+        PickUpScene.PickUps["ShotgunPickUp"].GetComponent<PickUp>().tier = 2;
+        ClassicScene.PickUpMonitorPrefab.GetComponent<PickUpManager>().replacementPickUpPrefabs = new List<GameObject> { PickUpScene.PickUps["MacePickUp"] };
+        PickUpScene.Load(4, "Nuke", "ShotgunPickUp", "Nuke", "Nuke");
         List<string> dealt = new List<string> { replacement, "Nuke", "Nuke", "Nuke" };
         dealt.Sort();
 
@@ -353,7 +353,7 @@ public class Job11PickUpWeaponTests : GameTest
     [Fact]
     public void WhileABossIsAliveTheFieldIsNotRefilledAndACrashedPlayerCollectsNothing()
     {
-        PlayerControl player = Job11Scene.Load(2, "Nuke");
+        PlayerControl player = PickUpScene.Load(2, "Nuke");
         GameObject boss = new GameObject("boss");
         boss.AddComponent<BossSpawnHandler>().spawnLocations = new List<GameObject>();
         Touch(player, "NukePickUp");
@@ -376,7 +376,7 @@ public class Job11PickUpWeaponTests : GameTest
     [InlineData("StickyShieldPickUp", "AtomicShieldPickUp", 0, 1, "")]
     public void AShieldPickUpRefillsItsOwnShieldAndRemovesTheOtherKind(string first, string second, int sticky, int atomic, string link)
     {
-        PlayerControl player = Job11Scene.Load(2, first, second);
+        PlayerControl player = PickUpScene.Load(2, first, second);
         List<string> links = Links();
         Touch(player, first);
         Run(1.5f);
@@ -399,13 +399,13 @@ public class Job11PickUpWeaponTests : GameTest
     [InlineData("NN-N", "")]
     public void ThreeNukesCollectedInARowWithinTheTimeLimitMakeAMatch(string hits, string link)
     {
-        PlayerControl player = Job11Scene.Load(1, "Nuke");
+        PlayerControl player = PickUpScene.Load(1, "Nuke");
         new GameObject("multiHit").AddComponent<MultiHitComboMonitor>();
         List<string> links = Links();
         foreach (char c in hits)
         {
             if (c == 'N') Touch(player, "NukePickUp");
-            if (c == 'M') Touch(player, null, (GameObject)Object.Instantiate(Job11Scene.PickUps["MacePickUp"]));
+            if (c == 'M') Touch(player, null, (GameObject)Object.Instantiate(PickUpScene.PickUps["MacePickUp"]));
             Run(c == '-' ? 3f : 0.2f);
         }
         Assert.Equal(link, string.Join(",", links));
@@ -416,7 +416,7 @@ public class Job11PickUpWeaponTests : GameTest
     [InlineData(9, "")]
     public void MarkAndExecutePaintsDotsWhilePlayIsFrozenThenExecutesThemAll(int dotCount, string link)
     {
-        PlayerControl player = Job11Scene.Load(1, "MarkNExecutePickUp");
+        PlayerControl player = PickUpScene.Load(1, "MarkNExecutePickUp");
         player.MakeInvincible(30f);
         for (int i = 0; i < dotCount; i++) EnemyDotAI.CreateEnemyDot(new Vector3(-6.5f + 1.3f * i, 3f, 0f));
         int painted = 0;
@@ -438,7 +438,7 @@ public class Job11PickUpWeaponTests : GameTest
     public void PickUpsDriftAndBounceOffTheArenaEdgesAndOffEachOther()
     {
         // Forty dealt at once: some land on each other and bounce in the frame they are dealt.
-        Job11Scene.Load(40, "MacePickUp");
+        PickUpScene.Load(40, "MacePickUp");
         GameObject[] p = GameObject.FindGameObjectsWithTag("pickUp");
         Vector3[] at = { new Vector3(7.8f, 3f, 0f), new Vector3(-4f, -3f, 0f), new Vector3(-2.6f, -3f, 0f) };
         Vector3[] heading = { Vector3.right, Vector3.right, Vector3.left };
@@ -457,7 +457,7 @@ public class Job11PickUpWeaponTests : GameTest
     [Fact]
     public void SlowMoEasesTimeDownToFourTenthsAndBackUp()
     {
-        PlayerControl player = Job11Scene.Load(1, "SlowMo");
+        PlayerControl player = PickUpScene.Load(1, "SlowMo");
         Touch(player, "SlowMoPickUp");
         float slowest = 1f;
         for (int i = 0; i < 90; i++)
@@ -473,9 +473,9 @@ public class Job11PickUpWeaponTests : GameTest
     [Fact]
     public void TheLongshotsBladePushesAPickUpAsideOnceForALink()
     {
-        PlayerControl player = Job11Scene.Load(2, "LongshotPickUp", "Nuke");
+        PlayerControl player = PickUpScene.Load(2, "LongshotPickUp", "Nuke");
         List<string> links = Links();
-        Job11Scene.Tilt(new Vector2(0.1f, 0f));
+        PickUpScene.Tilt(new Vector2(0.1f, 0f));
         Touch(player, "LongshotPickUp");
         GameObject nuke = FieldPickUp("NukePickUp");
         nuke.transform.position = new Vector3(-4f, 0f, 0f);

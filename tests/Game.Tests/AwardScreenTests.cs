@@ -1,9 +1,9 @@
 using UnityEngine;
 using Xunit;
 
-public class Job15AwardScreenTests : GameTest
+public class AwardScreenTests : GameTest
 {
-    public Job15AwardScreenTests()
+    public AwardScreenTests()
     {
         AwardScene.Register();
         Assert.NotNull(AwardManager.instance);

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 18: effects.</summary>
-public class Job18EffectsTests : GameTest
+/// <summary>Effects.</summary>
+public class EffectsTests : GameTest
 {
     static GameObject Camera(string layer)
     {

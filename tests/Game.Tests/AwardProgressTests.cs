@@ -179,11 +179,11 @@ public static class AwardScene
     }
 }
 
-public class Job14AwardProgressTests : GameTest
+public class AwardProgressTests : GameTest
 {
     readonly List<string> toasts = new List<string>();
 
-    public Job14AwardProgressTests()
+    public AwardProgressTests()
     {
         AwardScene.Register();
         Messenger<string>.AddListener("ShowAchievementToast", toasts.Add);

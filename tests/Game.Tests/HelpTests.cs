@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public class Job05HelpTests : GameTest
+public class HelpTests : GameTest
 {
     /// <summary>The help screen prefab: three panels and a button for each.</summary>
     static void HelpScreen()

@@ -5,7 +5,7 @@ using static GameTest;
 
 /// <summary>The Classic scene with what the game's prefabs add for a crash: the game-over screen's
 /// buttons.</summary>
-static class Job12Scene
+static class CrashScene
 {
     public static PlayerControl Load(bool revival = true, System.Action beforeLoading = null)
     {
@@ -44,12 +44,12 @@ static class Job12Scene
     }
 }
 
-public class Job12CrashGameOverTests : GameTest
+public class CrashGameOverTests : GameTest
 {
     /// <summary>Puts the target the last crash made at the given distance right of the player.</summary>
     static RevivalTarget TargetAt(PlayerControl player, float offset)
     {
-        RevivalTarget target = Job12Scene.Find("RevivalTarget(Clone)").GetComponent<RevivalTarget>();
+        RevivalTarget target = CrashScene.Find("RevivalTarget(Clone)").GetComponent<RevivalTarget>();
         target.transform.position = player.transform.position + new Vector3(offset, 0f, 0f);
         return target;
     }
@@ -57,10 +57,10 @@ public class Job12CrashGameOverTests : GameTest
     [Fact]
     public void CrashOffTheBullseyeAddsTheRingBonusAndEndsTheGameOnTheAwardScreen()
     {
-        PlayerControl player = Job12Scene.Load();
+        PlayerControl player = CrashScene.Load();
         int ended = 0;
         Messenger.AddListener("GameHasEnded", () => ended++);
-        Job12Scene.Score.AddBonusToScore(1000);
+        CrashScene.Score.AddBonusToScore(1000);
         player.CrashAndBurn();
         TargetAt(player, 0.8f);
         Run(1.5f);
@@ -71,20 +71,20 @@ public class Job12CrashGameOverTests : GameTest
         Assert.True(GameFlowControl.IsGameOver);
         Assert.Equal(1, ended);
         Assert.Null(GameObject.FindGameObjectWithTag("pauseTrigger"));
-        Assert.Equal(1200, Job12Scene.Score.score);
+        Assert.Equal(1200, CrashScene.Score.score);
         Run(2.5f);
-        Assert.True(Job12Scene.Find("UI_AwardScreen(Clone)").activeSelf);
+        Assert.True(CrashScene.Find("UI_AwardScreen(Clone)").activeSelf);
     }
 
     [Fact]
     public void BullseyeRevivesOnceThenTheThirtyPercentRingPaysAndKills()
     {
-        PlayerControl player = Job12Scene.Load();
+        PlayerControl player = CrashScene.Load();
         int revived = 0;
         List<int> unlocked = new List<int>();
         Messenger.AddListener("PlayerRevived", () => revived++);
         Messenger<int>.AddListener("update_unlock_award", id => unlocked.Add(id));
-        Job12Scene.Score.AddBonusToScore(1000);
+        CrashScene.Score.AddBonusToScore(1000);
         player.CrashAndBurn();
         RevivalTarget first = TargetAt(player, 0.1f);
         Run(4.2f);
@@ -104,14 +104,14 @@ public class Job12CrashGameOverTests : GameTest
         Assert.Equal(1, revived);
         Assert.False(player.gameObject.activeSelf);
         Assert.True(second.bonusSequencer.activeSelf);
-        Assert.Equal(1300, Job12Scene.Score.score);
+        Assert.Equal(1300, CrashScene.Score.score);
         Assert.Contains(30, unlocked);
     }
 
     [Fact]
     public void CrashingPlayerSlowsToAStopOverTheCrashTime()
     {
-        PlayerControl player = Job12Scene.Load();
+        PlayerControl player = CrashScene.Load();
         player.transform.position = new Vector3(-7f, 0f, 0f);
         player.lastHeading = new Vector3(10f, 0f, 0f);
         player.CrashAndBurn();
@@ -133,13 +133,13 @@ public class Job12CrashGameOverTests : GameTest
     [InlineData(2f, 1000)]
     public void OuterRingAndMissPayTenPercentOrNothing(float offset, int score)
     {
-        PlayerControl player = Job12Scene.Load();
-        Job12Scene.Score.AddBonusToScore(1000);
+        PlayerControl player = CrashScene.Load();
+        CrashScene.Score.AddBonusToScore(1000);
         player.CrashAndBurn();
         TargetAt(player, offset);
         Run(4.2f);
         Assert.False(player.gameObject.activeSelf);
-        Assert.Equal(score, Job12Scene.Score.score);
+        Assert.Equal(score, CrashScene.Score.score);
     }
 
     [Theory]
@@ -147,7 +147,7 @@ public class Job12CrashGameOverTests : GameTest
     [InlineData(true, true, 1f)]
     public void WithoutRevivalOrDuringABossThePlayerDiesAfterTheShortDelay(bool revival, bool boss, float delay)
     {
-        PlayerControl player = Job12Scene.Load(revival);
+        PlayerControl player = CrashScene.Load(revival);
         if (boss)
         {
             GameObject b = new GameObject("boss");
@@ -156,7 +156,7 @@ public class Job12CrashGameOverTests : GameTest
             Engine.Step(1f / 30f);
         }
         player.CrashAndBurn();
-        Assert.Null(Job12Scene.Find("RevivalTarget(Clone)"));
+        Assert.Null(CrashScene.Find("RevivalTarget(Clone)"));
         Run(delay - 0.1f);
         Assert.Equal(PlayerState.Crashing, player.playerState);
         Run(0.2f);
@@ -173,12 +173,12 @@ public class Job12CrashGameOverTests : GameTest
     [InlineData(100, 105, 22)]
     public void EndOfGameAwardsFollowTheFinalScoreAndTheComboBands(int score, int combo, int award)
     {
-        PlayerControl player = Job12Scene.Load(false);
+        PlayerControl player = CrashScene.Load(false);
         List<int> unlocked = new List<int>(), progressed = new List<int>();
         Messenger<int>.AddListener("update_unlock_award", id => unlocked.Add(id));
         Messenger<int, int>.AddListener("update_award_delta", (id, delta) => progressed.Add(id));
-        Job12Scene.Score.AddBonusToScore(score);
-        Job12Scene.Score.currentCombo = combo;
+        CrashScene.Score.AddBonusToScore(score);
+        CrashScene.Score.currentCombo = combo;
         player.CrashAndBurn();
         Run(0.5f);
         Assert.Equal(new[] { award }, unlocked.ToArray());
@@ -190,33 +190,33 @@ public class Job12CrashGameOverTests : GameTest
     {
         PlayerPrefs.SetInt("Status_Classic", 2);
         ReviewRequestPlugin.reviewDue = true;
-        PlayerControl player = Job12Scene.Load(false);
-        Job12Scene.Score.AddBonusToScore(1234);
+        PlayerControl player = CrashScene.Load(false);
+        CrashScene.Score.AddBonusToScore(1234);
         player.CrashAndBurn();
         Run(1.5f);
-        Assert.Null(Job12Scene.Find("UI_AwardScreen(Clone)"));
-        GameOverScreenData data = Job12Scene.Find("UI_GameOver(Clone)").GetComponent<GameOverScreenData>();
+        Assert.Null(CrashScene.Find("UI_AwardScreen(Clone)"));
+        GameOverScreenData data = CrashScene.Find("UI_GameOver(Clone)").GetComponent<GameOverScreenData>();
         Assert.Equal("1,234", data.scoreLabel.text);
         Assert.Equal("x0", data.multiplierLabel.text);
         Assert.Equal("0:03", data.timeLabel.text);
         Assert.Equal(1, ReviewRequestPlugin.timesAsked);
-        GameOverAwardsButton awards = Job12Scene.Find("awards").GetComponent<GameOverAwardsButton>();
+        GameOverAwardsButton awards = CrashScene.Find("awards").GetComponent<GameOverAwardsButton>();
         Assert.Equal("0 / 3", awards.statusText.text);
         Assert.True(awards.classicObject.activeSelf);
         Assert.False(awards.redObject.activeSelf);
 
-        Assert.Equal(1234, Job16Scene.Best(SocialGamingManager.LEADERBOARD_CLASSIC));
+        Assert.Equal(1234, SocialScene.Best(SocialGamingManager.LEADERBOARD_CLASSIC));
 
-        Job12Scene.Find("leaderboard").SendMessage("OnClick");
-        Job12Scene.Find("awards").SendMessage("OnClick");
+        CrashScene.Find("leaderboard").SendMessage("OnClick");
+        CrashScene.Find("awards").SendMessage("OnClick");
         Assert.Equal(new[] { "showLeaderboard LEADERBOARD_CLASSIC_ID AllTime", "showAchievements" }, PlayGameServices.shownViews);
 
-        Job12Scene.Find("retry").SendMessage("OnClick");
+        CrashScene.Find("retry").SendMessage("OnClick");
         Run(1f);
         Assert.Equal("Classic", Application.loadedLevelName);
         Assert.False(GameFlowControl.IsGameOver);
         Assert.True(GameObject.FindGameObjectWithTag("Player").activeSelf);
-        Assert.Equal(0, Job12Scene.Score.score);
+        Assert.Equal(0, CrashScene.Score.score);
         Assert.Single(GameObject.FindGameObjectsWithTag("socialGamingManager"));
     }
 }

@@ -5,7 +5,7 @@ using Xunit;
 /// The Classic scene with no dots or pick-ups (steering alone), the device held in the regular
 /// grip's rest pose. Regular-grip speed: 40 x (1 + sensitivity) x 0.92 x tilt x 0.5 units/s.
 /// </summary>
-static class Job08Scene
+static class SteeringScene
 {
     public static PlayerControl Load(float arenaScale = 1f, System.Action prefabs = null)
     {
@@ -37,25 +37,25 @@ static class Job08Scene
     }
 }
 
-public class Job08SteeringTests : GameTest
+public class SteeringTests : GameTest
 {
     [Fact]
     public void TiltSteersThePlayerToTheWallWithTheCameraFollowing()
     {
-        PlayerControl player = Job08Scene.Load(2f);
+        PlayerControl player = SteeringScene.Load(2f);
         GameObject cam = GameObject.FindGameObjectWithTag("MainCamera");
         cam.AddComponent<CameraSetup>();
         cam.AddComponent<CameraFollowPlayer>().innerBounds = new Rect(0f, 0f, 4f, 3f);
-        Job08Scene.Tilt(0.2f, 0f);
+        SteeringScene.Tilt(0.2f, 0f);
         Run(2f);
         Assert.Equal(Vector3.zero, player.transform.position); // held through the countdown
-        Job08Scene.Countdown();
+        SteeringScene.Countdown();
         Vector3 start = player.transform.position;
 
         Run(0.5f);
         Assert.Equal(5.52f * 0.5f, player.transform.position.x - start.x, 1);
         Assert.Equal(0f, player.transform.position.y, 3);
-        Assert.Equal(0f, Job08Scene.Facing(player.transform), 1);
+        Assert.Equal(0f, SteeringScene.Facing(player.transform), 1);
         Assert.True(cam.transform.position.x > 0f);
 
         Run(4f);
@@ -75,9 +75,9 @@ public class Job08SteeringTests : GameTest
         PlayerPrefs.SetFloat("customX", y);
         PlayerPrefs.SetFloat("customY", -x);
         PlayerPrefs.SetFloat("customZ", -z);
-        PlayerControl player = Job08Scene.Load();
+        PlayerControl player = SteeringScene.Load();
         Input.acceleration = new Vector3(x, y, z);
-        Job08Scene.Countdown();
+        SteeringScene.Countdown();
         Run(1f);
         Assert.True(player.transform.position.magnitude < 1e-3f);
 
@@ -89,8 +89,8 @@ public class Job08SteeringTests : GameTest
     [Fact]
     public void ChoosingAnotherGripRecalibratesTheRunningPlayer()
     {
-        PlayerControl player = Job08Scene.Load();
-        Job08Scene.Countdown();
+        PlayerControl player = SteeringScene.Load();
+        SteeringScene.Countdown();
         Input.acceleration = new Vector3(0f, -0.05f, -1.12f); // the top-down rest pose
         Run(0.5f);
         Vector3 drifted = player.transform.position;
@@ -106,20 +106,20 @@ public class Job08SteeringTests : GameTest
     [InlineData(0.1f, false, 90f)]
     public void ThePlayerTurnsTowardItsMovementOutsideTheDeadZone(float tilt, bool inDeadZone, float facing)
     {
-        PlayerControl player = Job08Scene.Load();
-        Job08Scene.Countdown();
-        Job08Scene.Tilt(0f, tilt);
+        PlayerControl player = SteeringScene.Load();
+        SteeringScene.Countdown();
+        SteeringScene.Tilt(0f, tilt);
         Run(1f);
         Assert.True(player.transform.position.y > 0f);
         Assert.Equal(inDeadZone, player.isInDeadZone);
-        Assert.Equal(facing, Job08Scene.Facing(player.transform), 0);
+        Assert.Equal(facing, SteeringScene.Facing(player.transform), 0);
     }
 
     [Fact]
     public void ThePlayerCrouchesWhileTheScreenIsTouched()
     {
-        PlayerControl player = Job08Scene.Load();
-        Job08Scene.Countdown();
+        PlayerControl player = SteeringScene.Load();
+        SteeringScene.Countdown();
         Input.touchCount = 1;
         Run(0.1f);
         Assert.True(player.Crouched);
@@ -135,7 +135,7 @@ public class Job08SteeringTests : GameTest
     {
         Screen.width = width;
         Screen.height = height;
-        Job08Scene.Load();
+        SteeringScene.Load();
         GameObject.FindGameObjectWithTag("MainCamera").AddComponent<CameraSetup>();
         Assert.Equal(size, Camera.main.orthographicSize, 3);
     }
@@ -145,12 +145,12 @@ public class Job08SteeringTests : GameTest
     [InlineData(true, 0f)]
     public void TheCameraFollowsOnlyOutsideItsInnerRectAndStaysInTheBoundary(bool lockY, float endY)
     {
-        PlayerControl player = Job08Scene.Load(2f); // arena 32 x 20, view 15 x 10
+        PlayerControl player = SteeringScene.Load(2f); // arena 32 x 20, view 15 x 10
         CameraFollowPlayer follow = GameObject.FindGameObjectWithTag("MainCamera").AddComponent<CameraFollowPlayer>();
         follow.innerBounds = new Rect(0f, 0f, 6f, 4f);
         follow.lockY = lockY;
-        Job08Scene.Countdown();
-        Job08Scene.Tilt(0.03f, 0f);
+        SteeringScene.Countdown();
+        SteeringScene.Tilt(0.03f, 0f);
         float least = 0f;
         while (player.transform.position.x < 3f) // to the inner rect's right edge, slowly
         {
@@ -162,7 +162,7 @@ public class Job08SteeringTests : GameTest
         Assert.Equal(0f, least); // never pulled away from the player
         Assert.True(follow.transform.position.x > 0f);
 
-        Job08Scene.Tilt(0.1f, 0.1f);
+        SteeringScene.Tilt(0.1f, 0.1f);
         Run(6f);
         Assert.Equal(new Vector3(15.5f, 9.5f, 0f), player.transform.position);
         Assert.Equal(16f - 7.5f, follow.transform.position.x, 2);
@@ -174,15 +174,15 @@ public class Job08SteeringTests : GameTest
     [InlineData(0f, 0f)]    // straight on
     public void TheModelBanksIntoTurns(float turnRate, float bank)
     {
-        PlayerControl player = Job08Scene.Load(4f);
+        PlayerControl player = SteeringScene.Load(4f);
         GameObject model = Child(player.gameObject, "model");
         PlayerBankingControl banking = model.AddComponent<PlayerBankingControl>();
         player.gameObject.AddComponent<PlayerAnimControl>().animator = model.AddComponent<Animator>();
-        Job08Scene.Countdown();
+        SteeringScene.Countdown();
         for (int i = 0; i < 60; i++)
         {
             float a = i / 30f * turnRate;
-            Job08Scene.Tilt(0.1f * Mathf.Cos(a), 0.1f * Mathf.Sin(a));
+            SteeringScene.Tilt(0.1f * Mathf.Cos(a), 0.1f * Mathf.Sin(a));
             Engine.Step(1f / 30f);
         }
         Vector3 up = banking.transform.localRotation * Vector3.up;
@@ -192,7 +192,7 @@ public class Job08SteeringTests : GameTest
     [Fact]
     public void ShadowReticleAndCostumeFollowThePlayer()
     {
-        PlayerControl player = Job08Scene.Load(1f, () => ClassicScene.ReticlePrefab.AddComponent<LastHeadingSetter>());
+        PlayerControl player = SteeringScene.Load(1f, () => ClassicScene.ReticlePrefab.AddComponent<LastHeadingSetter>());
         PlayerShadow shadow = new GameObject("shadow").AddComponent<PlayerShadow>();
         shadow.player = player.gameObject;
         shadow.offset = new Vector3(0.2f, -0.2f, 1f);
@@ -201,9 +201,9 @@ public class Job08SteeringTests : GameTest
         costume.AddComponent<tk2dSpriteAnimator>();
         costume.AddComponent<DotCostumeAnimController>();
         costume.AddComponent<DotCostumeFrameAdaptor>();
-        Job08Scene.Countdown();
+        SteeringScene.Countdown();
 
-        Job08Scene.Tilt(0.2f, 0f); // 11 units/s of the costume's 20
+        SteeringScene.Tilt(0.2f, 0f); // 11 units/s of the costume's 20
         Run(0.5f);
         Assert.Equal(player.transform.position + shadow.offset, shadow.transform.position);
         Assert.Equal(player.transform.rotation, shadow.transform.rotation);
@@ -213,12 +213,12 @@ public class Job08SteeringTests : GameTest
         Assert.True(costume.GetComponent<Animation>().IsPlaying("wpn_BrilliantDisguise_E"));
 
         // Crashing brings the tilt reticle, which turns the crashing player toward the tilt.
-        Job08Scene.Tilt(0f, 0.2f);
+        SteeringScene.Tilt(0f, 0.2f);
         player.CrashAndBurn();
         Run(2f);
         ReticleTiltControl reticle = AwardScene.Find<ReticleTiltControl>();
         Assert.Equal(90f, reticle.angle, 1);
-        Assert.Equal(90f, Job08Scene.Facing(reticle.transform), 0);
+        Assert.Equal(90f, SteeringScene.Facing(reticle.transform), 0);
         Assert.True((player.lastHeading - Vector3.up).magnitude < 1e-3f);
         Assert.True(player.transform.position.y > 2f);
     }

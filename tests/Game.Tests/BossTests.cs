@@ -4,12 +4,12 @@ using Xunit;
 using static GameTest;
 
 /// <summary>The Classic scene with what boss fights need (walls, iris, cinematic filter), and boss prefabs.</summary>
-static class Job13Scene
+static class BossScene
 {
     /// <summary>Without a field, the wave spawner and pick-up monitor bring nothing (bosses meet an empty arena).</summary>
     public static PlayerControl Load(bool field = false)
     {
-        PlayerControl player = Job12Scene.Load(true, () =>
+        PlayerControl player = CrashScene.Load(true, () =>
         {
             ClassicScene.WaveSpawnerPrefab.GetComponent<DotSpawner>().dotCount = field ? 2 : 0;
             ClassicScene.PickUpMonitorPrefab.GetComponent<PickUpManager>().numberOfPickUps = field ? 2 : 0;
@@ -80,28 +80,28 @@ static class Job13Scene
     }
 }
 
-public class Job13BossTests : GameTest
+public class BossTests : GameTest
 {
     [Fact]
     public void EncounterFreezesClearsTheFieldAndSpawnsABossBeatenByItsWeakpoints()
     {
-        PlayerControl player = Job13Scene.Load(true);
+        PlayerControl player = BossScene.Load(true);
         List<int> unlocked = new List<int>();
         Messenger<int>.AddListener("update_unlock_award", id => unlocked.Add(id));
-        ScoreData score = Job12Scene.Score;
+        ScoreData score = CrashScene.Score;
         score.AddToCombo(2);
         GameObject encounter = Engine.Asset("BossEncounter");
         BossEncounterSpawner spawner = encounter.AddComponent<BossEncounterSpawner>();
         spawner.bossIntroPrefab = Engine.Asset("BossIntro");
-        spawner.bossEncounterPrefab = Job13Scene.Boss<Transform>("TestBoss", 2);
+        spawner.bossEncounterPrefab = BossScene.Boss<Transform>("TestBoss", 2);
         spawner.bossIntroTime = 1f;
         Object.Instantiate(encounter);
         Run(1.2f);
         Assert.Equal(0f, TimeManager.timeScale);
-        Assert.NotNull(Job12Scene.Find("BossIntro(Clone)"));
+        Assert.NotNull(CrashScene.Find("BossIntro(Clone)"));
         Assert.Equal(0, BossSpawnHandler.BOSS_COUNT);
         Run(2f);
-        Assert.Null(Job12Scene.Find("BossIntro(Clone)"));
+        Assert.Null(CrashScene.Find("BossIntro(Clone)"));
         Assert.Equal(1, BossSpawnHandler.BOSS_COUNT);
         Assert.Empty(CollisionResolver.Instance.allEnemies);
         Assert.Empty(GameObject.FindGameObjectsWithTag("pickUp"));
@@ -113,13 +113,13 @@ public class Job13BossTests : GameTest
         Run(0.4f);
         Assert.Equal(1f, TimeManager.timeScale);
         Assert.True(TimeManager.deltaTime > 0f);
-        Assert.Null(Job12Scene.Find("BossEncounter(Clone)"));
+        Assert.Null(CrashScene.Find("BossEncounter(Clone)"));
 
         GameObject boss = GameObject.FindGameObjectWithTag("boss");
-        Job13Scene.Touch(player, Job13Scene.Part(boss, "weakpoint0"));
-        Assert.Null(Job13Scene.Part(boss, "weakpoint0"));
+        BossScene.Touch(player, BossScene.Part(boss, "weakpoint0"));
+        Assert.Null(BossScene.Part(boss, "weakpoint0"));
         Assert.Equal(1, BossSpawnHandler.BOSS_COUNT);
-        Job13Scene.Touch(player, Job13Scene.Part(boss, "weakpoint1"));
+        BossScene.Touch(player, BossScene.Part(boss, "weakpoint1"));
         Assert.Equal(0, BossSpawnHandler.BOSS_COUNT);
         Assert.False(boss);
         Assert.Equal(6, score.currentCombo);
@@ -132,13 +132,13 @@ public class Job13BossTests : GameTest
     [Fact]
     public void GauntletSpawnsEncountersInOrderAtTheirSpawnPointOnlyWhileNoBossLives()
     {
-        Job13Scene.Load();
-        GameObject a = Job13Scene.Boss<Transform>("BossA", 1);
+        BossScene.Load();
+        GameObject a = BossScene.Boss<Transform>("BossA", 1);
         GameObject spot = new GameObject("spot");
         spot.transform.position = new Vector3(2f, 1f, 5f);
         a.GetComponent<BossSpawnHandler>().spawnLocations.Add(spot);
         GauntletEncounterSpawner gauntlet = new GameObject("gauntlet").AddComponent<GauntletEncounterSpawner>();
-        gauntlet.encounterWavePrefabs = new List<GameObject> { a, Job13Scene.Boss<Transform>("BossB", 1) };
+        gauntlet.encounterWavePrefabs = new List<GameObject> { a, BossScene.Boss<Transform>("BossB", 1) };
         Run(2.9f);
         Assert.Null(GameObject.FindGameObjectWithTag("boss"));
         Run(0.2f);
@@ -160,8 +160,8 @@ public class Job13BossTests : GameTest
     [Fact]
     public void MiniBossPlaysItsDeathSequenceWithHarmlessPartsAndNoBossRewards()
     {
-        PlayerControl player = Job13Scene.Load();
-        GameObject prefab = Job13Scene.Boss<Transform>("MiniBoss", 1, true);
+        PlayerControl player = BossScene.Load();
+        GameObject prefab = BossScene.Boss<Transform>("MiniBoss", 1, true);
         BossCore core = prefab.GetComponentInChildren<BossCore>();
         GameObject weakpoint = core.weakpoints[0];
         BossWeakpoint wp = weakpoint.GetComponent<BossWeakpoint>();
@@ -178,24 +178,24 @@ public class Job13BossTests : GameTest
         explosion.explosionPrefab = Engine.Asset("Explosion");
         explosion.targetSpawnObject = core.gameObject;
         core.deathSequencerRootObject.SetActive(false);
-        ScoreData score = Job12Scene.Score;
+        ScoreData score = CrashScene.Score;
 
         GameObject boss = (GameObject)Object.Instantiate(prefab);
         Engine.Step(1f / 30f);
         Assert.True(player.GetComponent<SphereCollider>().isTrigger);
-        Job13Scene.Touch(player, Job13Scene.Part(boss, "weakpoint0"));
-        Assert.True(Job13Scene.Part(boss, "wpDeath").activeSelf);
+        BossScene.Touch(player, BossScene.Part(boss, "weakpoint0"));
+        Assert.True(BossScene.Part(boss, "wpDeath").activeSelf);
         Engine.Step(1f / 30f);
         Assert.Equal(1, score.currentCombo);
-        Assert.NotNull(Job12Scene.Find("Explosion(Clone)"));
+        Assert.NotNull(CrashScene.Find("Explosion(Clone)"));
         Assert.Contains(FlurryAndroid.loggedEvents, e => e.eventName == "mini_boss_defeated_MiniBoss(Clone)");
         foreach (string part in new[] { "arm", "blade" })
         {
-            Job13Scene.Touch(player, Job13Scene.Part(boss, part));
+            BossScene.Touch(player, BossScene.Part(boss, part));
             Assert.True(player.IsAlive());
         }
         Run(1.7f);
-        Assert.Null(Job13Scene.Part(boss, "arm"));
+        Assert.Null(BossScene.Part(boss, "arm"));
         Assert.True(boss);
         Run(0.4f);
         Assert.False(boss);
@@ -225,11 +225,11 @@ public class Job13BossTests : GameTest
     [Fact]
     public void AxeFliesAtTheRightWallAndBreaksIntoDots()
     {
-        Job13Scene.Load();
+        BossScene.Load();
         GameObject axe = AxeBoss(-3f);
         Run(1f);
-        Assert.Equal(0f, Job13Scene.Part(axe, "flash").transform.localScale.y);
-        Assert.True(Job13Scene.Part(axe, "axeBody").transform.position.x > -3f);
+        Assert.Equal(0f, BossScene.Part(axe, "flash").transform.localScale.y);
+        Assert.True(BossScene.Part(axe, "axeBody").transform.position.x > -3f);
         Run(3f);
         Assert.False(axe);
         Assert.Equal(0, BossSpawnHandler.BOSS_COUNT);
@@ -241,11 +241,11 @@ public class Job13BossTests : GameTest
     [Fact]
     public void AxeCrashesThePlayerInItsPathWhoDiesWithoutRevival()
     {
-        PlayerControl player = Job13Scene.Load();
+        PlayerControl player = BossScene.Load();
         AxeBoss(0f);
         Run(1.3f);
         Assert.Equal(PlayerState.Crashing, player.playerState);
-        Assert.Null(Job12Scene.Find("RevivalTarget(Clone)"));
+        Assert.Null(CrashScene.Find("RevivalTarget(Clone)"));
         Run(1f);
         Assert.True(GameFlowControl.IsGameOver);
         Assert.Null(GameObject.FindGameObjectWithTag("boss"));
@@ -253,7 +253,7 @@ public class Job13BossTests : GameTest
 
     static GameObject CrateBoss()
     {
-        GameObject prefab = Job13Scene.Boss<CrateBoss>("CrateBoss", 2);
+        GameObject prefab = BossScene.Boss<CrateBoss>("CrateBoss", 2);
         CrateBoss crate = prefab.GetComponent<CrateBoss>();
         crate.crateRigidBody = crate.colliderObject = Child(prefab, "crateBody");
         crate.crateRigidBody.AddComponent<Rigidbody>();
@@ -269,26 +269,26 @@ public class Job13BossTests : GameTest
     [Fact]
     public void CrateJumpsAtEachWeakpointAndDropsLargeJewelsWhenBeaten()
     {
-        PlayerControl player = Job13Scene.Load();
+        PlayerControl player = BossScene.Load();
         player.transform.position = new Vector3(-6f, -3f, 0f);
         GameObject crate = CrateBoss();
         Engine.Step(1f / 30f);
-        Job13Scene.Touch(player, Job13Scene.Part(crate, "weakpoint0"));
-        Assert.Equal(3f, Job13Scene.Part(crate, "crateBody").GetComponent<Rigidbody>().velocity.y, 3);
-        Job13Scene.Touch(player, Job13Scene.Part(crate, "weakpoint1"));
+        BossScene.Touch(player, BossScene.Part(crate, "weakpoint0"));
+        Assert.Equal(3f, BossScene.Part(crate, "crateBody").GetComponent<Rigidbody>().velocity.y, 3);
+        BossScene.Touch(player, BossScene.Part(crate, "weakpoint1"));
         Assert.False(crate);
-        Assert.Equal(2, Job12Scene.All("Pointonium_large").Count);
+        Assert.Equal(2, CrashScene.All("Pointonium_large").Count);
         Assert.True(player.IsAlive());
     }
 
     [Fact]
     public void CrateFuseCountsDownThenBlowsDotsOut()
     {
-        PlayerControl player = Job13Scene.Load();
+        PlayerControl player = BossScene.Load();
         player.transform.position = new Vector3(-6f, -3f, 0f);
         GameObject crate = CrateBoss();
         Run(1.5f);
-        Assert.Equal("3", Job13Scene.Part(crate, "timer").GetComponent<TextMesh>().text);
+        Assert.Equal("3", BossScene.Part(crate, "timer").GetComponent<TextMesh>().text);
         Run(3.6f);
         Assert.False(crate);
         GameObject[] dots = CollisionResolver.Instance.allEnemies;
@@ -299,7 +299,7 @@ public class Job13BossTests : GameTest
     [Fact]
     public void CannonTravelsBetweenItsEndsTurningUntilItsLifeRunsOut()
     {
-        Job13Scene.Load();
+        BossScene.Load();
         GameObject prefab = Engine.Asset("CannonBoss");
         CannonBoss cannon = prefab.AddComponent<CannonBoss>();
         cannon.endPoint1 = Child(prefab, "end1", -5f, 0f);
@@ -310,10 +310,10 @@ public class Job13BossTests : GameTest
         Child(cannon.travelingContainer, "barrel").AddComponent<CannonBossHelper>().rotationSpeed = 90f;
         GameObject boss = (GameObject)Object.Instantiate(prefab);
         Run(1f);
-        Assert.Equal(5f, Job13Scene.Part(boss, "container").transform.position.x, 2);
-        Assert.Equal(90f, Job13Scene.Part(boss, "barrel").transform.localEulerAngles.z, 0);
+        Assert.Equal(5f, BossScene.Part(boss, "container").transform.position.x, 2);
+        Assert.Equal(90f, BossScene.Part(boss, "barrel").transform.localEulerAngles.z, 0);
         Run(1f);
-        Assert.Equal(-5f, Job13Scene.Part(boss, "container").transform.position.x, 2);
+        Assert.Equal(-5f, BossScene.Part(boss, "container").transform.position.x, 2);
         Run(1.6f);
         Assert.False(boss);
     }
@@ -321,7 +321,7 @@ public class Job13BossTests : GameTest
     [Fact]
     public void SpoutCrossesFromTheLeftWallAndGoesPastTheRightWall()
     {
-        Job13Scene.Load();
+        BossScene.Load();
         GameObject prefab = Engine.Asset("SpoutBoss");
         prefab.transform.position = new Vector3(-9f, 0f, 0f);
         prefab.AddComponent<SpoutBoss>().speed = 10f;
@@ -336,7 +336,7 @@ public class Job13BossTests : GameTest
 
     static GameObject DotBomb()
     {
-        GameObject prefab = Job13Scene.Boss<DotBombBoss>("DotBomb", 1, true);
+        GameObject prefab = BossScene.Boss<DotBombBoss>("DotBomb", 1, true);
         DotBombBoss bomb = prefab.GetComponent<DotBombBoss>();
         bomb.deathPrefab = Engine.Asset("BombDeath");
         bomb.nukeExplosionPrefab = Engine.Asset("BombNuke");
@@ -348,29 +348,29 @@ public class Job13BossTests : GameTest
     [Fact]
     public void DefusedDotBombPaysAComboAndFiftyKills()
     {
-        PlayerControl player = Job13Scene.Load();
+        PlayerControl player = BossScene.Load();
         List<int> unlocked = new List<int>();
         Messenger<int>.AddListener("update_unlock_award", id => unlocked.Add(id));
         GameObject bomb = DotBomb();
         Engine.Step(1f / 30f);
-        Job13Scene.Touch(player, Job13Scene.Part(bomb, "weakpoint0"));
+        BossScene.Touch(player, BossScene.Part(bomb, "weakpoint0"));
         Assert.False(bomb);
-        Assert.NotNull(Job12Scene.Find("BombNuke(Clone)"));
-        Assert.NotNull(Job12Scene.Find("BombDeath(Clone)"));
+        Assert.NotNull(CrashScene.Find("BombNuke(Clone)"));
+        Assert.NotNull(CrashScene.Find("BombDeath(Clone)"));
         Assert.Contains(6, unlocked);
         Assert.True(ComboMonitor.Instance.IsInCombo);
-        Assert.Equal(51, Job12Scene.Score.currentCombo);
+        Assert.Equal(51, CrashScene.Score.currentCombo);
     }
 
     [Fact]
     public void DotBombLeftAloneBlowsPhysicsDotsOut()
     {
-        PlayerControl player = Job13Scene.Load();
+        PlayerControl player = BossScene.Load();
         player.transform.position = new Vector3(-6f, -3f, 0f);
         GameObject bomb = DotBomb();
         Run(3.1f);
         Assert.False(bomb);
-        Assert.NotNull(Job12Scene.Find("BombDeath(Clone)"));
+        Assert.NotNull(CrashScene.Find("BombDeath(Clone)"));
         GameObject[] dots = CollisionResolver.Instance.allEnemies;
         Assert.Equal(2, dots.Length);
         Assert.All(dots, d => Assert.Equal("EnemyDotWithPhysics", d.name));

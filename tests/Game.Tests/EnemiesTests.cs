@@ -6,7 +6,7 @@ using Xunit;
 /// The Classic scene for the enemy rules: no random waves or pick-ups, difficulty 1, and once
 /// play has begun the player is held still at the centre.
 /// </summary>
-static class Job09Scene
+static class EnemiesScene
 {
     public static bool Crashed;
 
@@ -45,7 +45,7 @@ static class Job09Scene
     }
 }
 
-public class Job09EnemiesTests : GameTest
+public class EnemiesTests : GameTest
 {
     const EnemyDotCommon.State Inactive = EnemyDotCommon.State.Inactive, Chasing = EnemyDotCommon.State.DefaultState, Custom = EnemyDotCommon.State.CustomBehavior;
 
@@ -58,7 +58,7 @@ public class Job09EnemiesTests : GameTest
         Messenger.AddListener("PlayerCrashedAndBurned", () => crashed = true);
         Run(4.2f);
 
-        List<EnemyDotAI> dots = Job09Scene.Dots();
+        List<EnemyDotAI> dots = EnemiesScene.Dots();
         Assert.Equal(2, dots.Count);
         Assert.Equal(Inactive, dots[0].state);
         Assert.InRange(dots[0].transform.localScale.x, 0.01f, 0.9f);
@@ -66,7 +66,7 @@ public class Job09EnemiesTests : GameTest
         for (int i = 0; i < 30 * 30 && !crashed; i++) Engine.Step(1f / 30f);
         Assert.True(crashed);
         Assert.Empty(CollisionResolver.Instance.allEnemies);
-        Assert.Equal(0, Job09Scene.Score);
+        Assert.Equal(0, EnemiesScene.Score);
     }
 
     [Theory]
@@ -77,20 +77,20 @@ public class Job09EnemiesTests : GameTest
     [InlineData("invincible", 2.2f, false)]
     public void OnlyALiveDotTouchingAKillablePlayerCrashesIt(string dotCase, float seconds, bool crashes)
     {
-        PlayerControl player = Job09Scene.Load();
-        EnemyDotAI dot = Job09Scene.Dot(0.5f, 0f);
+        PlayerControl player = EnemiesScene.Load();
+        EnemyDotAI dot = EnemiesScene.Dot(0.5f, 0f);
         if (dotCase == "skipped") dot.skipCollisionResolution = true;
         if (dotCase == "captured") dot.ChangeToState("CapturedEnemy");
         if (dotCase == "invincible") player.playerState = PlayerState.Invincible;
         Run(seconds);
-        Assert.Equal(crashes, Job09Scene.Crashed);
+        Assert.Equal(crashes, EnemiesScene.Crashed);
     }
 
     [Fact]
     public void AWeaponKillShowsTheDeathEffectPoolsTheDotAndScoresItOnce()
     {
-        Job09Scene.Load();
-        EnemyDotAI dot = Job09Scene.Dot(3f, 2f);
+        EnemiesScene.Load();
+        EnemyDotAI dot = EnemiesScene.Dot(3f, 2f);
         List<EnemyDotAI> removed = new List<EnemyDotAI>();
         Messenger<EnemyDotAI>.AddListener("enemyDot_removed_from_arena", removed.Add);
         GameObject nuke = ClassicScene.NukePickUpPrefab.GetComponent<NukePickUp>().nukeExplosionPrefab;
@@ -101,21 +101,21 @@ public class Job09EnemiesTests : GameTest
         Assert.True(ObjectPool.instance.ObjectAlreadyPooled(dot.gameObject));
         GameObject death = AwardScene.Find<DotDeathAnim>().gameObject;
         Assert.Equal(3f, death.transform.position.x, 3);
-        Assert.Equal(1, Job09Scene.Score);
+        Assert.Equal(1, EnemiesScene.Score);
 
         CollisionResolver.Instance.KillEnemy(dot);
-        Job09Scene.Dot(-3f, 2f);
+        EnemiesScene.Dot(-3f, 2f);
         CollisionResolver.Instance.ClearAllEnemies();
         Assert.Equal(2, removed.Count);
-        Assert.Equal(1, Job09Scene.Score);
+        Assert.Equal(1, EnemiesScene.Score);
     }
 
     [Fact]
     public void ADotChasesAtItsDifficultysSpeedAndBouncesOffTheWall()
     {
-        Job09Scene.Load();
+        EnemiesScene.Load();
         DifficultyCurveHandler.currentDifficulty = 10;
-        EnemyDotAI dot = Job09Scene.Dot(6.9f, 0f);
+        EnemyDotAI dot = EnemiesScene.Dot(6.9f, 0f);
         dot.direction = Vector3.right;
         Run(2f);
         Assert.Equal(Chasing, dot.state);
@@ -134,8 +134,8 @@ public class Job09EnemiesTests : GameTest
     [InlineData("PhysicsDotBehavior")]
     public void ABehaviourChosenByNameEndsBackInALiveChase(string behaviour)
     {
-        Job09Scene.Load();
-        EnemyDotAI dot = Job09Scene.Dot(-5f, 3f);
+        EnemiesScene.Load();
+        EnemyDotAI dot = EnemiesScene.Dot(-5f, 3f);
         Run(2.1f);
         Vector3 at = dot.transform.position;
         TurretShotEnemy shot = dot.GetComponent<TurretShotEnemy>();
@@ -160,27 +160,27 @@ public class Job09EnemiesTests : GameTest
 
         dot.transform.position = new Vector3(0.5f, 0f, 0f);
         Engine.Step(1f / 30f);
-        Assert.True(Job09Scene.Crashed);
+        Assert.True(EnemiesScene.Crashed);
     }
 
     [Fact]
     public void ACatapultedDotSplatsOnTheWallAsAKill()
     {
-        Job09Scene.Load();
-        EnemyDotAI dot = Job09Scene.Dot(-5f, 0f);
+        EnemiesScene.Load();
+        EnemyDotAI dot = EnemiesScene.Dot(-5f, 0f);
         CatapultedEnemy thrown = dot.GetComponent<CatapultedEnemy>();
         thrown.sourceOfForce = new Vector3(-4f, 0f, 0f);
         thrown.sourceRadius = 3f;
         dot.ChangeToState("CatapultedEnemy");
         Run(0.5f);
         Assert.True(ObjectPool.instance.ObjectAlreadyPooled(dot.gameObject));
-        Assert.Equal(1, Job09Scene.Score);
+        Assert.Equal(1, EnemiesScene.Score);
     }
 
     [Fact]
     public void SpawnersPutDotsOnTheirMarkersAndTheTutorialShowsAfterThem()
     {
-        Job09Scene.Load();
+        EnemiesScene.Load();
         GameObject single = new GameObject("single");
         single.AddComponent<SingleEnemySpawner>().transform.position = new Vector3(5f, 3f, 0f);
         GameObject marker = new GameObject("marker");
@@ -193,7 +193,7 @@ public class Job09EnemiesTests : GameTest
         Run(0.1f);
 
         Assert.True(single == null);
-        List<EnemyDotAI> dots = Job09Scene.Dots();
+        List<EnemyDotAI> dots = EnemiesScene.Dots();
         Assert.Equal(new Vector3(5f, 3f, 0f), dots[0].transform.position);
         Assert.Equal(new Vector3(-5f, -3f, 0f), dots[1].transform.position);
         Assert.Single(GameObject.FindGameObjectsWithTag("tutorial"));
@@ -202,7 +202,7 @@ public class Job09EnemiesTests : GameTest
     [Fact]
     public void ANinjaLauncherHoldsItsSpawnedDotsThenFiresThemInward()
     {
-        Job09Scene.Load();
+        EnemiesScene.Load();
         GameObject launcherObject = new GameObject("launcher");
         launcherObject.transform.position = new Vector3(4f, 0f, 0f);
         NinjaLauncher launcher = launcherObject.AddComponent<NinjaLauncher>();
@@ -216,14 +216,14 @@ public class Job09EnemiesTests : GameTest
             spawner.spawnMarkers.Add(marker);
         }
         Run(0.5f);
-        List<EnemyDotAI> held = Job09Scene.Dots();
+        List<EnemyDotAI> held = EnemiesScene.Dots();
         Assert.All(held, d => Assert.Equal(launcherObject.transform, d.transform.parent));
         Assert.All(held, d => Assert.True(d.skipCollisionResolution));
         CollisionResolver.Instance.KillEnemy(held[2]);
 
         Run(0.7f);
         Assert.True(launcherObject == null);
-        List<EnemyDotAI> fired = Job09Scene.Dots();
+        List<EnemyDotAI> fired = EnemiesScene.Dots();
         Assert.Equal(2, fired.Count);
         Assert.Equal(-1f, fired[0].GetComponent<TurretShotEnemy>().direction.y, 3);
         Assert.Equal(1f, fired[1].GetComponent<TurretShotEnemy>().direction.y, 3);
@@ -234,7 +234,7 @@ public class Job09EnemiesTests : GameTest
     [Fact]
     public void ADotCannonFiresOnItsPatternAlongItsMount()
     {
-        Job09Scene.Load();
+        EnemiesScene.Load();
         GameObject cannon = new GameObject("cannon");
         cannon.transform.position = new Vector3(6f, 0f, 0f);
         GameObject mount = Child(cannon, "mount", 0f, 1f);
@@ -245,7 +245,7 @@ public class Job09EnemiesTests : GameTest
         Run(2.3f);
 
         Assert.Equal(2, dotCannon.dotsFired);
-        EnemyDotAI shot = Job09Scene.Dots()[0];
+        EnemyDotAI shot = EnemiesScene.Dots()[0];
         Assert.Equal(Custom, shot.state);
         Assert.Equal(1f, shot.GetComponent<TurretShotEnemy>().direction.y, 3);
         Assert.True(shot.transform.position.y > 1.5f);
@@ -254,7 +254,7 @@ public class Job09EnemiesTests : GameTest
     [Fact]
     public void ATurretsShotsChaseThePlayerAndCanBeKilled()
     {
-        Job09Scene.Load();
+        EnemiesScene.Load();
         GameObject turret = new GameObject("turret");
         turret.transform.position = new Vector3(-6f, 0f, 0f);
         EnemyTurretControl control = turret.AddComponent<EnemyTurretControl>();
@@ -265,17 +265,17 @@ public class Job09EnemiesTests : GameTest
         Object.Destroy(turret);
         Run(2.5f);
 
-        EnemyDotAI shot = Assert.Single(Job09Scene.Dots());
+        EnemyDotAI shot = Assert.Single(EnemiesScene.Dots());
         Assert.Equal(Chasing, shot.state);
         Assert.True(shot.transform.position.x > -5f);
         CollisionResolver.Instance.KillEnemy(shot);
-        Assert.Equal(1, Job09Scene.Score);
+        Assert.Equal(1, EnemiesScene.Score);
     }
 
     [Fact]
     public void ALaserCannonChargesFiresAtThePlayerAndTurnsOff()
     {
-        Job09Scene.Load();
+        EnemiesScene.Load();
         GameObject beam = Engine.Asset("beam");
         BoxCollider box = beam.AddComponent<BoxCollider>();
         box.size = new Vector3(2f, 0.2f, 1f);
@@ -303,10 +303,10 @@ public class Job09EnemiesTests : GameTest
         laser.chargeUpTime = 0.5f;
         Run(0.8f);
         EnemyLaserBeamHelper fired = cannon.GetComponentsInChildren<EnemyLaserBeamHelper>(true)[0];
-        Assert.False(fired.gameObject.activeSelf || Job09Scene.Crashed);
+        Assert.False(fired.gameObject.activeSelf || EnemiesScene.Crashed);
 
         Run(0.5f);
-        Assert.True(fired.gameObject.activeSelf && Job09Scene.Crashed);
+        Assert.True(fired.gameObject.activeSelf && EnemiesScene.Crashed);
         Assert.Equal(4.5f, fired.impactSprite.transform.position.x, 3);
         Run(2f);
         Assert.False(fired.gameObject.activeSelf);
@@ -315,7 +315,7 @@ public class Job09EnemiesTests : GameTest
     [Fact]
     public void ASkewerWaitsThenFliesTheWayItFaces()
     {
-        Job09Scene.Load();
+        EnemiesScene.Load();
         GameObject prefab = Engine.Asset("skewerPF");
         prefab.AddComponent<EnemySkewer>().timeTilLaunch = 1f;
         prefab.AddComponent<DestroyObjectAfterElapsedTime>().timeToLive = 3f;
@@ -333,7 +333,7 @@ public class Job09EnemiesTests : GameTest
     [Fact]
     public void APointoniumWaveCascadesGemsOnItsMarkersAndLetsThemGo()
     {
-        Job09Scene.Load();
+        EnemiesScene.Load();
         PointoniumWaveController wave = new GameObject("wave").AddComponent<PointoniumWaveController>();
         wave.markers = new List<PointoniumDataMarker>();
         for (int i = 0; i < 3; i++)

@@ -2,7 +2,7 @@ using Fabric;
 using UnityEngine;
 using Xunit;
 
-public class Job04SettingsTests : GameTest
+public class SettingsTests : GameTest
 {
     /// <summary>The sensitivity screen prefab: a slider with its set and default buttons.</summary>
     static void SensitivityScreen()

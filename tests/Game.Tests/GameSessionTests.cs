@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The Classic/CodeRed scene with countdown numbers that vanish after 0.8 s, as the game's do.</summary>
-static class Job07Scene
+static class GameSessionScene
 {
     public static GameFlowControl Load(string level = "Classic")
     {
@@ -60,12 +60,12 @@ static class Job07Scene
     }
 }
 
-public class Job07GameSessionTests : GameTest
+public class GameSessionTests : GameTest
 {
     [Fact]
     public void SessionCountsDownThreeTwoOneGoThenSpawnsAndStarts()
     {
-        Job07Scene.Load("Classic");
+        GameSessionScene.Load("Classic");
         GameObject intro = new GameObject("intro");
         intro.tag = "playerIntro";
         GameType? begun = null;
@@ -73,38 +73,38 @@ public class Job07GameSessionTests : GameTest
 
         Run(0.5f);
         Assert.Equal(GameType.Classic, begun);
-        Assert.Equal(1, Job07Scene.Count("three"));
-        Assert.True(Job07Scene.Player.waitingOnCountDown);
+        Assert.Equal(1, GameSessionScene.Count("three"));
+        Assert.True(GameSessionScene.Player.waitingOnCountDown);
         Run(1f);
-        Assert.Equal(new[] { 0, 1 }, new[] { Job07Scene.Count("three"), Job07Scene.Count("two") });
+        Assert.Equal(new[] { 0, 1 }, new[] { GameSessionScene.Count("three"), GameSessionScene.Count("two") });
         Run(1f);
-        Assert.Equal(1, Job07Scene.Count("one"));
+        Assert.Equal(1, GameSessionScene.Count("one"));
         Assert.False(GameFlowControl.GameHasStarted);
-        Assert.Equal(0, Job07Scene.Count("WaveSpawner"));
+        Assert.Equal(0, GameSessionScene.Count("WaveSpawner"));
 
         Run(1f);
         Assert.True(GameFlowControl.GameHasStarted);
-        Assert.Equal(1, Job07Scene.Count("go"));
-        Assert.Equal(1, Job07Scene.Count("WaveSpawner"));
-        Assert.Equal(1, Job07Scene.Count("PickUpMonitor"));
+        Assert.Equal(1, GameSessionScene.Count("go"));
+        Assert.Equal(1, GameSessionScene.Count("WaveSpawner"));
+        Assert.Equal(1, GameSessionScene.Count("PickUpMonitor"));
         Assert.False(intro);
-        Assert.False(Job07Scene.Player.waitingOnCountDown);
+        Assert.False(GameSessionScene.Player.waitingOnCountDown);
     }
 
     [Fact]
     public void PauseStopsPlayAndResumesAfterARealTimeCountdown()
     {
-        Job07Scene.Load();
+        GameSessionScene.Load();
         PauseAudioListener music = new GameObject("music").AddComponent<PauseAudioListener>();
         music.soundEventName = "theme";
-        List<string> heard = Job07Scene.Listen("GamePaused", "preUnpause", "GameUnpaused");
+        List<string> heard = GameSessionScene.Listen("GamePaused", "preUnpause", "GameUnpaused");
         Run(3.2f);
         ScoreData score = GameObject.FindGameObjectWithTag("scoreKeeper").GetComponent<ScoreData>();
-        PlayerControl player = Job07Scene.Player;
+        PlayerControl player = GameSessionScene.Player;
         Input.acceleration = new Vector3(0.2f, -0.63f, -0.92f);
         Run(0.3f);
 
-        Job07Scene.AppPause(true);
+        GameSessionScene.AppPause(true);
         Assert.Equal(new[] { "GamePaused" }, heard);
         Assert.True(PauseManager.instance.isPaused);
         Assert.Equal(0f, Time.timeScale);
@@ -120,13 +120,13 @@ public class Job07GameSessionTests : GameTest
         Run(0.1f);
         Assert.Equal("0:03", screen.pauseLabel.text);
 
-        Job07Scene.AppPause(false);
+        GameSessionScene.AppPause(false);
         Assert.Equal("preUnpause", heard[1]);
         Run(0.5f);
-        Assert.Equal(1, Job07Scene.Count("three"));
+        Assert.Equal(1, GameSessionScene.Count("three"));
         Run(1f);
-        Assert.Equal(0, Job07Scene.Count("three")); // gone on real time while game time stands still
-        Assert.Equal(1, Job07Scene.Count("two"));
+        Assert.Equal(0, GameSessionScene.Count("three")); // gone on real time while game time stands still
+        Assert.Equal(1, GameSessionScene.Count("two"));
         Run(1.3f);
         Assert.True(PauseManager.instance.isPaused);
         Assert.Equal(at, player.transform.position);
@@ -142,23 +142,23 @@ public class Job07GameSessionTests : GameTest
     [Fact]
     public void LeavingDuringTheCountdownOrTheResumeDoesNotLetPlayRun()
     {
-        Job07Scene.Load();
-        List<string> heard = Job07Scene.Listen("GamePaused", "GameUnpaused");
+        GameSessionScene.Load();
+        List<string> heard = GameSessionScene.Listen("GamePaused", "GameUnpaused");
         Run(1f);
-        Job07Scene.AppPause(true); // the intro countdown runs on
+        GameSessionScene.AppPause(true); // the intro countdown runs on
         Assert.False(PauseManager.instance.isPaused);
         Run(2.5f);
         Assert.True(GameFlowControl.GameHasStarted);
         Assert.Empty(heard);
 
-        Job07Scene.AppPause(true);
-        Job07Scene.AppPause(false);
+        GameSessionScene.AppPause(true);
+        GameSessionScene.AppPause(false);
         Run(1f);
-        Job07Scene.AppPause(true); // left again mid-countdown: stays paused
+        GameSessionScene.AppPause(true); // left again mid-countdown: stays paused
         Run(3f);
         Assert.True(PauseManager.instance.isPaused);
         Assert.Equal(0f, Time.timeScale);
-        Job07Scene.AppPause(false);
+        GameSessionScene.AppPause(false);
         Run(3.1f);
         Assert.False(PauseManager.instance.isPaused);
         Assert.Equal(new[] { "GamePaused", "GameUnpaused" }, heard);
@@ -167,20 +167,20 @@ public class Job07GameSessionTests : GameTest
     [Fact]
     public void CrashSwitchesTheSpawnersOffAndClearsDotsReviveSwitchesThemOn()
     {
-        Job07Scene.Load();
+        GameSessionScene.Load();
         Run(4.5f);
         Assert.NotEmpty(CollisionResolver.Instance.allEnemies);
         GameObject spawner = GameObject.FindGameObjectWithTag("enemySpawner");
-        GameObject pickUps = Job07Scene.Copies("PickUpMonitor")[0];
+        GameObject pickUps = GameSessionScene.Copies("PickUpMonitor")[0];
 
-        Job07Scene.Player.CrashAndBurn();
+        GameSessionScene.Player.CrashAndBurn();
         Assert.False(spawner.activeSelf);
         Assert.False(pickUps.activeSelf);
         Assert.Empty(CollisionResolver.Instance.allEnemies);
         Run(2f);
         Assert.Empty(CollisionResolver.Instance.allEnemies);
 
-        Job07Scene.Player.Revive();
+        GameSessionScene.Player.Revive();
         Assert.True(spawner.activeSelf);
         Assert.True(pickUps.activeSelf);
         Run(6f); // after the revive's 2.4 s freeze, the spawner's next round
@@ -190,23 +190,23 @@ public class Job07GameSessionTests : GameTest
     [Fact]
     public void DeathEndsTheSessionClearingTheField()
     {
-        GameFlowControl flow = Job07Scene.Load();
+        GameFlowControl flow = GameSessionScene.Load();
         flow.allowPlayerRevives = false;
-        List<string> heard = Job07Scene.Listen("GameHasEnded");
+        List<string> heard = GameSessionScene.Listen("GameHasEnded");
         Run(4.5f);
         GameObject boss = new GameObject("boss");
         boss.tag = "boss";
 
-        Job07Scene.Player.CrashAndBurn();
+        GameSessionScene.Player.CrashAndBurn();
         Run(0.5f);
         Assert.True(GameFlowControl.IsGameOver);
         Assert.Equal(new[] { "GameHasEnded" }, heard);
-        Assert.Equal(0, Job07Scene.Count("WaveSpawner") + Job07Scene.Count("PickUpMonitor"));
+        Assert.Equal(0, GameSessionScene.Count("WaveSpawner") + GameSessionScene.Count("PickUpMonitor"));
         Assert.False(boss);
         Assert.Null(GameObject.FindGameObjectWithTag("pauseTrigger"));
         Assert.False(PauseManager.instance.isPaused);
         Run(3f);
         Assert.Empty(CollisionResolver.Instance.allEnemies);
-        Assert.Equal(1, Job07Scene.Count("UI_AwardScreen"));
+        Assert.Equal(1, GameSessionScene.Count("UI_AwardScreen"));
     }
 }

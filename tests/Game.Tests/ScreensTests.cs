@@ -52,7 +52,7 @@ static class ScreenKit
     }
 }
 
-public class Job06ScreensTests : GameTest
+public class ScreensTests : GameTest
 {
     [Fact]
     public void GoToCreditsThenBackRestoresMainMenu()
@@ -88,7 +88,7 @@ public class Job06ScreensTests : GameTest
     }
 }
 
-public class Job06ScreenRulesTests : GameTest
+public class ScreenRulesTests : GameTest
 {
     [Fact]
     public void DelayedScreenStaysHiddenForItsDelayInRealTimeWhileCoveredOneFadesAtOnce()
@@ -219,7 +219,7 @@ public class Job06ScreenRulesTests : GameTest
     }
 }
 
-public class Job06ScreenWidgetsTests : GameTest
+public class ScreenWidgetsTests : GameTest
 {
     static AnimationClip Clip(string name, float length)
     {
@@ -292,7 +292,7 @@ public class Job06ScreenWidgetsTests : GameTest
     }
 }
 
-public class Job06ScreenButtonsTests : GameTest
+public class ScreenButtonsTests : GameTest
 {
     [Theory]
     [InlineData(RuntimePlatform.Android, true)]

@@ -6,7 +6,7 @@ using Xunit;
 /// The Classic scene with its score HUD, pop-outs and combo label, and a leaderboard the local
 /// player (score 1, if played before) shares with Bea (3) and Cy (10).
 /// </summary>
-static class Job10Scene
+static class ScoreScene
 {
     public static BasicScoreHUD Hud;
     public static ComboViewMonitor ComboView;
@@ -58,12 +58,12 @@ static class Job10Scene
     }
 }
 
-public class Job10ScoreTests : GameTest
+public class ScoreTests : GameTest
 {
     [Fact]
     public void KillsAndGemsFeedTheScoreTheHudAndTheScoreToBeat()
     {
-        ScoreData score = Job10Scene.Load();
+        ScoreData score = ScoreScene.Load();
         GameObject nuke = ClassicScene.NukePickUpPrefab.GetComponent<NukePickUp>().nukeExplosionPrefab;
         nuke.GetComponent<SphereCollider>().radius = 20f;
         KillCountComboMonitor tricks = nuke.AddComponent<KillCountComboMonitor>();
@@ -71,33 +71,33 @@ public class Job10ScoreTests : GameTest
         tricks.thresholds = new[] { 2 };
         tricks.messages = new[] { "Double Tap" };
         Run(4.2f);
-        Assert.Equal("3", Job10Scene.Hud.highscoreLabel.text);
+        Assert.Equal("3", ScoreScene.Hud.highscoreLabel.text);
 
         Object.Instantiate(nuke, new Vector3(6f, 0f, 0f), Quaternion.identity);
         Run(0.1f);
         Assert.Equal(2, score.score);
-        Assert.Equal("2", Job10Scene.Hud.scoreLabel.text);
+        Assert.Equal("2", ScoreScene.Hud.scoreLabel.text);
         Assert.Equal(2, ComboMonitor.Instance.MultiplierValue);
-        Assert.Equal(" Combo Bonus!   x2", Job10Scene.ComboView.comboLabel.text);
+        Assert.Equal(" Combo Bonus!   x2", ScoreScene.ComboView.comboLabel.text);
         Run(0.5f);
         Assert.Equal(3, score.currentCombo);
-        Assert.Contains("x2 @6", Job10Scene.PopOuts());
+        Assert.Contains("x2 @6", ScoreScene.PopOuts());
 
         GameObject player = GameObject.FindGameObjectWithTag("Player");
         Pointonium gem = Pointonium.CreatePointonium(false, player.transform.position, 5f, Vector3.zero, Vector3.zero).GetComponent<Pointonium>();
         Run(1.2f);
         Assert.False(gem.gameObject.activeSelf);
         Assert.Equal(5, score.currentCombo);
-        Assert.Equal(" = 5", Job10Scene.Hud.multiplierLabel.text);
-        Assert.Contains(Job10Scene.PopOuts(), p => p.StartsWith("Double Tap x2 @"));
+        Assert.Equal(" = 5", ScoreScene.Hud.multiplierLabel.text);
+        Assert.Contains(ScoreScene.PopOuts(), p => p.StartsWith("Double Tap x2 @"));
 
         Run(1.5f);
         Object.Instantiate(nuke, Vector3.zero, Quaternion.identity);
         Run(0.1f);
         Assert.Equal(12, score.score);
-        Assert.Equal("12", Job10Scene.Hud.scoreLabel.text);
-        Assert.Equal("12", Job10Scene.Hud.highscoreLabel.text);
-        Assert.Equal("Player", Job10Scene.Hud.topScoreNameLabel.text);
+        Assert.Equal("12", ScoreScene.Hud.scoreLabel.text);
+        Assert.Equal("12", ScoreScene.Hud.highscoreLabel.text);
+        Assert.Equal("Player", ScoreScene.Hud.topScoreNameLabel.text);
     }
 
     [Theory]
@@ -106,34 +106,34 @@ public class Job10ScoreTests : GameTest
     [InlineData(false, 5, 5, "")]
     public void TheShownTargetIsTheNextLeaderboardScoreAboveThePlayer(bool playedBefore, int points, int target, string name)
     {
-        ScoreData score = Job10Scene.Load(false, playedBefore);
+        ScoreData score = ScoreScene.Load(false, playedBefore);
         Run(0.1f);
-        Assert.Equal(playedBefore ? "3" : "0", Job10Scene.Hud.highscoreLabel.text);
-        Assert.Equal(playedBefore ? "Bea" : "", Job10Scene.Hud.topScoreNameLabel.text);
+        Assert.Equal(playedBefore ? "3" : "0", ScoreScene.Hud.highscoreLabel.text);
+        Assert.Equal(playedBefore ? "Bea" : "", ScoreScene.Hud.topScoreNameLabel.text);
         score.AddToScore(points);
         Assert.Equal(target, score.highscore);
-        Assert.Equal(target.ToString(), Job10Scene.Hud.highscoreLabel.text);
-        Assert.Equal(name, Job10Scene.Hud.topScoreNameLabel.text);
+        Assert.Equal(target.ToString(), ScoreScene.Hud.highscoreLabel.text);
+        Assert.Equal(name, ScoreScene.Hud.topScoreNameLabel.text);
         Assert.Equal(target, PlayerPrefs.GetInt("highscore" + GameLeaderboard.Classic));
     }
 
     [Fact]
     public void ScoreIsBaseTimesTheMultiplierButBonusesAreNot()
     {
-        ScoreData score = Job10Scene.Load(false);
+        ScoreData score = ScoreScene.Load(false);
         Run(0.1f);
         score.AddToCombo(3);
         score.AddToScore(ScoreData.DOT_BASE_VALUE);
         score.AddBonusToScore(10);
         Assert.Equal(14, score.score);
-        Assert.Equal(" = 4", Job10Scene.Hud.multiplierLabel.text);
-        Assert.Equal("14", Job10Scene.Hud.scoreLabel.text);
+        Assert.Equal(" = 4", ScoreScene.Hud.multiplierLabel.text);
+        Assert.Equal("14", ScoreScene.Hud.scoreLabel.text);
     }
 
     [Fact]
     public void AComboLastsItsTimeFromTheLastLinkThenEnds()
     {
-        Job10Scene.Load(false);
+        ScoreScene.Load(false);
         Run(0.1f);
         bool ended = false;
         Messenger.AddListener("comboEnded", () => ended = true);
@@ -149,13 +149,13 @@ public class Job10ScoreTests : GameTest
         Assert.False(combo.IsInCombo);
         Assert.Equal(1, combo.MultiplierValue);
         Assert.Equal(3, combo.BestMultiplierValue);
-        Assert.Equal(" Combo Bonus!", Job10Scene.ComboView.comboLabel.text);
+        Assert.Equal(" Combo Bonus!", ScoreScene.ComboView.comboLabel.text);
     }
 
     [Fact]
     public void DuringABossTheComboNeitherGrowsNorRunsOut()
     {
-        Job10Scene.Load(false);
+        ScoreScene.Load(false);
         Run(0.1f);
         ComboMonitor combo = ComboMonitor.Instance;
         combo.AddLink(new ComboChainLink("A"));
@@ -171,7 +171,7 @@ public class Job10ScoreTests : GameTest
     [Fact]
     public void TheMultiplierStopsAtX100()
     {
-        Job10Scene.Load(false);
+        ScoreScene.Load(false);
         Run(0.1f);
         for (int i = 0; i < 120; i++) ComboMonitor.Instance.AddLink(new ComboChainLink("L" + i));
         Assert.Equal(100, ComboMonitor.Instance.MultiplierValue);
@@ -184,7 +184,7 @@ public class Job10ScoreTests : GameTest
     [InlineData(WeaponCounterType.Mace, 0, null)]
     public void AFinishedWeaponAddsItsKillsToTheMultiplier(WeaponCounterType type, int kills, string popOut)
     {
-        ScoreData score = Job10Scene.Load(false);
+        ScoreData score = ScoreScene.Load(false);
         Run(0.1f);
         GameObject.FindGameObjectWithTag("Player").transform.position = Vector3.zero;
         GameObject weapon = new GameObject("weapon");
@@ -195,13 +195,13 @@ public class Job10ScoreTests : GameTest
         weapon.AddComponent<DestroyObjectAfterElapsedTime>().timeToLive = 0.1f;
         Run(0.2f);
         Assert.Equal(1 + kills, score.currentCombo);
-        Assert.Equal(popOut == null ? new string[0] : new[] { popOut }, Job10Scene.PopOuts());
+        Assert.Equal(popOut == null ? new string[0] : new[] { popOut }, ScoreScene.PopOuts());
     }
 
     [Fact]
     public void TheComboHighlightsComeOnWithALinkAndGoWhenItEnds()
     {
-        Job10Scene.Load(false);
+        ScoreScene.Load(false);
         Run(0.1f);
         GameObject background = new GameObject("background");
         background.SetActive(false);
@@ -224,7 +224,7 @@ public class Job10ScoreTests : GameTest
         Run(1.1f);
         Assert.False(highlight.comboToggles[0].activeSelf || ring.toggeableObjects[0].activeSelf);
         // The combo ended during the label's bounce-in: it shrinks and does not pulse.
-        Assert.Equal(0.01f, Job10Scene.ComboView.transform.localScale.x, 3);
+        Assert.Equal(0.01f, ScoreScene.ComboView.transform.localScale.x, 3);
 
         // A combo that starts while the last one's ring still shrinks keeps its ring.
         ComboMonitor.Instance.AddLink(new ComboChainLink("B"));
@@ -239,7 +239,7 @@ public class Job10ScoreTests : GameTest
     [Fact]
     public void AWallRideChainAddsTheLengthsOfItsOverlappingRides()
     {
-        Job10Scene.Load(false);
+        ScoreScene.Load(false);
         Run(0.1f);
         WallRiderComboMonitor rider = new GameObject("rider").AddComponent<WallRiderComboMonitor>();
         rider.distanceTiers = new[] { 12f, 100f };

@@ -4,8 +4,8 @@ using UnityEngine;
 using Xunit;
 using Fabric;
 
-/// <summary>Job 17: audio.</summary>
-public class Job17AudioTests : GameTest
+/// <summary>Audio.</summary>
+public class AudioTests : GameTest
 {
     static List<EventManager.PostedEvent> Posted { get { return EventManager.Instance.postedEvents; } }
 

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class Job02MainMenuTests : GameTest
+public class MainMenuTests : GameTest
 {
     static JewelDimmer Dimmer(GameObject jewel) { return jewel.GetComponentInChildren<JewelDimmer>(); }
 

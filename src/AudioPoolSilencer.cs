@@ -39,8 +39,8 @@ public class AudioPoolSilencer : MonoBehaviour {
 	
 		bool disable = false;
 		// If levelsToDisableOn is empty, or the level is not in it, the reload leaves sfx alone.
-		foreach (int num in levelsToDisableOn) {
-			if ( num == level ) {
+		foreach (int levelToDisable in levelsToDisableOn) {
+			if ( levelToDisable == level ) {
 				disable = true;
 				break;	
 			} 

@@ -91,7 +91,7 @@ public class BossCore : MonoBehaviour {
             if (!isMiniBoss)
             {
                 GameObject.FindGameObjectWithTag("scoreKeeper").GetComponent<ScoreData>().MultiplyCombo(comboMultiplierValue);
-                AwardListener.UnlockAward((int)OpenIABAwards.BEAT_FIRST_BOSS);
+                AwardListener.UnlockAward(OpenIABAwards.BEAT_FIRST_BOSS);
                 AwardListener.UpdateAwardProgressWithDelta(OpenIABAwards.BEAT_BOSS_IN_NEW_GAME_PLUS, 1);
 
                 AwardListener.UpdateAwardProgressWithDelta(OpenIABAwards.BEAT_ANY_BOSS, 1);
@@ -207,28 +207,28 @@ public class BossCore : MonoBehaviour {
         }
 
         // disable all killing colliders on this object
-        KillPlayerCollider[] igotmincecolliders = gameObject.GetComponentsInChildren<KillPlayerCollider>(true);
-        foreach (KillPlayerCollider mince in igotmincecolliders)
+        KillPlayerCollider[] ownColliders = gameObject.GetComponentsInChildren<KillPlayerCollider>(true);
+        foreach (KillPlayerCollider killCollider in ownColliders)
         {
-            mince.enabled = false;
-            mince.activated = false;
+            killCollider.enabled = false;
+            killCollider.activated = false;
         }
 
         if (rootObjectToDestroyOnDeath != null)
         {
             // disable all shooters on the root object
-            DotCannon[] kpcArray = rootObjectToDestroyOnDeath.GetComponentsInChildren<DotCannon>(true);
-            foreach (DotCannon kpc in kpcArray)
+            DotCannon[] rootCannons = rootObjectToDestroyOnDeath.GetComponentsInChildren<DotCannon>(true);
+            foreach (DotCannon cannon in rootCannons)
             {
-                kpc.enabled = false;
+                cannon.enabled = false;
             }
         }
 
         // disable all shooters on this object
-        DotCannon[] igotmincecolliders2 = gameObject.GetComponentsInChildren<DotCannon>(true);
-        foreach (DotCannon mince in igotmincecolliders2)
+        DotCannon[] ownCannons = gameObject.GetComponentsInChildren<DotCannon>(true);
+        foreach (DotCannon cannon in ownCannons)
         {
-            mince.enabled = false;
+            cannon.enabled = false;
         }
     }
 }

@@ -214,8 +214,8 @@ public class BossEncounterSpawner : MonoBehaviour {
 
         for (int i = 0; i < marks.Length; ++i)
         {
-            MarknExecuteManager ee = marks[i].GetComponent<MarknExecuteManager>();
-            ee.CleanUp();
+            MarknExecuteManager markManager = marks[i].GetComponent<MarknExecuteManager>();
+            markManager.CleanUp();
         }
 
         // Cleaning up these buffs can change time scaling, so play is frozen again to keep the
@@ -234,8 +234,8 @@ public class BossEncounterSpawner : MonoBehaviour {
 		bool anyLasers = lasers.Length > 0;
 		 for (int i = 0; i < lasers.Length; ++i)
 		 {
-		 	PlanetCrackerManager EE = lasers[i].GetComponent<PlanetCrackerManager>();
-		 	EE.CleanUp();
+		 	PlanetCrackerManager laserManager = lasers[i].GetComponent<PlanetCrackerManager>();
+		 	laserManager.CleanUp();
 		 }
 
         if (anyLasers== true)

@@ -53,11 +53,11 @@ public class BossWeakpoint : MonoBehaviour {
         {
             foreach (var dep in dependentObjects)
             {
-                var colliders = dep.GetComponent<KillPlayerCollider>();
+                var killCollider = dep.GetComponent<KillPlayerCollider>();
 
-                if (colliders != null)
+                if (killCollider != null)
                 {
-                    colliders.enabled = false;
+                    killCollider.enabled = false;
                 }
 
                 var childColliders = dep.GetComponentsInChildren<KillPlayerCollider>();

@@ -35,9 +35,9 @@ public class CameraShakeEffects : MonoBehaviour
         gameObject.transform.position = _originalPosition;
     }
 
-    void MessageShake(float amount, float time, int layerMask)
+    void MessageShake(float amount, float time, int layer)
     {
-        if ( gameObject.layer == layerMask )
+        if ( gameObject.layer == layer )
         {
             ShakeCamera(amount, time);
         }

@@ -41,8 +41,8 @@ public class ChallengeListener : MonoBehaviour
 	void OnChallengeCompleted(string msg)
 	{
 		GameObject go = ScreenManager.instance.AddScreen( "UI_ChallengeSent" );
-		ChallengeMessage challengeJSON = go.GetComponent<ChallengeMessage>();
-		challengeJSON.SetMessage( msg );
+		ChallengeMessage challengeMessage = go.GetComponent<ChallengeMessage>();
+		challengeMessage.SetMessage( msg );
 
 		SocialGamingManager.logEvent( "challengeCompleted", false );
 	}

@@ -26,6 +26,6 @@ public class DotCostumeFrameManager : MonoBehaviour
 		
 		// Truncated, so maxFrame is only reached at full speed, e.g. speed 10 of 20 with maxFrame
 		// 9 gives frame 4.
-		this.currentFrame = (int)Mathf.Lerp( 0f, (float)this.maxFrame, ratio );
+		this.currentFrame = (int)Mathf.Lerp( 0f, this.maxFrame, ratio );
 	}
 }

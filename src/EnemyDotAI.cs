@@ -99,8 +99,8 @@ public class EnemyDotAI : MonoBehaviour
 
 		target 					= GameObject.FindGameObjectWithTag("Player");
 		_targetTransform		= target.transform;
-		playerInfo 				= target.GetComponent<PlayerControl>() as PlayerControl;
-		boundary 				= (GameObject.FindGameObjectWithTag("worldBounds").GetComponent<WorldBoundary>() as WorldBoundary);
+		playerInfo 				= target.GetComponent<PlayerControl>();
+		boundary 				= GameObject.FindGameObjectWithTag("worldBounds").GetComponent<WorldBoundary>();
 		direction = (_targetTransform.position - _dotTransform.position).normalized;
 		// A normalized vector is near length 0 only when it is zero, meaning the dot spawned on
 		// the player.
@@ -430,7 +430,7 @@ public class EnemyDotAI : MonoBehaviour
 		}
 		GameObject dotPiece 		= ObjectPool.instance.GetObjectForType(pieceToCreate, false);
 		dotPiece.transform.position = startPosition;
-		EnemyDotAI dotAI 			= dotPiece.GetComponent<EnemyDotAI>() as EnemyDotAI;
+		EnemyDotAI dotAI 			= dotPiece.GetComponent<EnemyDotAI>();
 		dotAI.ChangeToState(string.Empty);
 		dotAI.SafeStart();
 		
@@ -447,7 +447,7 @@ public class EnemyDotAI : MonoBehaviour
 		}
 		GameObject dotPiece 		= ObjectPool.instance.GetObjectForType(pieceToCreate, false);
 		dotPiece.transform.position = startPosition;
-		EnemyDotAI dotAI 			= dotPiece.GetComponent<EnemyDotAI>() as EnemyDotAI;
+		EnemyDotAI dotAI 			= dotPiece.GetComponent<EnemyDotAI>();
 		dotAI.ChangeToState(string.Empty);
 		dotAI.SafeStart();
 		
@@ -465,13 +465,13 @@ public class EnemyDotAI : MonoBehaviour
 			// components.
 			o.SetActive(true);
 		}
-		EnemyDotAI ai 				= o.GetComponent<EnemyDotAI>() as EnemyDotAI;
+		EnemyDotAI ai 				= o.GetComponent<EnemyDotAI>();
 		ai.disableBounceMovement 	= false;
 		ai.ChangeToState(string.Empty);
 		Go.removeTween(ai._appearanceTween);
 		
 		//just in case were using a sphere collider, we need to reset the collider
-		SphereCollider sphereCollider = o.GetComponent<SphereCollider>() as SphereCollider;
+		SphereCollider sphereCollider = o.GetComponent<SphereCollider>();
 		if(sphereCollider != null){
 			sphereCollider.enabled = true;
 		}

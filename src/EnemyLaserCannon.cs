@@ -211,13 +211,13 @@ public class EnemyLaserCannon : MonoBehaviour
     void UpdateLaserLength()
     {
         // Find closest collider
-        float nearestCollider = GetClosestCollider();
+        float nearestDistance = GetClosestCollider();
         
         // Figure out the x scale
-        float length = nearestCollider / _originalBeamXSize;
+        float length = nearestDistance / _originalBeamXSize;
         // A miss returns -1, which would give a negative scale, so the beam is collapsed to zero
         // length instead.
-        if ( nearestCollider < 0 )
+        if ( nearestDistance < 0 )
         {
             length = 0;
         }
@@ -235,14 +235,14 @@ public class EnemyLaserCannon : MonoBehaviour
     {
         // The ray points from the cannon's pivot out through the origin point, so the beam aims
         // wherever the rotating body faces.
-        Vector3 parentPos = laserOriginPoint.transform.position - gameObject.transform.position;
+        Vector3 aimDirection = laserOriginPoint.transform.position - gameObject.transform.position;
         RaycastHit hitinfo;
         Vector3 pos = laserOriginPoint.transform.position;
         
         int layerMask = 1<<LayerMask.NameToLayer("solidColliderCollisionLayer");
         
         // Rays only hit the solid collider layer, up to 100 units away.
-        if ( Physics.Raycast(pos, parentPos.normalized, out hitinfo, 100f, layerMask) )
+        if ( Physics.Raycast(pos, aimDirection.normalized, out hitinfo, 100f, layerMask) )
         {
             Vector3 endPoint = hitinfo.point;
             _lastEndPoint.Set( endPoint.x, endPoint.y, endPoint.z );

@@ -50,9 +50,9 @@ public class EnemyTurretControl : MonoBehaviour
 		//keep the turret pointing at where it last fired
 		aimVector					= direction;
 		
-		GameObject enemy1 			= (Instantiate(enemyPrefabToFire, pos, Quaternion.identity)) as GameObject;
+		GameObject enemy 			= (Instantiate(enemyPrefabToFire, pos, Quaternion.identity)) as GameObject;
 		
-		EnemyDotAI ai 				= (EnemyDotAI) enemy1.GetComponent<EnemyDotAI>();
+		EnemyDotAI ai 				= enemy.GetComponent<EnemyDotAI>();
 		
 		// These values are written after the dot is created, before its Start runs; Start then
 		// recomputes direction to face the player.

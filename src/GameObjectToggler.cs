@@ -25,8 +25,8 @@ public class GameObjectToggler : MonoBehaviour {
 	// resets everthing, in case object is pooled
 	void OnEnable() {
 		timeSpent = 0;
-		foreach(GameObjectEnablerHelper go in objects) {
-			go.triggered = false;
+		foreach(GameObjectEnablerHelper helper in objects) {
+			helper.triggered = false;
 		}
 	}
 	

@@ -57,19 +57,19 @@ public class GauntletEncounterSpawner : MonoBehaviour
 		{
 			// Walks the list in order and wraps to the start, e.g. with 3 prefabs the order is 0,
 			// 1, 2, 0, ...
-			GameObject other = this.encounterWavePrefabs[this._currentIndex];
+			GameObject prefab = this.encounterWavePrefabs[this._currentIndex];
 			this._currentIndex++;
 			if( this._currentIndex >= this.encounterWavePrefabs.Count )
 			{
 				this._currentIndex = 0;
 			}
 		
-			Instantiate( other );
+			Instantiate( prefab );
 		}
 		else
 		{
-			GameObject other = this.getNextRandomPrefab();
-			Instantiate( other );
+			GameObject prefab = this.getNextRandomPrefab();
+			Instantiate( prefab );
 		}
 	}
 

@@ -63,9 +63,9 @@ public class HungryDotSuck : MonoBehaviour {
 		Go.addTween(_shrinkTween);
 	}
 	public void UpdateDistance(float val){
-		float xval = this.suckCurve.Evaluate(val);
+		float curveValue = this.suckCurve.Evaluate(val);
 		// A curve value of 0 puts the object on the origin; 1 keeps its start distance.
-		var distance = _origDistance * xval;
+		var distance = _origDistance * curveValue;
 		this.gameObject.transform.localPosition = _origDirection * distance;
 	}
 	public void StartSuck(){

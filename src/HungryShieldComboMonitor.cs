@@ -26,9 +26,9 @@ public class HungryShieldComboMonitor : BaseComboMonitor {
 		{
 			Gizmos.color = Color.yellow;
 			Vector3 pos = gameObject.transform.position;
-			foreach( float x in distanceThresholds )
+			foreach( float threshold in distanceThresholds )
 			{
-				Gizmos.DrawWireSphere(pos, x);
+				Gizmos.DrawWireSphere(pos, threshold);
 			}
 		}
 	}
@@ -45,9 +45,9 @@ public class HungryShieldComboMonitor : BaseComboMonitor {
 		Messenger<GameObject,List<HungryDotSuck>>.RemoveListener("capturedStickyEnemy", OnEnemyCaptured);
 	}
 	
-	public void OnEnemyCaptured(GameObject obj, List<HungryDotSuck> enemies)
+	public void OnEnemyCaptured(GameObject shield, List<HungryDotSuck> enemies)
 	{
-		if( gameObject == obj )
+		if( gameObject == shield )
 		{
 			// Reacts only to captures made by this shield.
 			CalculateDotStack(enemies);
@@ -56,7 +56,7 @@ public class HungryShieldComboMonitor : BaseComboMonitor {
 	
 	void CalculateDotStack(List<HungryDotSuck> enemies)
 	{
-		float maxSuffer = MaxDotDistance(enemies);
+		float maxSqrDistance = MaxDotSqrDistance(enemies);
 		
 		if( _index < distanceThresholds.Length )
 		{
@@ -64,7 +64,7 @@ public class HungryShieldComboMonitor : BaseComboMonitor {
 			
 			// Squared on both sides; for example a threshold of 4 needs a squared distance of at
 			// least 16.
-			if( maxSuffer >= (dist * dist) )
+			if( maxSqrDistance >= (dist * dist) )
 			{					
 				AwardListener.UnlockAward(3);
 				
@@ -75,26 +75,26 @@ public class HungryShieldComboMonitor : BaseComboMonitor {
 		}
 	}
 	
-	float MaxDotDistance(List<HungryDotSuck> enemies)
+	float MaxDotSqrDistance(List<HungryDotSuck> enemies)
 	{
 		Vector3 origin = gameObject.transform.position;
 		// Z is flattened so only the 2D distance counts. An empty list gives 0.
 		origin.z = 0;
 				
-		float maxDistance = 0f;
+		float maxSqrDistance = 0f;
 		foreach( HungryDotSuck enemy in enemies )
 		{
 			Vector3 pos = enemy.gameObject.transform.position;
 			pos.z = 0;
 			
-			float distance = Vector3.SqrMagnitude(pos - origin);
-			if( distance > maxDistance )
+			float sqrDistance = Vector3.SqrMagnitude(pos - origin);
+			if( sqrDistance > maxSqrDistance )
 			{
-				maxDistance = distance;
+				maxSqrDistance = sqrDistance;
 			}
 		}
 		
-		return maxDistance;
+		return maxSqrDistance;
 	}
 	
 	

@@ -8,8 +8,8 @@ public class IgnoreCollisionsWithPlayer : MonoBehaviour {
 	void Start () {
 		// This assumes an object tagged Player with a collider exists when Start runs; collisions
 		// are ignored only between these two colliders.
-		GameObject obj = GameObject.FindGameObjectWithTag("Player");	
-		Physics.IgnoreCollision(gameObject.collider, obj.collider);
+		GameObject player = GameObject.FindGameObjectWithTag("Player");	
+		Physics.IgnoreCollision(gameObject.collider, player.collider);
 	}
 	
 	// Update is called once per frame

@@ -48,7 +48,7 @@ public class IrisMesh : MonoBehaviour {
 
 	// Builds the ring and sets the mesh data in the _filter mesh
 	void BuildMesh(float inner_radius) {
-		float pyramid_height = this.outerSize;
+		float outer_radius = this.outerSize;
 		List<Vector3> vertices = new List<Vector3>();
 		
 		// Build the bottom layer vertices, in local space: the transform already sets the depth.
@@ -62,7 +62,7 @@ public class IrisMesh : MonoBehaviour {
 			float y = Mathf.Sin(rads);
 			var v1 = new Vector3(x * inner_radius + this.irisCenter.x, y * inner_radius + this.irisCenter.y, zPos + this.irisCenter.z);
 			// Outer vertex
-			var v2 = new Vector3(x * pyramid_height + this.irisCenter.x, y * pyramid_height + this.irisCenter.y, zPos + this.irisCenter.z);
+			var v2 = new Vector3(x * outer_radius + this.irisCenter.x, y * outer_radius + this.irisCenter.y, zPos + this.irisCenter.z);
 			vertices.Add(v1);
 			vertices.Add(v2);
 		}			

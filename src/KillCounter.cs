@@ -30,9 +30,9 @@ public class KillCounter : MonoBehaviour {
 		Messenger<GameObject>.RemoveListener("weaponFinished", WeaponFinished);
 	}
 	
-	void WeaponFinished( GameObject obj )
+	void WeaponFinished( GameObject weapon )
 	{
-		if( gameObject == obj )
+		if( gameObject == weapon )
 		{
 			OnWeaponEnd();
 		}

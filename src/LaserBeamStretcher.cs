@@ -20,10 +20,10 @@ public class LaserBeamStretcher : MonoBehaviour
     void UpdateLaserLength()
     {
         // Find closest collider
-        float nearestCollider = GetClosestCollider();
+        float nearestDistance = GetClosestCollider();
         // Figure out the x scale
-        float length = nearestCollider / _originalBeamXSize;
-        if ( nearestCollider < 0 )
+        float length = nearestDistance / _originalBeamXSize;
+        if ( nearestDistance < 0 )
         {
             length = 0;
         }

@@ -28,9 +28,9 @@ public class MarkAndExecuteComboMonitor : BaseComboMonitor {
 		_boundary = GameObject.FindGameObjectWithTag("worldBounds").GetComponent<WorldBoundary>();
 		
 		int validCount = 0;
-		foreach( GameObject obj in collisionManager.allEnemies )
+		foreach( GameObject enemy in collisionManager.allEnemies )
 		{
-			if( IsValidEnemy(obj) )
+			if( IsValidEnemy(enemy) )
 				validCount++;
 		}
 
@@ -74,9 +74,9 @@ public class MarkAndExecuteComboMonitor : BaseComboMonitor {
 		
 		Messenger<GameObject>.RemoveListener("targetPainted", OnTargetPainted);
 		
-		foreach( GameObject obj in _rings )
+		foreach( GameObject ring in _rings )
 		{
-			Destroy(obj);
+			Destroy(ring);
 		}
 		
 		_rings.Clear();

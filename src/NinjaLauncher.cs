@@ -86,8 +86,8 @@ public class NinjaLauncher : MonoBehaviour
 			else
 			{
 				// Count is read once because LaunchNextDot removes from the list during the loop.
-				int i = this.enemies.Count;
-				for( int j = 0; j < i; j++ )
+				int count = this.enemies.Count;
+				for( int i = 0; i < count; i++ )
 				{
 					this.LaunchNextDot();
 				}

@@ -28,20 +28,20 @@ public class PickUpManager : MonoBehaviour
 
 	private GameObject GetValidPickUpPrefab(int index)
 	{
-		GameObject item = this.validPickUpPrefabs[index];
-		PickUp component = item.GetComponent<PickUp>();
+		GameObject prefab = this.validPickUpPrefabs[index];
+		PickUp pickUp = prefab.GetComponent<PickUp>();
 		// A prefab whose tier is above the current tier of its unlocking mode gets a random
 		// replacement instead. Only Classic and CodeRed have entries.
-		if (component.tier > this.tierStatus[component.gameModeUnlockedIn])
+		if (pickUp.tier > this.tierStatus[pickUp.gameModeUnlockedIn])
 		{
-			item = this.replacementPickUpPrefabs[UnityEngine.Random.Range(0, this.replacementPickUpPrefabs.Count)];
+			prefab = this.replacementPickUpPrefabs[UnityEngine.Random.Range(0, this.replacementPickUpPrefabs.Count)];
 		}
-		return item;
+		return prefab;
 	}
 
 	private int GetRandomPickUpFromDeck()
 	{
-		int item = this.deck[0];
+		int card = this.deck[0];
 		this.deck.RemoveAt(0);
 		// The deck is rebuilt as soon as it empties, so the next draw finds cards, provided the
 		// probabilities sum above zero.
@@ -49,7 +49,7 @@ public class PickUpManager : MonoBehaviour
 		{
 			this.GenerateDeck();
 		}
-		return item;
+		return card;
 	}
 
 	/// <summary>
@@ -61,8 +61,8 @@ public class PickUpManager : MonoBehaviour
 		this.deck.Clear();
 		for (int i = 0; i < this.probabilities.Count; i++)
 		{
-			int item = this.probabilities[i];
-			for (int j = 0; j < item; j++)
+			int copies = this.probabilities[i];
+			for (int j = 0; j < copies; j++)
 			{
 				this.deck.Add(i);
 			}

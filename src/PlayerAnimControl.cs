@@ -46,11 +46,11 @@ public class PlayerAnimControl : MonoBehaviour
 		velocity = (lastPosition - pos).magnitude;
 
 		Vector3 lastHeading = getLastHeading();
-		Vector3 lastPos = pos + lastHeading;
+		Vector3 headingPoint = pos + lastHeading;
 		Vector3 dir = gameObject.transform.rotation * Vector3.right;
 		// The heading is projected ahead of the position and compared to the craft's facing, so
 		// the banking side follows the turn direction.
-		int left = GameUtils.IsLeft2D(lastPos,pos,pos+dir);
+		int left = GameUtils.IsLeft2D(headingPoint,pos,pos+dir);
 		Debug.DrawRay(pos,lastHeading.normalized * 6.0f);
 		Debug.DrawRay(pos,dir * 6.0f);
 		// This is the cosine between heading and facing. It is 0 when they are perpendicular,

@@ -16,7 +16,7 @@ public class PlayerColorControl : MonoBehaviour
 	
 	private List<PlayerColorTrigger> colorTriggers;
 	
-	private Material _coreColor;
+	private Material _coreMaterial;
 	
 	void Start()
 	{
@@ -24,8 +24,8 @@ public class PlayerColorControl : MonoBehaviour
 		
 		// Accessing materials instantiates a per-renderer copy, so the tint does not touch the
 		// shared material.
-		_coreColor = mesh.materials[0];
-		_coreColor.SetColor("_Color", defaultColor);
+		_coreMaterial = mesh.materials[0];
+		_coreMaterial.SetColor("_Color", defaultColor);
 	}
 	
 	void Update()
@@ -51,6 +51,6 @@ public class PlayerColorControl : MonoBehaviour
 	public void SetColor(Color c)
 	{
 		currentColor = c;
-		_coreColor.SetColor("_Color", currentColor);
+		_coreMaterial.SetColor("_Color", currentColor);
 	}
 }

@@ -126,10 +126,10 @@ public class PlayerControl : MonoBehaviour
 
 	void OnDrawGizmos()
 	{
-		Gizmos.DrawWireSphere(gameObject.transform.position, (float)playerRadius);
+		Gizmos.DrawWireSphere(gameObject.transform.position, playerRadius);
 
 		Gizmos.color = Color.cyan;
-		Gizmos.DrawWireSphere(gameObject.transform.position, (float)gravityWellRadius);
+		Gizmos.DrawWireSphere(gameObject.transform.position, gravityWellRadius);
 	}
 
 
@@ -210,22 +210,22 @@ public class PlayerControl : MonoBehaviour
 		
 		if(lastPos.x - playerRadius < boundary.Left)
 		{
-			lastPos.x = boundary.Left + (float)playerRadius;
+			lastPos.x = boundary.Left + playerRadius;
 		}
 		
 		if(lastPos.x + playerRadius > boundary.Right)
 		{
-			lastPos.x = boundary.Right - (float)playerRadius;
+			lastPos.x = boundary.Right - playerRadius;
 		}
 		
 		if(lastPos.y + playerRadius > boundary.Top)
 		{
-			lastPos.y = boundary.Top - (float)playerRadius;
+			lastPos.y = boundary.Top - playerRadius;
 		}
 		
 		if(lastPos.y - playerRadius < boundary.Bottom)
 		{
-			lastPos.y = boundary.Bottom + (float)playerRadius;
+			lastPos.y = boundary.Bottom + playerRadius;
 		}
 		
 		gameObject.transform.position = lastPos;
@@ -317,10 +317,10 @@ public class PlayerControl : MonoBehaviour
 		
 		Vector3 resultVec = new Vector3( adjustedQuad.x, adjustedQuad.y, adjustedQuad.z );
 		
-		Vector3 planeAxisY = new Vector3(0,0,-1);
+		Vector3 planeNormal = new Vector3(0,0,-1);
 		
 		// Removes the z component by projecting onto the XY plane.
-		resultVec = resultVec - planeAxisY * Vector3.Dot(resultVec, planeAxisY);
+		resultVec = resultVec - planeNormal * Vector3.Dot(resultVec, planeNormal);
 		
 		resultVec.x = Vector3.Dot(_planeAxisX, resultVec);
 		resultVec.y = Vector3.Dot(_planeAxisY, resultVec);
@@ -495,9 +495,9 @@ public class PlayerControl : MonoBehaviour
 		
 		Vector3 resultVec = new Vector3( adjustedQuad.x, adjustedQuad.y, adjustedQuad.z );
 		
-		Vector3 planeAxisY = new Vector3(0,0,-1);
+		Vector3 planeNormal = new Vector3(0,0,-1);
 		
-		resultVec = resultVec - planeAxisY * Vector3.Dot(resultVec, planeAxisY);
+		resultVec = resultVec - planeNormal * Vector3.Dot(resultVec, planeNormal);
 		
 		resultVec.x = Vector3.Dot(_planeAxisX, resultVec);
 		resultVec.y = Vector3.Dot(_planeAxisY, resultVec);

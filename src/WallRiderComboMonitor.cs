@@ -99,9 +99,9 @@ public class WallRiderComboMonitor : BaseComboMonitor {
 				if ( wallData != data ) dist += wallData.distance;
 			}
 			
-			float currentTier = distanceTiers[_currentTier];
+			float tierDistance = distanceTiers[_currentTier];
 			// Only one tier can be awarded per frame, even if the distance already passes several.
-			if ( dist > currentTier && !_maxxedOut) {
+			if ( dist > tierDistance && !_maxxedOut) {
 				AddToCombo();
 			}
 		}

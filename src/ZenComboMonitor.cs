@@ -75,8 +75,8 @@ public class ZenComboMonitor : BaseComboMonitor {
 			
 			if ( _isAnchored ) {
 				// check to see if we've moved outisde of our anchor point
-				float distToAnchor = (currentPos - _anchorPos).sqrMagnitude;
-				if ( distToAnchor > zenRadius * zenRadius ) {
+				float distToAnchorSq = (currentPos - _anchorPos).sqrMagnitude;
+				if ( distToAnchorSq > zenRadius * zenRadius ) {
 					ResetCombo();
 				}
 				else {
@@ -86,7 +86,7 @@ public class ZenComboMonitor : BaseComboMonitor {
                     AwardListener.UpdateAwardProgressAbsoluteValue( 33, (int)_currentTierTime );
 					// Tier time is not reset between tiers, so tier times act as cumulative
 					// thresholds, for example 3, 6 and 10 seconds.
-					if ( _currentTierTime >= (float)zenTierTimes[_currentTier] ) {
+					if ( _currentTierTime >= zenTierTimes[_currentTier] ) {
 						DoZenCombo();
 					}
 				}

@@ -274,17 +274,17 @@ public class Pointonium : MonoBehaviour
 
 	public static GameObject CreatePointonium(bool large, Vector3 position, float timeToLive, Vector3 velocity, Vector3 friction)
 	{
-		GameObject objectForType;
+		GameObject orb;
 		if (!large)
 		{
-			objectForType = ObjectPool.instance.GetObjectForType("Pointonium", false);
+			orb = ObjectPool.instance.GetObjectForType("Pointonium", false);
 		}
 		else
 		{
-			objectForType = ObjectPool.instance.GetObjectForType("Pointonium_large", false);
+			orb = ObjectPool.instance.GetObjectForType("Pointonium_large", false);
 		}
-		objectForType.transform.position = position;
-		Pointonium pointonium = objectForType.GetComponent<Pointonium>();
+		orb.transform.position = position;
+		Pointonium pointonium = orb.GetComponent<Pointonium>();
 		// This value is overwritten by the combo multiplier two lines down.
 		pointonium.multiplierValue = Pointonium.GetPointoniumValue(large);
 		pointonium.timeToLive = timeToLive;
@@ -305,6 +305,6 @@ public class Pointonium : MonoBehaviour
 		{
 			pointonium.sprite.color = Color.yellow;
 		}
-		return objectForType;
+		return orb;
 	}
 }

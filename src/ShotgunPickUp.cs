@@ -38,16 +38,16 @@ public class ShotgunPickUp : PickUp
 		Messenger<int>.Invoke("magicMissileTriggered", this.selectedIndex);
 		for (int i = 0; i < this.numberOfPellets; i++)
 		{
-			GameObject objectForType = ObjectPool.instance.GetObjectForType(this.missilePrefabNames[this.selectedIndex], false);
-			objectForType.transform.position = position;
-			ShotgunPellet pellet = objectForType.GetComponent<ShotgunPellet>();
+			GameObject missile = ObjectPool.instance.GetObjectForType(this.missilePrefabNames[this.selectedIndex], false);
+			missile.transform.position = position;
+			ShotgunPellet pellet = missile.GetComponent<ShotgunPellet>();
 			pellet.SafeStart();
 			pellet.Direction = direction.normalized;
 			float angle = Mathf.Atan2(direction.y, direction.x);
 			pellet.SetOrientation(angle * Mathf.Rad2Deg);
 			direction = step * direction;
 			magicMissileArbiter.AddMissile(pellet);
-			DotKillData[] componentsInChildren = objectForType.GetComponentsInChildren<DotKillData>();
+			DotKillData[] componentsInChildren = missile.GetComponentsInChildren<DotKillData>();
 			for (int j = 0; j < componentsInChildren.Length; j++)
 			{
 				componentsInChildren[j].killCounter = killCounter;

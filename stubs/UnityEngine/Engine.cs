@@ -77,9 +77,10 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Destroys everything and clears time, input, registries and the stand-ins' state. PlayerPrefs stay.</summary>
+        /// <summary>Destroys everything as a scene change does (OnDisable, OnDestroy) and clears time, input, registries and the stand-ins' state. PlayerPrefs stay.</summary>
         public static void Reset()
         {
+            foreach (GameObject go in SceneObjects()) if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
             foreach (GameObject go in objects.ToArray()) MarkDestroyed(go);
             objects.Clear();
             coroutines.Clear();
